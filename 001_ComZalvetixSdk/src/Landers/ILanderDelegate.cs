@@ -1,0 +1,8 @@
+using Android.Runtime;
+
+namespace Com.Zalvetix.Sdk.Landers
+{
+    public partial interface ILanderDelegate : IJavaObject
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using ValviRa.DataStore.Abstractions;
+using ValviRa.Model;
+
+namespace ValviRa.DataStore.Azure
+{
+    /// <summary>
+    /// Adds no queries of its own; all access comes from BaseStore.
+    /// </summary>
+    public class GuestPersonStore : BaseStore<GuestPerson>, IGuestPersonStore
+    {
+        protected override string Identifier => "GuestPerson";
+    }
+}

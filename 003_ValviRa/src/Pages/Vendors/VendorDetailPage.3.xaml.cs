@@ -1,0 +1,10 @@
+using Xamarin.Forms.Xaml;
+
+using ValviRa.ViewModel.Vendor;
+
+namespace ValviRa.Pages.Vendors {
+
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class VendorDetailPage : VendorPageBase {
+    }
+}

@@ -1,0 +1,14 @@
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace ValviRa.Services
+{
+    public interface IConfigService
+    {
+        /// <summary>
+        /// Returns at once when offline; failures are swallowed.
+        /// </summary>
+        Task LoadConfigAsync();
+        Task<bool> ShouldShowVendorSearchAsync();
+    }
+}
