@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ValviRa.Model.DatabaseModels;
 using ValviRa.Model;
 
 namespace ValviRa.Cells

@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using ValviRa.Model.DatabaseModels;
 using ValviRa.Model;
 using ValviRa.Model.Server_Requests;
 

@@ -2,7 +2,6 @@ using System;
 using MvvmHelpers;
 using Newtonsoft.Json;
 using Toasts.Forms.Plugin.Abstractions;
-using ValviRa.Models;
 using ValviRa;
 
 using Xamarin.Essentials;

@@ -2,7 +2,6 @@ using ValviRa.Extensions;
 using ValviRa.Model;
 using ValviRa.ViewModel;
 using Xamarin.Forms;
-using static ValviRa.Enums.HttpVerbs;
 
 namespace ValviRa.Pages
 {

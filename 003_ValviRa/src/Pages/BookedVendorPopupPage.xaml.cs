@@ -11,6 +11,7 @@ using ValviRa.ViewModel;
 using ValviRa.ViewModel.Vendor;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.Pages
 {

@@ -6,6 +6,7 @@ using ValviRa.Model.Extensions;
 using ValviRa.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.Pages
 {

@@ -6,8 +6,6 @@ using System.Diagnostics;
 using ValviRa.Model;
 using ValviRa.Model.Server_Requests;
 using ValviRa.Pages.Vendors;
-using ValviRa.Resources;
-using ValviRa.Shared;
 using ValviRa.ViewModel;
 using Xamarin.Essentials;
 using Xamarin.Forms;

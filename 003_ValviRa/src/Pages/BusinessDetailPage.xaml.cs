@@ -3,13 +3,9 @@ using Xamarin.Forms.Xaml;
 using FormsToolkit;
 using ValviRa.Model.Server_Requests;
 using ValviRa.Pages.Vendors;
-using ValviRa.Helper;
 using ValviRa.ViewModel;
 using Xamarin.Essentials;
 using ValviRa.Services;
-using ValviRa.Model.Server_Responses;
-using ValviRa.Todo.Shared;
-using ValviRa.Model.Extra;
 
 namespace ValviRa.Pages
 {

@@ -8,6 +8,7 @@ using ValviRa.Interfaces;
 using ValviRa.Model;
 using ValviRa.Model.Extensions;
 using ValviRa.ViewModel;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.Pages
 {

@@ -1,6 +1,5 @@
 using ValviRa.Controls;
 using ValviRa.Model;
-using ValviRa.Resources.Strings;
 using ValviRa.ViewModel;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -5,7 +5,6 @@ using ValviRa.Controls;
 using ValviRa.Helpers;
 using ValviRa.Model;
 using ValviRa.Services;
-using ValviRa.Services.GoogleAnalytics;
 using ValviRa.ViewModel;
 using Xamarin.Forms;
 

@@ -2,12 +2,7 @@ using System.Collections.Generic;
 
 using Xamarin.Forms;
 
-using ValviRa.Components;
-using ValviRa.Shared.Pages;
 using ValviRa.Controls;
-using ValviRa.Popups;
-using ValviRa.Custom;
-using ValviRa.Store;
 using ValviRa.ViewModel;
 
 namespace ValviRa.Pages

@@ -1,7 +1,6 @@
 using FormsToolkit;
 using ValviRa.Controls;
 using ValviRa.Helpers;
-using ValviRa.Models;
 using ValviRa.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using FormsToolkit;
 using ValviRa.Controls;
 using ValviRa.ViewModel.Wedding;
-using ValviRa.Models.Wedding;
 
 namespace ValviRa.Pages
 {

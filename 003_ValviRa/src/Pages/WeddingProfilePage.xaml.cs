@@ -1,6 +1,5 @@
 using ValviRa.Controls;
 using ValviRa.ViewModel.Wedding;
-using ValviRa.ViewModel.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

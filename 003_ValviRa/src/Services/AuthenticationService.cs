@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using ValviRa.DataStore.Abstractions;
-using ValviRa.DataStore.Stores;
 using ValviRa.Helpers;
 using ValviRa.Model.Server_Requests;
 using Plugin.Connectivity;

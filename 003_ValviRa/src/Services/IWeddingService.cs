@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using ValviRa.Model;
 using ValviRa.Model.Server_Requests;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.Services {
     public interface IWeddingService {

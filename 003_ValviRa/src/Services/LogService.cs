@@ -13,6 +13,7 @@ using Microsoft.WindowsAzure.MobileServices.SQLiteStore;
 using Microsoft.WindowsAzure.MobileServices.Sync;
 using System.Linq;
 using Microsoft.AppCenter.Analytics;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.Services
 {

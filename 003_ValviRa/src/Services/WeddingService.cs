@@ -11,6 +11,7 @@ using ValviRa.Model;
 using ValviRa.Model.Extensions;
 using ValviRa.Model.Server_Requests;
 using Xamarin.Forms;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.Services
 {

@@ -16,6 +16,7 @@ using ValviRa.Services;
 using FormsToolkit;
 using Plugin.Toasts;
 using Rg.Plugins.Popup.Extensions;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {

@@ -8,6 +8,7 @@ using ValviRa.Model;
 using ValviRa.Model.Extensions;
 using FormsToolkit;
 using Xamarin.Forms;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {

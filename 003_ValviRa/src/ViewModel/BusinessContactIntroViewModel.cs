@@ -9,6 +9,7 @@ using ValviRa.Pages;
 using ValviRa.Services;
 using FormsToolkit;
 using Xamarin.Forms;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {

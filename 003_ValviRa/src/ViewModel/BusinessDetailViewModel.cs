@@ -13,6 +13,7 @@ using ValviRa.Model.Extensions;
 using ValviRa.Helpers;
 using ValviRa.Model;
 using Microsoft.AppCenter.Analytics;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {

@@ -10,6 +10,7 @@ using ValviRa.Model;
 using ValviRa.Model.Extensions;
 using ValviRa.Helpers;
 using ValviRa.Services;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {

@@ -14,6 +14,7 @@ using ValviRa.Model.Extensions;
 using ValviRa.Helpers;
 using ValviRa.Pages;
 using ValviRa.Services;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {

@@ -6,14 +6,11 @@ using System.Windows.Input;
 using FormsToolkit;
 using Xamarin.Forms;
 using ValviRa.Controls;
-using ValviRa.Infrastructure;
 using ValviRa.Interfaces;
 using ValviRa.Helpers;
 using ValviRa.Model;
 using ValviRa.Model.Server_Requests;
-using ValviRa.Model.Behaviors;
 using ValviRa.Pages;
-using ValviRa.Pages.Categories;
 using ValviRa.Pages.Payments;
 using ValviRa.Pages.Tasks;
 using ValviRa.Pages.Vendors;
@@ -21,6 +18,7 @@ using ValviRa.Services;
 using ValviRa.ViewModel.Payment;
 using ValviRa.ViewModel.GuestList;
 using ValviRa.Model.Extensions;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {
@@ -626,8 +624,8 @@ namespace ValviRa.ViewModel
         }
 
 
-        private Vendor nextVendor;
-        public Vendor NextVendor
+        private Model.Vendor nextVendor;
+        public Model.Vendor NextVendor
         {
             get => this.nextVendor;
             set

@@ -8,9 +8,10 @@ using FormsToolkit;
 using ValviRa.Extensions;
 using ValviRa.Helpers;
 using ValviRa.Model;
-using ValviRa.ViewModel.Task;
+using ValviRa.ViewModel.Tasks;
 
 using static ValviRa.Helpers.NavigationService;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {

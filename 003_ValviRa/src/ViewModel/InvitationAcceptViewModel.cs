@@ -10,7 +10,6 @@ using ValviRa.Helpers;
 using ValviRa.Extensions;
 using ValviRa.Model.Server_Requests;
 using ValviRa.Services;
-using ValviRa.Resources;
 using ValviRa.Pages;
 using static ValviRa.Helpers.NavigationService;
 

@@ -9,7 +9,6 @@ using FormsToolkit;
 using ValviRa.Helpers;
 using ValviRa.Extensions;
 using ValviRa.Services;
-using ValviRa.Resources;
 using ValviRa.Pages;
 using static ValviRa.Helpers.NavigationService;
 namespace ValviRa.ViewModel

@@ -10,8 +10,8 @@ using Plugin.Toasts;
 using ValviRa.Helpers;
 using ValviRa.Model;
 using ValviRa.Services;
-using ValviRa.Resources;
 using static ValviRa.Helpers.NavigationService;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {

@@ -17,7 +17,7 @@ namespace ValviRa.ViewModel
         bool isNewNote;
         Note note;
         Model.Task task;
-		Vendor vendor;
+		Model.Vendor vendor;
 
 		public Note Note
 		{
@@ -47,7 +47,7 @@ namespace ValviRa.ViewModel
             set { SetProperty(ref task, value); }
         }
 
-        public Vendor Vendor
+        public Model.Vendor Vendor
         {
             get { return vendor; }
             set { SetProperty(ref vendor, value); }

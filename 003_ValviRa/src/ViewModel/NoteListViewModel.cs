@@ -25,7 +25,7 @@ namespace ValviRa.ViewModel
             new MvvmHelpers.ObservableRangeCollection<Note>();
 
         public Model.Task Task { get; set; }
-        public Vendor Vendor { get; set; }
+        public Model.Vendor Vendor { get; set; }
 
         private async Task ShowNoteEditAsync(Note note)
         {

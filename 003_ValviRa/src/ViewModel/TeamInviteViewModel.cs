@@ -11,6 +11,7 @@ using System.Windows.Input;
 using ValviRa.Pages;
 using Xamarin.Forms;
 using ValviRa.Model.Extensions;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {

@@ -10,6 +10,7 @@ using ValviRa.Helpers;
 using ValviRa.Model;
 using ValviRa.Model.Extensions;
 using ValviRa.Model.Server_Requests;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {
@@ -94,12 +95,12 @@ namespace ValviRa.ViewModel
             return true;
         }
 
-        public virtual Wedding Wedding
+        public virtual Model.Wedding Wedding
         {
             get { return wedding; }
             set { SetProperty(ref wedding, value); }
         }
-        protected Wedding wedding;
+        protected Model.Wedding wedding;
 
         ICommand forceRefreshCommand;
         public ICommand ForceRefreshCommand =>
@@ -140,7 +141,7 @@ namespace ValviRa.ViewModel
             return isConnected;
         }
 
-        public async Task LogBusinessLookupEvent(Vendor vendor, string eventName, bool isSponsor = false, string vendorSearchId = null)
+        public async Task LogBusinessLookupEvent(Model.Vendor vendor, string eventName, bool isSponsor = false, string vendorSearchId = null)
         {
             // Only skips logging when no IStoreManager is registered. The vendor argument must not
             // be null.

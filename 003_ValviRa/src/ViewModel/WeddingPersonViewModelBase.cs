@@ -4,6 +4,7 @@ using ValviRa.DataStore.Abstractions;
 using ValviRa.Helpers;
 using ValviRa.Model;
 using Xamarin.Forms;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel
 {

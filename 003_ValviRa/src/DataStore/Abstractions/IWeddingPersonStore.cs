@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ValviRa.Model;
 using ValviRa.Services;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.DataStore.Abstractions
 {

@@ -220,7 +220,7 @@ namespace ValviRa.Model.Extensions
         /// Sets the party name from the primary person followed by the additional persons. It does
         /// not save the party.
         /// </summary>
-        public static async Task UpdatePartyName(this GuestParty guestParty)
+        public static async System.Threading.Tasks.Task UpdatePartyName(this GuestParty guestParty)
         {
             var guestPersonStore = DependencyService.Get<IGuestPersonStore>();
             var primaryGuestPerson = guestParty.PrimaryGuestPerson ?? await guestPersonStore.GetItemAsync(guestParty.PrimaryGuestPersonId);

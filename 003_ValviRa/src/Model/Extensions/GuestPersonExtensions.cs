@@ -41,7 +41,7 @@ namespace ValviRa.Model.Extensions
         /// Renames and saves every party that contains this person, one at a time. Call it after a
         /// person's name changes so party names stay current.
         /// </summary>
-        public static async Task UpdatePartyNamesWithPersonAsync(this GuestPerson guestPerson)
+        public static async System.Threading.Tasks.Task UpdatePartyNamesWithPersonAsync(this GuestPerson guestPerson)
         {
             var guestPartyStore = DependencyService.Get<IGuestPartyStore>();
             var guestParties = await guestPartyStore.GetItemsWithGuestPersonAsync(guestPerson);

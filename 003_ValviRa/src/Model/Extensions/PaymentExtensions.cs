@@ -51,7 +51,7 @@ namespace ValviRa.Model.Extensions
         /// date, and unpaid clears both. The in-memory change stays even when the store update
         /// fails. Only a successful update sends the list-changed message and pushes to the store.
         /// </summary>
-        public static async Task ChangeCompletedStateAsync(this Payment payment, bool notifyViews = true)
+        public static async System.Threading.Tasks.Task ChangeCompletedStateAsync(this Payment payment, bool notifyViews = true)
         {
             if (payment == null)
             {

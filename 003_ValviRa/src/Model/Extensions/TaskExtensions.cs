@@ -10,7 +10,6 @@ using ValviRa.DataStore.Azure;
 using ValviRa.Pages;
 using ValviRa.Pages.GuestList;
 using Xamarin.Forms;
-using static ValviRa.ViewModels.TaskListViewModel;
 
 namespace ValviRa.Model.Extensions
 {

@@ -1,6 +1,5 @@
 using FormsToolkit;
 
-using ValviRa.Resources;
 using ValviRa.ViewModel.GuestList;
 
 using Xamarin.Forms;

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ValviRa.Tracking;
 using ValviRa.ViewModel.GuestList;
 using ValviRa.Model;
 using ValviRa.ViewModel;

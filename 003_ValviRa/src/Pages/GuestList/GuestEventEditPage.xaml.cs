@@ -1,4 +1,3 @@
-using ValviRa.Pages.EventManager;
 using ValviRa.ViewModel.GuestList;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using ValviRa.Services;
 using ValviRa.Controls;
-using ValviRa.Resources;
 using ValviRa.ViewModel.GuestList;
 using ImageCircle.Forms.Plugin.Abstractions;
 using ValviRa.Model;

@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using ValviRa.Common;
 using ValviRa.Model;
-using ValviRa.Model.ApiInterface;
-using ValviRa.Model.DataAbstractions;
 using ValviRa.ViewModel;
 using ValviRa.ViewModel.GuestList;
 

@@ -1,12 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ValviRa.APIs;
 using ValviRa.Controls;
-using ValviRa.Tables;
-using ValviRa.MonkeyCache.SQLite;
-using ValviRa.Parser;
-using ValviRa.Models;
-using ValviRa.TableData;
 using ValviRa.ViewModel.GuestList;
 
 namespace ValviRa.Pages.GuestList

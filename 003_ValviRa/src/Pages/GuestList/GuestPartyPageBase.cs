@@ -10,7 +10,6 @@ using MvvmHelpers;
 using Plugin.Connectivity;
 using ValviRa.ViewModel.GuestList;
 using ValviRa.Model;
-using ValviRa.DataLayer;
 
 namespace ValviRa.Pages.GuestList
 {

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using ValviRa.Model;
-using ValviRa.Constants;
 using ValviRa.ViewModel.Payment;
 
 namespace ValviRa.Pages.Payments

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using ValviRa.ViewModel.Payment;
-using ValviRa.ViewModel.StepByStep;
 using ValviRa.Controls;
 
 namespace ValviRa.Pages.Payments

@@ -2,11 +2,10 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ValviRa.Common;
 using ValviRa.Controls;
 using ValviRa.Converters;
 using ValviRa.Model;
-using ValviRa.ViewModel.Task;
+using ValviRa.ViewModel.Tasks;
 
 namespace ValviRa.Pages.Tasks
 {

@@ -1,14 +1,12 @@
 using System.Threading.Tasks;
 
-using ValviRa.ViewModel.Task;
+using ValviRa.ViewModel.Tasks;
 using ValviRa.Helpers;
 using ValviRa.Model;
-using ValviRa.Pages.MyDressCode;
 using ValviRa.Controls;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ValviRa.ViewModel.Dresscode;
 
 namespace ValviRa.Pages.Tasks
 {

@@ -1,6 +1,6 @@
 using Xamarin.Forms;
 
-using ValviRa.ViewModel.Task;
+using ValviRa.ViewModel.Tasks;
 
 namespace ValviRa.Pages.Tasks
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using FormsToolkit;
-using ValviRa.ViewModel.Task;
+using ValviRa.ViewModel.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

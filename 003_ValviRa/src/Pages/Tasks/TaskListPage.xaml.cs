@@ -8,7 +8,7 @@ using ValviRa.Behaviors;
 using ValviRa.Model;
 using ValviRa.ViewModel;
 using ValviRa.Cells;
-using TaskViewModel = ValviRa.ViewModel.Task;
+using TaskViewModel = ValviRa.ViewModel.Tasks;
 
 namespace ValviRa.Pages.Tasks
 {

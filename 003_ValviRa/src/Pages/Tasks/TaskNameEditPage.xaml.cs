@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 using Xamarin.Forms;
 
-using ValviRa.ViewModel.Task;
+using ValviRa.ViewModel.Tasks;
 
 namespace ValviRa.Pages.Tasks
 {
@@ -26,7 +26,7 @@ namespace ValviRa.Pages.Tasks
 
             // Focus is deferred half a second so the entry exists on screen; focusing at once
             // during appearing can fail to raise the keyboard.
-            await Task.Delay(500);
+            await System.Threading.Tasks.Task.Delay(500);
 
             FirstEntry.Focus();
         }

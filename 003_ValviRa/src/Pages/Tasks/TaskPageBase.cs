@@ -17,11 +17,11 @@ namespace ValviRa.Pages.Tasks
         {
             // Returns null when the view model is not a TaskViewModelBase, including when no view
             // model is set.
-            get => (this.ViewModel as ViewModel.Task.TaskViewModelBase)?.Task;
+            get => (this.ViewModel as ViewModel.Tasks.TaskViewModelBase)?.Task;
             set
             {
                 // With any other view model type the assignment is silently ignored.
-                if (this.ViewModel is ViewModel.Task.TaskViewModelBase viewModel)
+                if (this.ViewModel is ViewModel.Tasks.TaskViewModelBase viewModel)
                     viewModel.Task = value;
             }
         }

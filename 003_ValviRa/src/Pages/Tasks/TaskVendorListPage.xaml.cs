@@ -1,7 +1,7 @@
 using Xamarin.Forms;
 using MvvmHelpers;
 using ValviRa.Pages;
-using ValviRa.ViewModel.Task;
+using ValviRa.ViewModel.Tasks;
 using ValviRa.Model;
 
 namespace ValviRa.Pages.Tasks

@@ -9,6 +9,7 @@ using ValviRa.Model.Extensions;
 using ValviRa.Pages.GuestList;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.GuestList
 {

@@ -7,6 +7,7 @@ using ValviRa.Model;
 using ValviRa.Model.Extensions;
 using ValviRa.Pages.GuestList;
 using Xamarin.Forms;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.GuestList
 {

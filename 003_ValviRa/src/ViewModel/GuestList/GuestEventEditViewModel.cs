@@ -13,6 +13,7 @@ using Xamarin.Forms;
 using FormsToolkit;
 using MvvmHelpers;
 using ValviRa.Model.Extensions;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.GuestList
 {

@@ -14,6 +14,7 @@ using ValviRa.Model.Extensions;
 using ValviRa.Helpers;
 using ValviRa.Pages.GuestList;
 using ValviRa.Controls;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.GuestList
 {

@@ -13,6 +13,7 @@ using ValviRa.Model;
 using ValviRa.Helpers;
 using ValviRa.Pages.GuestList;
 using ValviRa.DataStore.Abstractions;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.GuestList
 {

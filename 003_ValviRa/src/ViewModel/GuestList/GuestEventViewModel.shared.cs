@@ -11,6 +11,7 @@ using ValviRa.Helpers;
 using ValviRa.Model;
 using ValviRa.Controls;
 using ValviRa.Pages.GuestList;
+using Task = System.Threading.Tasks.Task;
 
 
 namespace ValviRa.ViewModel.GuestList

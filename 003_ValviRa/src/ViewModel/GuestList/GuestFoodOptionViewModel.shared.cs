@@ -9,6 +9,7 @@ using ValviRa.DataStore.Abstractions;
 using ValviRa.Model;
 using ValviRa.Helpers;
 using ValviRa.Pages.GuestList;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.GuestList
 {

@@ -10,6 +10,7 @@ using ValviRa.Helpers;
 using ValviRa.Pages.GuestList;
 using ValviRa.Controls;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 
 namespace ValviRa.ViewModel.GuestList

@@ -3,6 +3,7 @@ using MvvmHelpers;
 using ValviRa.Helpers;
 using ValviRa.Model;
 using ValviRa.Model.Extensions;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.GuestList
 {

@@ -9,6 +9,7 @@ using ValviRa.Pages.GuestList;
 using ValviRa.DataStore.Abstractions;
 using ValviRa.Helpers;
 using Xamarin.Forms;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.GuestList
 {

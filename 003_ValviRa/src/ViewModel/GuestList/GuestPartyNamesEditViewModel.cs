@@ -10,6 +10,7 @@ using ValviRa.Helpers;
 using ValviRa.Model;
 using ValviRa.Model.Extensions;
 using ValviRa.Pages.GuestList;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.GuestList
 {

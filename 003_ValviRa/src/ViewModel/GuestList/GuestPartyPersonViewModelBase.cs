@@ -8,6 +8,7 @@ using ValviRa.Model.Extensions;
 using ValviRa.DataStore.Abstractions;
 using ValviRa.Helpers;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.GuestList
 {

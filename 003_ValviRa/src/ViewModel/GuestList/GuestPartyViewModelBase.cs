@@ -10,6 +10,7 @@ using ValviRa.DataStore.Abstractions;
 using ValviRa.Helpers;
 using System.Threading.Tasks;
 using ValviRa.Pages.Vendors;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.GuestList
 {

@@ -12,8 +12,9 @@ using ValviRa.Model;
 using ValviRa.Model.Extensions;
 using ValviRa.Pages.Payments;
 using ValviRa.Pages.Tasks;
-using ValviRa.ViewModel.Task;
+using ValviRa.ViewModel.Tasks;
 using Xamarin.Forms;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.Payment
 {

@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using ValviRa.Helpers;
 using ValviRa.Model;
 using Xamarin.Forms;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.Payment
 {

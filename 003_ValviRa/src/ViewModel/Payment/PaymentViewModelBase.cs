@@ -13,6 +13,7 @@ using ValviRa.Pages.Tasks;
 using Xamarin.Forms;
 using System.Text.RegularExpressions;
 using System.Linq;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.Payment
 {
@@ -30,8 +31,8 @@ namespace ValviRa.ViewModel.Payment
 
 		protected PaymentViewModelBase(INavigation navigation = null) : base(navigation) { }
 
-		Vendor vendor;
-		public Vendor Vendor
+		Model.Vendor vendor;
+		public Model.Vendor Vendor
 		{
 			get => vendor;
 			set { SetProperty(ref vendor, value); }

@@ -5,10 +5,9 @@ using ValviRa.Extensions;
 using ValviRa.Helpers;
 using ValviRa.Model;
 using ValviRa.Model.Extensions;
-using ValviRa.ViewModel.Base;
 using Xamarin.Forms;
 
-namespace ValviRa.ViewModel.Task
+namespace ValviRa.ViewModel.Tasks
 {
     using Task = System.Threading.Tasks.Task;
 

@@ -14,11 +14,9 @@ using ValviRa.Pages;
 using ValviRa.Pages.Tasks;
 using ValviRa.Pages.Vendors;
 using ValviRa.Services;
-using ValviRa.Translations;
-using ValviRa.ViewModel.Base;
 using Xamarin.Forms;
 
-namespace ValviRa.ViewModel.Task
+namespace ValviRa.ViewModel.Tasks
 {
 	using Task = System.Threading.Tasks.Task;
 

@@ -12,7 +12,7 @@ using ValviRa.Model;
 using ValviRa.Model.Extensions;
 using ValviRa.Pages.Tasks;
 
-namespace ValviRa.ViewModel.Task
+namespace ValviRa.ViewModel.Tasks
 {
     using Task = System.Threading.Tasks.Task;
 

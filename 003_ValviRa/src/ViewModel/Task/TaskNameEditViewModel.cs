@@ -7,7 +7,7 @@ using ValviRa.Helpers;
 using ValviRa.Model;
 using ValviRa.Model.Extensions;
 
-namespace ValviRa.ViewModel.Task
+namespace ValviRa.ViewModel.Tasks
 {
     using Task = System.Threading.Tasks.Task;
 

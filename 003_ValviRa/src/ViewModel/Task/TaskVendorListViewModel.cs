@@ -14,7 +14,7 @@ using ValviRa.Helpers;
 using ValviRa.Model;
 using ValviRa.Model.Extensions;
 
-namespace ValviRa.ViewModel.Task
+namespace ValviRa.ViewModel.Tasks
 {
     using Task = System.Threading.Tasks.Task;
 
@@ -24,10 +24,10 @@ namespace ValviRa.ViewModel.Task
     /// </summary>
     public class TaskVendorListViewModel : TaskViewModelBase
     {
-        private readonly Vendor noneSelectedVendor;
+        private readonly Model.Vendor noneSelectedVendor;
         
-        private Vendor selectedVendor;
-        public Vendor SelectedVendor
+        private Model.Vendor selectedVendor;
+        public Model.Vendor SelectedVendor
         {
             get
             {
@@ -61,8 +61,8 @@ namespace ValviRa.ViewModel.Task
             }
         }
         
-        public ObservableRangeCollection<Vendor> Vendors { get; } = new ObservableRangeCollection<Vendor>();
-        public ObservableRangeCollection<Vendor> VendorsSorted { get; } = new ObservableRangeCollection<Vendor>();
+        public ObservableRangeCollection<Model.Vendor> Vendors { get; } = new ObservableRangeCollection<Vendor>();
+        public ObservableRangeCollection<Model.Vendor> VendorsSorted { get; } = new ObservableRangeCollection<Vendor>();
 
         public TaskVendorListViewModel(INavigation navigation) : base(navigation)
         {
@@ -72,7 +72,7 @@ namespace ValviRa.ViewModel.Task
             };
         }
 
-        void SelectVendor(Vendor vendor)
+        void SelectVendor(Model.Vendor vendor)
         {
             // The vendor's type and category names are copied so the task list can group the task
             // without looking them up again.

@@ -10,7 +10,7 @@ using ValviRa.Model.Extensions;
 using ValviRa.Services;
 using Xamarin.Forms;
 
-namespace ValviRa.ViewModel.Task
+namespace ValviRa.ViewModel.Tasks
 {
     /// <summary>
     /// Shared base class for view models related to tasks. This handles display of a task and its vendor; 
@@ -21,7 +21,7 @@ namespace ValviRa.ViewModel.Task
         protected ValviRa.Model.Task task;
         protected ValviRa.DataStore.Abstractions.ITaskStore TaskStore => StoreManager.TaskStore;
 
-        private Vendor vendor;
+        private Model.Vendor vendor;
         private ICommand saveTaskCommand;
         private ICommand showTaskVendorListCommand;
         private ICommand initializeRelationshipsCommand;
@@ -56,7 +56,7 @@ namespace ValviRa.ViewModel.Task
             }
         }
 
-        public Vendor Vendor
+        public Model.Vendor Vendor
         {
             get { return vendor; }
             set { SetProperty(ref vendor, value); }

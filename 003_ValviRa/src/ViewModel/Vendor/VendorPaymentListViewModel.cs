@@ -11,6 +11,7 @@ using ValviRa.Model;
 using ValviRa.Model.Extensions;
 using ValviRa.Pages.Payments;
 using Xamarin.Forms;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.Vendor
 {
@@ -27,13 +28,13 @@ namespace ValviRa.ViewModel.Vendor
         private decimal? totalBalance;
         private decimal? totalAmount;
 
-        public ObservableRangeCollection<Grouping<string, Payment>> PaymentsGrouped { get; } = new ObservableRangeCollection<Grouping<string, Payment>>();
+        public ObservableRangeCollection<Grouping<string, Model.Payment>> PaymentsGrouped { get; } = new ObservableRangeCollection<Grouping<string, Payment>>();
 
         public VendorPaymentListViewModel(INavigation navigation) : base(navigation)
         {
         }
 
-        async Task ShowPaymentDetailAsync(Payment payment)
+        async Task ShowPaymentDetailAsync(Model.Payment payment)
         {
 
             if (payment != null)

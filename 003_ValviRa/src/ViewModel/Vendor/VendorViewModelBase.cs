@@ -55,7 +55,7 @@ namespace ValviRa.ViewModel.Vendor
         // to be initialized within the correct method
         protected List<Model.Task> Tasks { get; private set; }
         protected List<Note> Notes { get; private set; }
-        protected List<Payment> Payments { get; private set; }
+        protected List<Model.Payment> Payments { get; private set; }
 
         protected virtual async Task InitializeRelationshipsAsync()
         {

@@ -9,6 +9,7 @@ using ValviRa.Services;
 using Xamarin.Forms;
 using MvvmHelpers;
 using ValviRa.Helpers;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.Wedding
 {

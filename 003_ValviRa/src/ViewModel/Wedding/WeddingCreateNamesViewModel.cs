@@ -7,8 +7,8 @@ using ValviRa.Model;
 using ValviRa.Model.Server_Requests;
 using ValviRa.Pages;
 using ValviRa.Services;
-using ValviRa.Utils;
 using Xamarin.Forms;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.Wedding
 {

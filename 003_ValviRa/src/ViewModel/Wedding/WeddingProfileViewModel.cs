@@ -3,6 +3,7 @@ using ValviRa.Helpers;
 using ValviRa.Model;
 using FormsToolkit;
 using ValviRa.Model.Extensions;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.Wedding
 {

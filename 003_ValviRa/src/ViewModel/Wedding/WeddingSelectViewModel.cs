@@ -10,6 +10,7 @@ using ValviRa.Model.Server_Requests;
 using ValviRa.Services;
 using Xamarin.Forms;
 using FormsToolkit;
+using Task = System.Threading.Tasks.Task;
 
 namespace ValviRa.ViewModel.Wedding
 {

@@ -11,6 +11,7 @@ using ValviRa.Model;
 using System.Threading.Tasks;
 using ValviRa.Services;
 using ValviRa.Pages;
+using Task = System.Threading.Tasks.Task;
 
 
 
@@ -105,7 +106,7 @@ namespace ValviRa.ViewModel.Wedding
             }
         }
 
-		public override Wedding Wedding
+		public override Model.Wedding Wedding
         {
 			get
 			{
