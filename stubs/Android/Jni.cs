@@ -486,10 +486,15 @@ namespace Android.Runtime
         {
         }
 
+        public static bool CallBooleanMethod(IntPtr handle, IntPtr methodId) => false;
+
         public static unsafe bool CallBooleanMethod(IntPtr handle, IntPtr methodId, JValue* parameters) => false;
 
         public static IntPtr NewArray(Java.Lang.Object[] array) =>
             array == null ? IntPtr.Zero : JavaVM.NewObject("[Ljava/lang/Object;", new List<object>(array));
+
+        public static IntPtr NewArray(byte[] array) =>
+            array == null ? IntPtr.Zero : JavaVM.NewObject("[B", new List<byte>(array));
 
         public static void CopyArray(IntPtr src, Java.Lang.Object[] dest)
         {
@@ -523,6 +528,16 @@ namespace Android.Runtime
 
         public static IntPtr ToLocalJniHandle(IList<T> items) =>
             items == null ? IntPtr.Zero : JavaVM.NewObject("java/util/ArrayList", items.Cast<object>().ToList());
+    }
+
+    /// <summary>java.util.Set as seen from .NET.</summary>
+    public static class JavaSet<T>
+    {
+        public static ICollection<T> FromJniHandle(IntPtr handle, JniHandleOwnership transfer) =>
+            JavaVM.Value(handle) is List<object> items ? new HashSet<T>(items.Cast<T>()) : null;
+
+        public static IntPtr ToLocalJniHandle(ICollection<T> items) =>
+            items == null ? IntPtr.Zero : JavaVM.NewObject("java/util/HashSet", items.Cast<object>().ToList());
     }
 
     /// <summary>java.util.Map as seen from .NET.</summary>

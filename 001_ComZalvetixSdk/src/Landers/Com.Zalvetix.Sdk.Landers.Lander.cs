@@ -7,7 +7,7 @@ using Java.Interop;
 namespace Com.Zalvetix.Sdk.Landers {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.zalvetix.sdk.landers']/class[@name='Lander']"
 	[global::Android.Runtime.Register ("com/zalvetix/sdk/landers/Lander", DoNotGenerateAcw=true)]
-	public partial class Lander : global::Com.Zalvetix.Sdk.Landers.DelegatedJSONObject {
+	public partial class Lander : global::Com.Zalvetix.Sdk.DelegatedJSONObject {
 
 		internal static IntPtr class_ref {
 			[global::System.Runtime.CompilerServices.MethodImpl (global::System.Runtime.CompilerServices.MethodImplOptions.AggressiveInlining)]

@@ -10,7 +10,7 @@ namespace Com.Zalvetix.Sdk.Wordofmouth {
 	/// second Java wrapper class from being generated for it.
 	/// </summary>
 	[global::Android.Runtime.Register ("com/zalvetix/sdk/wordofmouth/Reward", DoNotGenerateAcw=true)]
-	public class Reward : global::Com.Zalvetix.Sdk.Wordofmouth.DelegatedJSONObject {
+	public class Reward : global::Com.Zalvetix.Sdk.DelegatedJSONObject {
 
 		/// <summary>
 		/// Caches the JNI class and method lookups. Every __id below is "javaName.signature" and

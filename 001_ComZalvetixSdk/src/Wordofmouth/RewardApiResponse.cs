@@ -8,7 +8,7 @@ using Java.Interop;
 namespace Com.Zalvetix.Sdk.Wordofmouth {
 
 	[global::Android.Runtime.Register ("com/zalvetix/sdk/wordofmouth/RewardApiResponse", DoNotGenerateAcw=true)]
-	public class RewardApiResponse : global::Java.Lang.Object, global::Com.Zalvetix.Sdk.Wordofmouth.IApiResponse {
+	public class RewardApiResponse : global::Java.Lang.Object, global::Com.Zalvetix.Sdk.IApiResponse {
 
 		static readonly JniPeerMembers _members = new XAPeerMembers ("com/zalvetix/sdk/wordofmouth/RewardApiResponse", typeof (RewardApiResponse));
 			

@@ -1,0 +1,37 @@
+using System;
+using Android.Runtime;
+using Java.Interop;
+
+namespace Com.Zalvetix.Sdk.Http {
+
+	// Metadata.xml XPath class reference: path="/api/package[@name='com.zalvetix.sdk.http']/class[@name='HttpMethod']"
+	[global::Android.Runtime.Register ("com/zalvetix/sdk/http/HttpMethod", DoNotGenerateAcw=true)]
+	public partial class HttpMethod : global::Java.Lang.Object {
+
+		static readonly JniPeerMembers _members = new XAPeerMembers ("com/zalvetix/sdk/http/HttpMethod", typeof (HttpMethod));
+
+		internal static IntPtr class_ref {
+			get { return _members.JniPeerType.PeerReference.Handle; }
+		}
+
+		[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
+		[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+		public override global::Java.Interop.JniPeerMembers JniPeerMembers {
+			get { return _members; }
+		}
+
+		[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
+		[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+		protected override IntPtr ThresholdClass {
+			get { return _members.JniPeerType.PeerReference.Handle; }
+		}
+
+		[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
+		[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
+		protected override global::System.Type ThresholdType {
+			get { return _members.ManagedPeerType; }
+		}
+
+		protected HttpMethod (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
+	}
+}
