@@ -1,7 +1,6 @@
 using System;
 using MvvmHelpers;
 using Newtonsoft.Json;
-using Toasts.Forms.Plugin.Abstractions;
 using ValviRa;
 
 using Xamarin.Essentials;

@@ -4,7 +4,6 @@ using MvvmHelpers;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using Plugin.Connectivity.Abstractions;
-using Toasts.Forms.Plugin.Abstractions;
 using ValviRa.Services;
 using ValviRa.Interfaces;
 using System.Globalization;

@@ -1,6 +1,5 @@
 using Microsoft.WindowsAzure.MobileServices;
 using Microsoft.WindowsAzure.MobileServices.Sync;
-using Plugin.StoreReview.Abstractions;
 using System.Net.Http.Headers;
 using ValviRa.DataStore.Abstractions;
 using ValviRa.DataStore.Azure;

@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using MvvmHelpers;
 using ValviRa.Model;
 using Rg.Plugins.Popup.Extensions;
-using ProgressRing.Forms.Plugin;
 using Plugin.Connectivity;
 
 namespace ValviRa.Pages.GuestList {

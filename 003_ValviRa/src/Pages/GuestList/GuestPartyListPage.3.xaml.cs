@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 using FormsToolkit;
 using ValviRa.Cells;
 using ValviRa.ViewModel.GuestList;
-using GreenSeed.GoogleAnalytics.Tracker;
 using SegmentedTabs = SegmentedControl.FormsPlugin.Abstractions.SegmentedControl;
 
 namespace ValviRa.Pages.GuestList

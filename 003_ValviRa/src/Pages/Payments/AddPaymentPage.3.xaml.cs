@@ -1,5 +1,4 @@
 using FormsToolkit;
-using Toasts.Forms.Plugin.Abstractions;
 using ValviRa.Model;
 using ValviRa.ViewModel.Payment;
 using Xamarin.Essentials;
