@@ -101,6 +101,11 @@ namespace Xamarin.Forms.Platform.Android
         {
         }
 
+        [Obsolete("Use VisualElementRenderer(Context).")]
+        protected VisualElementRenderer() : this(Xamarin.Forms.Forms.Context)
+        {
+        }
+
         public TElement Element { get; private set; }
 
         public global::Android.Views.ViewGroup ViewGroup => this;
@@ -142,6 +147,11 @@ namespace Xamarin.Forms.Platform.Android
         where TView : View where TNativeView : global::Android.Views.View
     {
         protected ViewRenderer(Context context) : base(context)
+        {
+        }
+
+        [Obsolete("Use ViewRenderer(Context).")]
+        protected ViewRenderer() : base(Xamarin.Forms.Forms.Context)
         {
         }
 
