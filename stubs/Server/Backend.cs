@@ -72,7 +72,6 @@ namespace ValviRa.Server
 
         public async Task StopAsync()
         {
-            backend.Stopping.Cancel();
             await app.StopAsync();
         }
 
@@ -163,7 +162,6 @@ namespace ValviRa.Server
         public Store Store { get; }
         public Outbox Outbox { get; }
         public Realtime Realtime { get; } = new Realtime();
-        public CancellationTokenSource Stopping { get; } = new CancellationTokenSource();
 
         public void Operator(Action<Store> action)
         {
@@ -186,7 +184,7 @@ namespace ValviRa.Server
             app.MapGet("/blobs/{**name}", GetBlobAsync);
             app.MapGet("/account/verify", ctx => PageAsync(ctx, VerifyEmailPage));
             app.MapMethods("/account/reset", new[] { "GET", "POST" }, ctx => PageAsync(ctx, ResetPasswordPage));
-            app.MapGet("/pusher/app/{key}", ctx => Realtime.StreamAsync(ctx, Stopping.Token));
+            app.MapGet("/pusher/app/{key}", ctx => Realtime.StreamAsync(ctx, app.Lifetime.ApplicationStopping));
             app.MapPost("/pusher/app/{key}/subscribe", ctx => SubscribeAsync(ctx, true));
             app.MapPost("/pusher/app/{key}/unsubscribe", ctx => SubscribeAsync(ctx, false));
         }
