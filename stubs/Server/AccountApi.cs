@@ -13,7 +13,7 @@ using Newtonsoft.Json.Linq;
 
 namespace ValviRa.Server
 {
-    public partial class Backend
+    internal partial class Backend
     {
         /// <summary>APIs the app calls before it has a session.</summary>
         static readonly string[] Anonymous =

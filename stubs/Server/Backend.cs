@@ -107,7 +107,7 @@ namespace ValviRa.Server
     }
 
     /// <summary>A reply: status code and JSON body.</summary>
-    public class Reply
+    internal class Reply
     {
         public int Status;
         public JToken Body;
@@ -118,7 +118,7 @@ namespace ValviRa.Server
     }
 
     /// <summary>One request being handled: its caller, body, wedding header and the changes it makes.</summary>
-    public class Call
+    internal class Call
     {
         public HttpContext Http;
         public JObject Body;
@@ -145,7 +145,7 @@ namespace ValviRa.Server
         public void Changed(string table, JObject row) => Changes.Add((table, row));
     }
 
-    public partial class Backend
+    internal partial class Backend
     {
         public Backend(string dataFolder)
         {

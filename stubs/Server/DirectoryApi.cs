@@ -7,7 +7,7 @@ using Newtonsoft.Json.Linq;
 
 namespace ValviRa.Server
 {
-    public partial class Backend
+    internal partial class Backend
     {
         /// <summary>How far from the searched place a business may be, in kilometres.</summary>
         const double SearchRadiusKm = 80;

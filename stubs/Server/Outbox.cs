@@ -19,7 +19,7 @@ namespace ValviRa.Server
         public Dictionary<string, string> Attachments { get; set; } = new Dictionary<string, string>();
     }
 
-    public class Outbox
+    internal class Outbox
     {
         readonly object gate = new object();
         int sequence;

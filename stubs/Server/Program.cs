@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 
 namespace ValviRa.Server
 {
-    public static class Program
+    internal static class Program
     {
         public static async Task<int> Main(string[] args)
         {

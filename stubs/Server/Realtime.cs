@@ -14,7 +14,7 @@ using Newtonsoft.Json.Linq;
 
 namespace ValviRa.Server
 {
-    public class Realtime
+    internal class Realtime
     {
         class Connection
         {

@@ -8,7 +8,7 @@ using Newtonsoft.Json.Linq;
 
 namespace ValviRa.Server
 {
-    public class SeedData
+    internal class SeedData
     {
         public List<JObject> Roles { get; private set; }
         public List<JObject> VendorTypes { get; private set; }

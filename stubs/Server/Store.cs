@@ -10,7 +10,7 @@ using Newtonsoft.Json.Linq;
 
 namespace ValviRa.Server
 {
-    public class Account
+    internal class Account
     {
         public string Id { get; set; }
         public string Email { get; set; }
@@ -50,7 +50,7 @@ namespace ValviRa.Server
             Convert.ToBase64String(Rfc2898DeriveBytes.Pbkdf2(password, salt, 100000, HashAlgorithmName.SHA256, 32));
     }
 
-    public class StoreState
+    internal class StoreState
     {
         public List<Account> Accounts { get; set; } = new List<Account>();
         /// <summary>Auth token to account id.</summary>
@@ -67,7 +67,7 @@ namespace ValviRa.Server
         public long LastStampTicks { get; set; }
     }
 
-    public class Store
+    internal class Store
     {
         public const string InvitationTable = "Invitation";
 

@@ -9,7 +9,7 @@ using Newtonsoft.Json.Linq;
 
 namespace ValviRa.Server
 {
-    public partial class Backend
+    internal partial class Backend
     {
         static readonly string[] SystemFields = { "id", "createdAt", "updatedAt", "version", "deleted" };
 
@@ -356,7 +356,7 @@ namespace ValviRa.Server
     /// literals (strings, numbers, true/false/null, datetime'…', datetimeoffset'…') and the string functions
     /// startswith, endswith, substringof, tolower, toupper.
     /// </summary>
-    public class ODataFilter
+    internal class ODataFilter
     {
         readonly List<string> tokens = new List<string>();
         int position;

@@ -9,7 +9,7 @@ using Newtonsoft.Json.Linq;
 
 namespace ValviRa.Server
 {
-    public partial class Backend
+    internal partial class Backend
     {
         const string AcceptInvitationLink = "https://www.valvira.example/app/shared/acceptInvitation?code=";
 
