@@ -1,15 +1,24 @@
-// Stand-in for Xamarin.Forms.Platform.Android (the Android build of Xamarin.Forms): Forms.Init/SetFlags,
-// FormsAppCompatActivity (LoadApplication holds the app), ExportRendererAttribute, and the renderer bases that
-// the Android head's renderers derive from. A renderer is given its element with SetElement; it then raises
-// OnElementChanged, creates its native control and follows the element's property changes.
+// Stand-in for Xamarin.Forms.Platform.Android (the Android build of Xamarin.Forms): Forms.Init/SetFlags (the
+// platform services Forms runs on: the main looper, timers, sizes), FormsAppCompatActivity (LoadApplication shows
+// the app and drives its life from the activity's), FormsDisplay (the pages showing, their alerts and action
+// sheets), ExportRendererAttribute, and the renderer bases that the Android head's renderers derive from. A
+// renderer is given its element with SetElement; it then raises OnElementChanged, creates its native control and
+// follows the element's property changes.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using Android.Content;
 using Android.OS;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
 
 namespace Xamarin.Forms
@@ -38,8 +47,144 @@ namespace Xamarin.Forms
         {
             Context = activity;
             ResourceManager.Init(Assembly.GetCallingAssembly());
+            Device.PlatformServices = new AndroidPlatformServices();
+            Device.Info = new AndroidDeviceInfo();
+            Device.SetIdiom(TargetIdiom.Phone);
+            Device.SetFlags(flags);
+            DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
+            Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
             IsInitialized = true;
         }
+    }
+
+    /// <summary>
+    /// What Forms asks of the device. The thread that initialised Forms is the main thread; work for it goes
+    /// through the main looper, and timers and animation ticks are posted there too.
+    /// </summary>
+    sealed class AndroidPlatformServices : IPlatformServices
+    {
+        static readonly HttpClient http = new HttpClient();
+
+        readonly Thread mainThread = Thread.CurrentThread;
+        readonly Handler handler = new Handler(Looper.MainLooper);
+
+        public bool IsInvokeRequired => Thread.CurrentThread != mainThread;
+
+        public string RuntimePlatform => Device.Android;
+
+        public OSAppTheme RequestedTheme => OSAppTheme.Light;
+
+        public void BeginInvokeOnMainThread(Action action) => handler.Post(action);
+
+        public Ticker CreateTicker() => new LooperTicker(handler);
+
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+
+        public string GetHash(string input) => GetMD5Hash(input);
+
+        public string GetMD5Hash(string input)
+        {
+            using (var md5 = MD5.Create())
+            {
+                return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(input)).Select(b => b.ToString("x2")));
+            }
+        }
+
+        /// <summary>Android's text sizes in dp.</summary>
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+        {
+            switch (size)
+            {
+                case NamedSize.Micro: return 10;
+                case NamedSize.Small: return 14;
+                case NamedSize.Medium: return 17;
+                case NamedSize.Large: return 22;
+                case NamedSize.Body: return 16;
+                case NamedSize.Title: return 24;
+                case NamedSize.Subtitle: return 16;
+                case NamedSize.Caption: return 12;
+                default: return 14;
+            }
+        }
+
+        public Color GetNamedColor(string name) => Color.Default;
+
+        public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken)
+        {
+            var response = await http.GetAsync(uri, cancellationToken).ConfigureAwait(false);
+            response.EnsureSuccessStatusCode();
+            return await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
+        }
+
+        /// <summary>Forms caches downloaded images here for its image renderers; this device draws none.</summary>
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No image cache on this device.");
+
+        public void OpenUriAction(Uri uri) =>
+            Forms.Context.StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(uri.ToString())));
+
+        public void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            async void Tick()
+            {
+                await Task.Delay(interval).ConfigureAwait(false);
+                handler.Post(() =>
+                {
+                    if (callback())
+                        Tick();
+                });
+            }
+            Tick();
+        }
+
+        /// <summary>An app's Application.Quit: nothing in this app calls it.</summary>
+        public void QuitApplication() => throw new NotSupportedException("Application.Quit is not supported on this device.");
+
+        /// <summary>Nothing is drawn, so every native view measures the same small size.</summary>
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
+            new SizeRequest(new Size(40, 20));
+    }
+
+    /// <summary>Animation frames: a tick every 16 ms on the main looper while Forms has animations running.</summary>
+    sealed class LooperTicker : Ticker
+    {
+        readonly Handler handler;
+        Timer timer;
+
+        public LooperTicker(Handler handler)
+        {
+            this.handler = handler;
+        }
+
+        protected override void EnableTimer()
+        {
+            timer = new Timer(_ => handler.Post(() =>
+            {
+                if (timer != null)
+                    SendSignals();
+            }), null, 16, 16);
+        }
+
+        protected override void DisableTimer()
+        {
+            timer?.Dispose();
+            timer = null;
+        }
+    }
+
+    /// <summary>The screen of the device (see Android.Util.DisplayMetrics): 1080x1920 pixels at density 3.</summary>
+    sealed class AndroidDeviceInfo : DeviceInfo
+    {
+        public override Size PixelScreenSize => new Size(1080, 1920);
+
+        public override Size ScaledScreenSize => new Size(360, 640);
+
+        public override double ScalingFactor => 3;
+    }
+
+    /// <summary>The device's own styles; the app names none of them, so there are none.</summary>
+    sealed class SystemResourcesProvider : ISystemResourcesProvider
+    {
+        public IResourceDictionary GetSystemResources() => new ResourceDictionary();
     }
 
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
@@ -53,16 +198,179 @@ namespace Xamarin.Forms
 
 namespace Xamarin.Forms.Platform.Android
 {
+    /// <summary>
+    /// Shows a Forms application and drives its life from the activity's: it starts when the activity first
+    /// starts, sleeps when the activity pauses and resumes when it resumes after that; a VIEW intent (the one the
+    /// activity was created with, or a new one) is an app link.
+    /// </summary>
     public class FormsAppCompatActivity : global::AndroidX.AppCompat.App.AppCompatActivity
     {
+        Xamarin.Forms.Application application;
+        bool started;
+        bool paused;
+
         public static int TabLayoutResource { get; set; }
 
         public static int ToolbarResource { get; set; }
 
-        /// <summary>Holds the Forms application and makes it the current one.</summary>
         protected void LoadApplication(Xamarin.Forms.Application application)
         {
-            Xamarin.Forms.Application.Current = application ?? throw new ArgumentNullException(nameof(application));
+            this.application = application ?? throw new ArgumentNullException(nameof(application));
+            FormsDisplay.Show(application);
+            OpenAppLink(Intent);
+        }
+
+        protected override void OnStart()
+        {
+            base.OnStart();
+            if (application != null && !started)
+            {
+                started = true;
+                application.SendStart();
+            }
+        }
+
+        protected override void OnPause()
+        {
+            base.OnPause();
+            if (application != null)
+            {
+                paused = true;
+                application.SendSleep();
+            }
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            if (application != null && paused)
+            {
+                paused = false;
+                application.SendResume();
+            }
+        }
+
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            OpenAppLink(intent);
+        }
+
+        void OpenAppLink(Intent intent)
+        {
+            if (intent?.Action == Intent.ActionView && intent.Data != null)
+                application?.SendOnAppLinkRequestReceived(new Uri(intent.DataString));
+        }
+    }
+
+    /// <summary>
+    /// What the device shows of the Forms app. The pages showing are the top modal page (else the main page) and,
+    /// inside it, the current page of each navigation or tabbed page. As pages come and go they are told they
+    /// disappear or appear; the app's pages are platform-enabled and each element gets the renderer the app
+    /// registered for its type (ExportRenderer). Alerts and action sheets stay open until answered.
+    /// </summary>
+    public static class FormsDisplay
+    {
+        static readonly ConditionalWeakTable<VisualElement, object> rendered = new ConditionalWeakTable<VisualElement, object>();
+        static readonly List<object> dialogs = new List<object>();
+        static List<Page> showing = new List<Page>();
+
+        public static Xamarin.Forms.Application Application { get; private set; }
+
+        /// <summary>The pages showing, outermost first.</summary>
+        public static IReadOnlyList<Page> Pages => showing.ToList();
+
+        /// <summary>The open alerts (AlertArguments) and action sheets (ActionSheetArguments), oldest first.</summary>
+        public static IReadOnlyList<object> Dialogs => dialogs.ToList();
+
+        internal static void Show(Xamarin.Forms.Application application)
+        {
+            Application = application;
+            Xamarin.Forms.Application.Current = application;
+            MessagingCenter.Subscribe<Page, AlertArguments>(application, Page.AlertSignalName, (page, alert) => dialogs.Add(alert));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(application, Page.ActionSheetSignalName, (page, sheet) => dialogs.Add(sheet));
+            application.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Xamarin.Forms.Application.MainPage))
+                    Refresh();
+            };
+            application.ModalPushed += (sender, e) => Refresh();
+            application.ModalPopped += (sender, e) => Refresh();
+            Refresh();
+        }
+
+        /// <summary>
+        /// Answers the newest open alert or action sheet with the button of that text (case aside); a null button
+        /// is the back key, which cancels it. False when nothing is open or it has no such button.
+        /// </summary>
+        public static bool Answer(string button)
+        {
+            bool Is(string text) => text != null && string.Equals(text.Trim(), button?.Trim(), StringComparison.OrdinalIgnoreCase);
+            switch (dialogs.LastOrDefault())
+            {
+                case AlertArguments alert when button == null || Is(alert.Accept) || Is(alert.Cancel):
+                    dialogs.Remove(alert);
+                    alert.SetResult(button != null && Is(alert.Accept));
+                    return true;
+                case ActionSheetArguments sheet:
+                    var chosen = button == null ? sheet.Cancel : new[] { sheet.Cancel, sheet.Destruction }.Concat(sheet.Buttons).FirstOrDefault(Is);
+                    if (button != null && chosen == null)
+                        return false;
+                    dialogs.Remove(sheet);
+                    sheet.SetResult(chosen);
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>Gives root and every element under it the renderer the app registered for its type, once.</summary>
+        public static void Render(Element root)
+        {
+            foreach (var element in new[] { root }.Concat(root.Descendants()).OfType<VisualElement>())
+            {
+                if (rendered.TryGetValue(element, out _))
+                    continue;
+                var type = Registrar.Registered.GetHandlerTypeForObject(element);
+                var renderer = type == null ? null : (IVisualElementRenderer)(type.GetConstructor(new[] { typeof(Context) }) != null
+                    ? Activator.CreateInstance(type, Forms.Context) : Activator.CreateInstance(type));
+                rendered.Add(element, renderer ?? new object());
+                renderer?.SetElement(element);
+            }
+        }
+
+        static void Refresh()
+        {
+            var now = new List<Page>();
+            for (var page = Application.NavigationProxy.ModalStack.LastOrDefault() ?? Application.MainPage; page != null; page = (page as IPageContainer<Page>)?.CurrentPage)
+                now.Add(page);
+            var gone = showing.Except(now).Reverse().ToList();
+            var appearing = now.Except(showing).ToList();
+            showing = now;
+            foreach (var page in gone)
+            {
+                page.PropertyChanged -= OnPageChanged;
+                page.SendDisappearing();
+            }
+            foreach (var page in new[] { Application.MainPage }.Concat(Application.NavigationProxy.ModalStack).Where(p => p != null))
+            {
+                foreach (var each in new[] { page }.Concat(page.Descendants().OfType<Page>()))
+                    each.IsPlatformEnabled = true;
+            }
+            foreach (var page in appearing)
+            {
+                page.PropertyChanged += OnPageChanged;
+                Render(page);
+            }
+            // A page may navigate as it appears; one that has gone again meanwhile does not appear.
+            foreach (var page in appearing.Where(showing.Contains))
+                page.SendAppearing();
+        }
+
+        static void OnPageChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(NavigationPage.CurrentPage))
+                Refresh();
         }
     }
 
