@@ -272,6 +272,7 @@ namespace Xamarin.Forms.Platform.Android
     public static class FormsDisplay
     {
         static readonly ConditionalWeakTable<VisualElement, object> rendered = new ConditionalWeakTable<VisualElement, object>();
+        static readonly object none = new object();
         static readonly List<object> dialogs = new List<object>();
         static List<Page> showing = new List<Page>();
 
@@ -324,20 +325,29 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
-        /// <summary>Gives root and every element under it the renderer the app registered for its type, once.</summary>
+        /// <summary>
+        /// Draws root and every element under it: each gets the renderer the app registered for its type (once),
+        /// and the renderers are laid out.
+        /// </summary>
         public static void Render(Element root)
         {
             foreach (var element in new[] { root }.Concat(root.Descendants()).OfType<VisualElement>())
             {
-                if (rendered.TryGetValue(element, out _))
-                    continue;
-                var type = Registrar.Registered.GetHandlerTypeForObject(element);
-                var renderer = type == null ? null : (IVisualElementRenderer)(type.GetConstructor(new[] { typeof(Context) }) != null
-                    ? Activator.CreateInstance(type, Forms.Context) : Activator.CreateInstance(type));
-                rendered.Add(element, renderer ?? new object());
-                renderer?.SetElement(element);
+                if (!rendered.TryGetValue(element, out _))
+                {
+                    var type = Registrar.Registered.GetHandlerTypeForObject(element);
+                    var renderer = type == null ? null : (IVisualElementRenderer)(type.GetConstructor(new[] { typeof(Context) }) != null
+                        ? Activator.CreateInstance(type, Forms.Context) : Activator.CreateInstance(type));
+                    rendered.Add(element, renderer ?? none);
+                    renderer?.SetElement(element);
+                }
+                (GetRenderer(element)?.View as FormsViewGroup)?.AttachAndLayout();
             }
         }
+
+        /// <summary>The renderer the element was given, or null.</summary>
+        public static IVisualElementRenderer GetRenderer(VisualElement element) =>
+            rendered.TryGetValue(element, out var renderer) ? renderer as IVisualElementRenderer : null;
 
         static void Refresh()
         {
@@ -365,6 +375,8 @@ namespace Xamarin.Forms.Platform.Android
             // A page may navigate as it appears; one that has gone again meanwhile does not appear.
             foreach (var page in appearing.Where(showing.Contains))
                 page.SendAppearing();
+            if (showing.Count > 0)
+                Render(showing[0]);
         }
 
         static void OnPageChanged(object sender, PropertyChangedEventArgs e)
@@ -398,8 +410,22 @@ namespace Xamarin.Forms.Platform.Android
 
     public class FormsViewGroup : global::Android.Views.ViewGroup
     {
+        bool attached;
+
         public FormsViewGroup(Context context) : base(context)
         {
+        }
+
+        /// <summary>A renderer's view joins the window: it is attached once, then laid out over the whole screen.</summary>
+        internal void AttachAndLayout()
+        {
+            if (!attached)
+            {
+                attached = true;
+                OnAttachedToWindow();
+            }
+            var metrics = Context.Resources.DisplayMetrics;
+            Layout(0, 0, metrics.WidthPixels, metrics.HeightPixels);
         }
     }
 
@@ -599,10 +625,16 @@ namespace Xamarin.Forms.Platform.Android
     {
         public static Type DrawableClass { get; private set; }
 
+        static Type idClass;
+
         internal static void Init(Assembly masterAssembly)
         {
             DrawableClass = masterAssembly.GetTypes().FirstOrDefault(t => t.Name == "Drawable" && t.DeclaringType?.Name == "Resource");
+            idClass = masterAssembly.GetTypes().FirstOrDefault(t => t.Name == "Id" && t.DeclaringType?.Name == "Resource");
         }
+
+        /// <summary>The app's view id of that name (Resource.Id), as its layouts declare it.</summary>
+        internal static int GetIdByName(string name) => (int?)idClass?.GetField(name)?.GetValue(null) ?? 0;
 
         public static int GetDrawableByName(string name)
         {
@@ -620,10 +652,39 @@ namespace Xamarin.Forms.Platform.Android
 
 namespace Xamarin.Forms.Platform.Android.AppCompat
 {
+    /// <summary>
+    /// The navigation bar: a Toolbar (the layout FormsAppCompatActivity.ToolbarResource, whose Toolbar has the id
+    /// action_bar). It shows the up arrow when the current page can go back, which pops the page.
+    /// </summary>
     public class NavigationPageRenderer : VisualElementRenderer<NavigationPage>
     {
+        readonly global::AndroidX.AppCompat.Widget.Toolbar toolbar;
+
         public NavigationPageRenderer(Context context) : base(context)
         {
+            toolbar = new global::AndroidX.AppCompat.Widget.Toolbar(context) { Id = ResourceManager.GetIdByName("action_bar") };
+            AddView(toolbar);
+        }
+
+        protected override void OnLayout(bool changed, int l, int t, int r, int b)
+        {
+            base.OnLayout(changed, l, t, r, b);
+            var page = Element?.CurrentPage;
+            toolbar.NavigationIcon = page != null && Element.StackDepth > 1 && NavigationPage.GetHasBackButton(page)
+                ? new global::Android.Graphics.Drawables.Drawable() : null;
+            toolbar.SetNavigationOnClickListener(new UpListener(this));
+        }
+
+        sealed class UpListener : Java.Lang.Object, global::Android.Views.View.IOnClickListener
+        {
+            readonly NavigationPageRenderer renderer;
+
+            public UpListener(NavigationPageRenderer renderer)
+            {
+                this.renderer = renderer;
+            }
+
+            public void OnClick(global::Android.Views.View v) => renderer.Element?.PopAsync();
         }
     }
 

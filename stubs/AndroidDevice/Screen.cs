@@ -78,13 +78,17 @@ namespace AndroidDevice
             {
                 var pages = FormsDisplay.Pages;
                 var page = pages.Last();
-                FormsDisplay.Render(page);
-                var titles = pages.Select(p => p.Title).Where(t => !string.IsNullOrEmpty(t)).Distinct().ToList();
+                FormsDisplay.Render(pages[0]);
+                var titles = pages.Where(p => !(p is NavigationPage)).Select(p => p.Title).Where(t => !string.IsNullOrEmpty(t)).ToList();
                 if (titles.Count > 0)
                     lines.Add("# " + string.Join(" > ", titles));
-                var toolbar = pages.SelectMany(p => p.ToolbarItems).ToList();
+                var toolbar = pages.SelectMany(p => p.ToolbarItems).Select(item => Tappable(item.Text ?? Name(item, item.IconImageSource), item, item.IsEnabled)).ToList();
+                var nav = pages.OfType<NavigationPage>().LastOrDefault();
+                var bar = nav == null ? null : NavigationBar(nav);
+                if (bar?.NavigationIcon != null && bar.NavigationOnClickListener != null)
+                    toolbar.Insert(0, Tappable((nav.CurrentPage.GetType().GetProperty("NavigationIcon")?.GetValue(nav.CurrentPage) as FileImageSource)?.File ?? "Navigate up", bar));
                 if (toolbar.Count > 0)
-                    lines.Add("toolbar: " + string.Join(" ", toolbar.Select(item => Tappable(item.Text, item, item.IsEnabled))));
+                    lines.Add("toolbar: " + string.Join(" ", toolbar));
                 foreach (var tabs in pages.OfType<TabbedPage>())
                 {
                     lines.Add("tabs: " + string.Join(" | ", tabs.Children.Select(tab => tab == tabs.CurrentPage ? "*" + tab.Title + "*" : tab.Title)));
@@ -121,6 +125,13 @@ namespace AndroidDevice
             return string.Join("\n", lines) + "\n";
         }
 
+        /// <summary>The navigation page's bar (the Toolbar its renderer shows), with the up or custom icon at its start.</summary>
+        static AndroidX.AppCompat.Widget.Toolbar NavigationBar(NavigationPage nav)
+        {
+            var view = FormsDisplay.GetRenderer(nav)?.View as Android.Views.ViewGroup;
+            return Enumerable.Range(0, view?.ChildCount ?? 0).Select(i => view.GetChildAt(i)).OfType<AndroidX.AppCompat.Widget.Toolbar>().FirstOrDefault();
+        }
+
         static string DialogTitle(DatePickerDialog picker) => (picker.CustomTitle as Android.Widget.TextView)?.Text ?? "date";
 
         static string OneLine(string text) => text?.Trim().Replace("\r", "").Replace("\n", " / ");
@@ -130,6 +141,10 @@ namespace AndroidDevice
             texts.Add((text, target));
             return "[" + text + "]" + (enabled ? "" : " (disabled)");
         }
+
+        /// <summary>What names an element that shows no text: its automation id, else its image's file (or URL).</summary>
+        static string Name(Element element, ImageSource image) => element.AutomationId ?? (image as FileImageSource)?.File
+            ?? element.GetType().GetProperty("ImageUrl")?.GetValue(element) as string ?? element.GetType().Name;
 
         static bool HasTap(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
 
@@ -151,7 +166,8 @@ namespace AndroidDevice
                     lastLabel = text;
                     return;
                 case Button button:
-                    output.Add(Tappable(OneLine(button.Text) ?? button.AutomationId ?? "button", button, button.IsEnabled));
+                    output.Add(Tappable(OneLine(button.Text) ?? Name(button, button.ImageSource), button, button.IsEnabled)
+                        + (button.Text != null && button.ImageSource is FileImageSource icon ? " (" + icon.File + ")" : ""));
                     return;
                 case InputView input:
                     var value = input is Entry entry && entry.IsPassword && !string.IsNullOrEmpty(input.Text) ? new string('*', input.Text.Length) : OneLine(input.Text);
@@ -184,7 +200,7 @@ namespace AndroidDevice
                     return;
                 case Image image:
                     if (HasTap(image))
-                        output.Add(Tappable(image.AutomationId ?? (image.Source as FileImageSource)?.File ?? "image", image));
+                        output.Add(Tappable(Name(image, image.Source), image));
                     return;
             }
             foreach (var child in ((IElementController)element).LogicalChildren)
@@ -227,7 +243,7 @@ namespace AndroidDevice
         void Row(ListView list, Cell cell, List<string> output)
         {
             var line = string.Join(" | ", Parts(cell));
-            output.Add("- " + line);
+            output.Add("- " + line + (list.SelectedItem != null && list.SelectedItem == cell.BindingContext ? " (selected)" : ""));
             texts.Add((line, cell));
             if (!appeared.TryGetValue(cell, out _))
             {
@@ -319,19 +335,35 @@ namespace AndroidDevice
             }
         }
 
+        /// <summary>
+        /// What shows the text (its exact text, case aside, else the first that contains it); "TEXT#N" is the Nth
+        /// of those in screen order.
+        /// </summary>
+        static T Find<T>(List<T> shown, string text, Func<T, IEnumerable<string>> names)
+        {
+            var n = 1;
+            var hash = text.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(text.Substring(hash + 1), out n))
+                text = text.Substring(0, hash);
+            var exact = shown.Where(s => names(s).Any(x => Same(x, text))).Distinct().ToList();
+            var found = exact.Count > 0 ? exact : shown.Where(s => names(s).Any(x => x?.IndexOf(text.Trim(), StringComparison.OrdinalIgnoreCase) >= 0)).Distinct().ToList();
+            return n >= 1 && n <= found.Count ? found[n - 1] : default;
+        }
+
         static bool Same(string a, string b) => a != null && string.Equals(a.Trim(), b?.Trim(), StringComparison.OrdinalIgnoreCase);
 
         string Tap(string text)
         {
             if (FormsDisplay.Dialogs.Count > 0 || Dialog.Showing.Count > 0)
                 return "a dialog is open (answer it or go back)";
-            var found = texts.FirstOrDefault(t => Same(t.Text, text));
-            if (found.Target == null)
-                found = texts.FirstOrDefault(t => t.Text?.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
-            switch (found.Target)
+            var target = Find(texts, text, t => new[] { t.Text }).Target;
+            switch (target)
             {
                 case null:
                     return $"no \"{text}\" on the screen";
+                case AndroidX.AppCompat.Widget.Toolbar bar:
+                    bar.NavigationOnClickListener.OnClick(bar);
+                    return null;
                 case ToolbarItem item:
                     if (!item.IsEnabled)
                         return "disabled";
@@ -350,7 +382,7 @@ namespace AndroidDevice
                     return null;
             }
             // A tap goes to the nearest element that takes it: a button, a view with a tap gesture, or a list row.
-            for (var element = (Element)found.Target; element != null && !(element is Page); element = element.Parent)
+            for (var element = (Element)target; element != null && !(element is Page); element = element.Parent)
             {
                 if (element is VisualElement visual && !visual.IsEnabled)
                     return "disabled";
@@ -388,9 +420,7 @@ namespace AndroidDevice
             for (var n = words.Length; n > 0; n--)
             {
                 var name = string.Join(" ", words.Take(n)).Trim().Trim('"');
-                var field = fields.FirstOrDefault(f => f.Names.Any(x => Same(x, name))).Field
-                    ?? fields.FirstOrDefault(f => f.Names.Any(x => x.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0)).Field;
-                if (field is VisualElement input && name.Length > 0)
+                if (name.Length > 0 && Find(fields, name, f => f.Names).Field is VisualElement input)
                     return input.IsEnabled ? act(input, string.Join(" ", words.Skip(n)).Trim()) : "disabled";
             }
             return $"no field \"{text}\" on the screen";
