@@ -274,6 +274,7 @@ namespace Xamarin.Forms.Platform.Android
         static readonly ConditionalWeakTable<VisualElement, object> rendered = new ConditionalWeakTable<VisualElement, object>();
         static readonly object none = new object();
         static readonly List<object> dialogs = new List<object>();
+        static readonly ModalNavigation modals = new ModalNavigation();
         static List<Page> showing = new List<Page>();
 
         public static Xamarin.Forms.Application Application { get; private set; }
@@ -290,10 +291,14 @@ namespace Xamarin.Forms.Platform.Android
             Xamarin.Forms.Application.Current = application;
             MessagingCenter.Subscribe<Page, AlertArguments>(application, Page.AlertSignalName, (page, alert) => dialogs.Add(alert));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(application, Page.ActionSheetSignalName, (page, sheet) => dialogs.Add(sheet));
+            application.NavigationProxy.Inner = modals;
             application.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName == nameof(Xamarin.Forms.Application.MainPage))
+                {
+                    modals.Clear();
                     Refresh();
+                }
             };
             application.ModalPushed += (sender, e) => Refresh();
             application.ModalPopped += (sender, e) => Refresh();
@@ -383,6 +388,53 @@ namespace Xamarin.Forms.Platform.Android
         {
             if (e.PropertyName == nameof(NavigationPage.CurrentPage))
                 Refresh();
+        }
+
+        /// <summary>
+        /// The app's navigation at the top: the modal pages over the main page (a new main page replaces them).
+        /// Pushing a page onto the app itself needs a navigation page, as on Android.
+        /// </summary>
+        sealed class ModalNavigation : List<Page>, INavigation
+        {
+            public IReadOnlyList<Page> ModalStack => this;
+
+            public IReadOnlyList<Page> NavigationStack => new Page[0];
+
+            public Task PushModalAsync(Page page) => PushModalAsync(page, true);
+
+            public Task PushModalAsync(Page page, bool animated)
+            {
+                Add(page);
+                return Task.CompletedTask;
+            }
+
+            public Task<Page> PopModalAsync() => PopModalAsync(true);
+
+            public Task<Page> PopModalAsync(bool animated)
+            {
+                var page = this.LastOrDefault();
+                if (page != null)
+                    RemoveAt(Count - 1);
+                return Task.FromResult(page);
+            }
+
+            public Task PushAsync(Page page) => throw NeedsNavigationPage();
+
+            public Task PushAsync(Page page, bool animated) => throw NeedsNavigationPage();
+
+            public Task<Page> PopAsync() => throw NeedsNavigationPage();
+
+            public Task<Page> PopAsync(bool animated) => throw NeedsNavigationPage();
+
+            public Task PopToRootAsync() => throw NeedsNavigationPage();
+
+            public Task PopToRootAsync(bool animated) => throw NeedsNavigationPage();
+
+            public void InsertPageBefore(Page page, Page before) => throw NeedsNavigationPage();
+
+            public void RemovePage(Page page) => throw NeedsNavigationPage();
+
+            static Exception NeedsNavigationPage() => new InvalidOperationException("Pages are pushed onto a NavigationPage on Android.");
         }
     }
 

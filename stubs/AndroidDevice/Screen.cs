@@ -272,12 +272,12 @@ namespace AndroidDevice
         /// <summary>Runs a command line; answers what went wrong, or null.</summary>
         public string Run(string line)
         {
+            if (line.Length == 0)
+                return null;
             lock (notices)
             {
                 notices.Clear();
             }
-            if (line.Length == 0)
-                return null;
             var space = line.IndexOf(' ');
             var verb = space < 0 ? line : line.Substring(0, space);
             var rest = space < 0 ? "" : line.Substring(space + 1).Trim();
