@@ -1,0 +1,28 @@
+using Xamarin.Forms;
+
+namespace ValviRa.Controls
+{
+    /// <summary>
+    /// Progress bar with an outline; the platform renderer draws the border.
+    /// </summary>
+    public class ExtendedProgressBar : ProgressBar
+    {
+        public static readonly BindableProperty BorderThicknessProperty =
+            BindableProperty.Create(nameof(BorderThickness), typeof(double), typeof(ExtendedProgressBar), 0d);
+
+        public static readonly BindableProperty BorderColorProperty =
+            BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(ExtendedProgressBar), Color.Default);
+
+        public double BorderThickness
+        {
+            get => (double)GetValue(BorderThicknessProperty);
+            set => SetValue(BorderThicknessProperty, value);
+        }
+
+        public Color BorderColor
+        {
+            get => (Color)GetValue(BorderColorProperty);
+            set => SetValue(BorderColorProperty, value);
+        }
+    }
+}
