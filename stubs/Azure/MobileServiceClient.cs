@@ -178,11 +178,6 @@ namespace Microsoft.WindowsAzure.MobileServices
 
     public class MobileServiceInvalidOperationException : InvalidOperationException
     {
-        public MobileServiceInvalidOperationException(string message, HttpRequestMessage request, HttpResponseMessage response)
-            : this(message, request, response, null)
-        {
-        }
-
         internal MobileServiceInvalidOperationException(string message, HttpRequestMessage request, HttpResponseMessage response, JToken value)
             : base(message)
         {

@@ -57,8 +57,6 @@ namespace Microsoft.WindowsAzure.MobileServices.Sync
 
         public Task PushAsync() => PushAsync(null, CancellationToken.None);
 
-        public Task PushAsync(CancellationToken cancellationToken) => PushAsync(null, cancellationToken);
-
         /// <summary>
         /// Sends the queued operations (of one table, or all when tableName is null) in the order they were
         /// queued. Failures with a server reply become errors for OnPushCompleteAsync; others stop the push.
@@ -234,8 +232,6 @@ namespace Microsoft.WindowsAzure.MobileServices.Sync
         public IMobileServiceTableQuery<T> OrderByDescending<TKey>(Expression<Func<T, TKey>> keySelector) => CreateQuery().OrderByDescending(keySelector);
 
         public IMobileServiceTableQuery<T> ThenBy<TKey>(Expression<Func<T, TKey>> keySelector) => CreateQuery().ThenBy(keySelector);
-
-        public IMobileServiceTableQuery<T> ThenByDescending<TKey>(Expression<Func<T, TKey>> keySelector) => CreateQuery().ThenByDescending(keySelector);
 
         public IMobileServiceTableQuery<T> Skip(int count) => CreateQuery().Skip(count);
 
@@ -414,10 +410,6 @@ namespace Microsoft.WindowsAzure.MobileServices.Sync
 
         public HttpStatusCode? Status { get; }
 
-        public MobileServiceTableOperationKind OperationKind => operation.Kind;
-
-        public string TableName => operation.TableName;
-
         /// <summary>
         /// The local copy of the item.
         /// </summary>
@@ -482,8 +474,6 @@ namespace Microsoft.WindowsAzure.MobileServices
 
         IMobileServiceTableQuery<T> ThenBy<TKey>(Expression<Func<T, TKey>> keySelector);
 
-        IMobileServiceTableQuery<T> ThenByDescending<TKey>(Expression<Func<T, TKey>> keySelector);
-
         IMobileServiceTableQuery<T> Skip(int count);
 
         IMobileServiceTableQuery<T> Take(int count);
@@ -533,12 +523,6 @@ namespace Microsoft.WindowsAzure.MobileServices
         {
             var key = keySelector.Compile();
             return Then(rows => ((IOrderedEnumerable<T>)rows).ThenBy(key));
-        }
-
-        public IMobileServiceTableQuery<T> ThenByDescending<TKey>(Expression<Func<T, TKey>> keySelector)
-        {
-            var key = keySelector.Compile();
-            return Then(rows => ((IOrderedEnumerable<T>)rows).ThenByDescending(key));
         }
 
         public IMobileServiceTableQuery<T> Skip(int count) => Then(rows => rows.Skip(count));
