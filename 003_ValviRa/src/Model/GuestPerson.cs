@@ -171,6 +171,12 @@ namespace ValviRa.Model
         [JsonIgnore]
         public GuestPartyPerson CurrentGuestPartyPerson { get; set; }
 
+        /// <summary>
+        /// The party the person is shown in, for rows that show the party's invitation state.
+        /// </summary>
+        [JsonIgnore]
+        public GuestParty GuestParty { get; set; }
+
         private bool isSelectedInList;
 
         [JsonIgnore]

@@ -6,7 +6,7 @@ namespace ValviRa.Services {
     /// <summary>
     /// Handle all authentication related to the app.
     /// </summary>
-    public interface IAuthenticationService {
+    public partial interface IAuthenticationService {
         /// <summary>
         /// Asks the accounts server to return account info. If it returns
         /// info and the current wedding isn't set correctly, attempt
@@ -15,15 +15,6 @@ namespace ValviRa.Services {
         /// If we get a 401 back, assume the token isn't valid; log the user out.
         /// </summary>
         Task<bool> UpdateAccountInfo();
-
-        /// <summary>
-        /// Attempt to authenticate against the accounts server with
-        /// a username (email) and password. If the email + password validate, get back an OwnerAccount object
-        /// with a token. Save that to local storage, then handoff to UpdateAccountInfo.
-        /// </summary>
-        /// <param name="email">User's email.</param>
-        /// <param name="password">User's password.</param>
-        Task<LoginResult> LoginAsync(string email, string password);
 
         /// <summary>
         /// Clear out the credentials, auth service stuff. Logout from the server if possible.

@@ -3,28 +3,13 @@ using ValviRa.Model.Server_Requests;
 
 namespace ValviRa.Services
 {
-    public interface IAuthenticationService
+    public partial interface IAuthenticationService
     {
-		Task<bool> UpdateAccountInfo();
 		/// <summary>
 		/// Both arguments null refreshes the current session instead of signing in with new
 		/// credentials.
 		/// </summary>
 		Task<LoginResult> LoginAsync(string email = null, string password = null);
-        void ClearAuthInfo();
-        Task LogoutAsync();
-        bool IsAuthenticated { get; }
-        Task<LoginResult> CreateAccountAndWeddingAsync(CreateAccountAndWeddingRequest weddingRequest);
-		Task AccountResetPasswordAsync(AccountResetPasswordRequest weddingRequest);
-		Task<LoginResult> AcceptInvitationAsync(string invitationCode, string password);
-		Task<LoginResult> AccountChangeInfoAsync(AccountChangeInfoRequest requestBody);
-		Task<LoginResult> AccountChangePasswordAsync(AccountChangePasswordRequest requestBody);
-		/// <summary>
-		/// Implementations shown return null; success shows in the updated avatar URL in Settings.
-		/// </summary>
-		Task<AccountChangeAvatarResponse> AccountChangeAvatarAsync(byte[] avatarImage);
-		Task<bool> DeleteAccountAsync();
-		Task<bool> ResendEmailVerificationAsync();
     }
 
 	public class LoginRequest

@@ -4,7 +4,7 @@ using ValviRa.Model.Server_Requests;
 
 namespace ValviRa.Services
 {
-    public interface IBusinessService
+    public partial interface IBusinessService
     {
         /// <summary>
         /// The passed dictionary may be changed in place by the implementation.

@@ -4,9 +4,7 @@ namespace ValviRa.Services {
     /// <summary>
     /// Call LoadConfigAsync before asking whether vendor search should be shown.
     /// </summary>
-    public interface IConfigService {
-        Task LoadConfigAsync ();
-        Task<bool> ShouldShowVendorSearchAsync ();
+    public partial interface IConfigService {
         void LoadVendorSearchEnabledAdUnit ();
     }
 }

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 namespace ValviRa.Services
 {
-    public interface IConfigService
+    public partial interface IConfigService
     {
         /// <summary>
         /// Returns at once when offline; failures are swallowed.

@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
 
 namespace ValviRa.Services {
-    public interface IDeviceService {
+    public partial interface IDeviceService {
         /// <summary>
         /// This records the install date and the use count on the device.
         /// </summary>

@@ -3,11 +3,7 @@ using System.Threading.Tasks;
 
 namespace ValviRa.Services
 {
-    public interface IGeoNamesService
+    public partial interface IGeoNamesService
     {
-		/// <summary>
-		/// The search covers searchCountries, and preferredCountry picks which country to favour.
-		/// </summary>
-		Task<GeoNamesQueryResponse> QueryGeoNames(string query, IList<string> searchCountries, string preferredCountry);
     }
 }

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 namespace ValviRa.Services
 {
-    public interface IGeoNamesService
+    public partial interface IGeoNamesService
     {
         /// <summary>
         /// Returns null on failure.

@@ -295,7 +295,7 @@ namespace ValviRa.ViewModel
                 this.LastPaymentCompletedString = this.HasLastPayment ? paidText + " on " + this.LastPayment.GetDisplayCompletedDate() : "";
             }
 
-            Vendor nextVendor = await this.StoreManager.VendorStore.GetNextVendorToHireAsync();
+            Model.Vendor nextVendor = await this.StoreManager.VendorStore.GetNextVendorToHireAsync();
 
             if (nextVendor != null)
             {

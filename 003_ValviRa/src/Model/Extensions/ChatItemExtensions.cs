@@ -10,7 +10,7 @@ namespace ValviRa.Model.Extensions
 {
     public static class ChatItemExtensions
     {
-		static string WHAvatarUrl = "https://chat-assets.example/app/shared/chat-icon@2x.png";
+		internal static string WHAvatarUrl = "https://chat-assets.example/app/shared/chat-icon@2x.png";
         static string PlaceholderImage = "avatar_blank.png";
 
         /// <summary>

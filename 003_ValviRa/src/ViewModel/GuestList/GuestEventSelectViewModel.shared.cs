@@ -10,6 +10,7 @@ using MvvmHelpers;
 using FormsToolkit;
 
 using ValviRa.Model;
+using ValviRa.Model.Extensions;
 using ValviRa.Helpers;
 using ValviRa.Pages.GuestList;
 using ValviRa.DataStore.Abstractions;

@@ -185,6 +185,7 @@ namespace ValviRa.ViewModel.GuestList
                 foreach (var record in GuestPersons)
                 {
                     record.CurrentGuestPartyPerson.GuestFoodOptions = GuestFoodOptions;
+                    record.GuestParty = GuestParty;
                 }
 
                 RemoveButtonText = GuestEvent == null ? "Remove these guests" : $"Remove from {GuestEvent.Name}";

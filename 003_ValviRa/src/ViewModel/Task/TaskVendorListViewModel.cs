@@ -61,12 +61,12 @@ namespace ValviRa.ViewModel.Tasks
             }
         }
         
-        public ObservableRangeCollection<Model.Vendor> Vendors { get; } = new ObservableRangeCollection<Vendor>();
-        public ObservableRangeCollection<Model.Vendor> VendorsSorted { get; } = new ObservableRangeCollection<Vendor>();
+        public ObservableRangeCollection<Model.Vendor> Vendors { get; } = new ObservableRangeCollection<Model.Vendor>();
+        public ObservableRangeCollection<Model.Vendor> VendorsSorted { get; } = new ObservableRangeCollection<Model.Vendor>();
 
         public TaskVendorListViewModel(INavigation navigation) : base(navigation)
         {
-            noneSelectedVendor = new Vendor
+            noneSelectedVendor = new Model.Vendor
             {
                 VendorTypeName = "No Vendor / Uncategorized"
             };
@@ -83,7 +83,7 @@ namespace ValviRa.ViewModel.Tasks
             SelectedVendor = vendor;
             
             // For Payment tasks, copy the vendor name to the task
-            if (task is Payment)
+            if (task is Model.Payment)
             {
                 task.Name = vendor.DisplayName();
             }
@@ -101,7 +101,7 @@ namespace ValviRa.ViewModel.Tasks
         {
             // Only a payment that already exists is saved and pushed here; a new payment is left
             // to whatever page created it.
-            if (task is Payment payment && !IsNewPayment)
+            if (task is Model.Payment payment && !IsNewPayment)
             {
                 await StoreManager.PaymentStore.UpdateAsync(payment);
                 
@@ -117,7 +117,7 @@ namespace ValviRa.ViewModel.Tasks
 
         ICommand selectVendorCommand;
         public ICommand SelectVendorCommand =>
-            selectVendorCommand ?? (selectVendorCommand = new Command<Vendor>(SelectVendor));
+            selectVendorCommand ?? (selectVendorCommand = new Command<Model.Vendor>(SelectVendor));
 
         public bool IsNewPayment { get; set; } = false;
 
@@ -133,7 +133,7 @@ namespace ValviRa.ViewModel.Tasks
                 IsBusy = true;
                 Vendors.ReplaceRange(await StoreManager.VendorStore.GetItemsAsync(sync));
 
-                foreach (Vendor vendor in Vendors)
+                foreach (Model.Vendor vendor in Vendors)
                 {
                     // Flags from an earlier visit are reset, because the vendor objects may be
                     // reused.
@@ -157,7 +157,7 @@ namespace ValviRa.ViewModel.Tasks
                 VendorsSorted.Add(noneSelectedVendor);
                 
                 // Get selected vendor
-                IEnumerable<Vendor> vendorQuery = VendorsSorted.Where(x => x.Id.Equals(task.VendorId));
+                IEnumerable<Model.Vendor> vendorQuery = VendorsSorted.Where(x => x.Id.Equals(task.VendorId));
                 // When no vendor Id matches the task's VendorId, including a task with no vendor,
                 // the placeholder is chosen.
                 SelectedVendor = vendorQuery.DefaultIfEmpty(noneSelectedVendor).First();

@@ -224,7 +224,7 @@ namespace ValviRa.ViewModel.Vendor
             this.TaskCount = this.IncompleteTasks.Count.ToString();
 
 			// GET PENDING PAYMENTS
-			List<Payment> pendingPayments = Payments.Where(payment => payment.Completed == false).ToList();
+			List<Model.Payment> pendingPayments = Payments.Where(payment => payment.Completed == false).ToList();
   
 			// The payment badge shows only for one or more payments not yet completed.
 			this.IsPaymentCountVisible = pendingPayments.Count > 0;

@@ -28,7 +28,7 @@ namespace ValviRa.ViewModel.Vendor
         private decimal? totalBalance;
         private decimal? totalAmount;
 
-        public ObservableRangeCollection<Grouping<string, Model.Payment>> PaymentsGrouped { get; } = new ObservableRangeCollection<Grouping<string, Payment>>();
+        public ObservableRangeCollection<Grouping<string, Model.Payment>> PaymentsGrouped { get; } = new ObservableRangeCollection<Grouping<string, Model.Payment>>();
 
         public VendorPaymentListViewModel(INavigation navigation) : base(navigation)
         {
@@ -84,7 +84,7 @@ namespace ValviRa.ViewModel.Vendor
 
         private void SortPayments()
         {
-            IEnumerable<Grouping<string, Payment>> paymentsSorted = null;
+            IEnumerable<Grouping<string, Model.Payment>> paymentsSorted = null;
             switch (SelectedSegment)
             {
                 // Unpaid groups by due date, Paid by paid date. Any other segment value leaves
@@ -136,7 +136,7 @@ namespace ValviRa.ViewModel.Vendor
 
         ICommand showPaymentDetailCommand;
         public ICommand ShowPaymentDetailCommand =>
-            showPaymentDetailCommand ?? (showPaymentDetailCommand = new Command<Payment>(async (payment) => await ShowPaymentDetailAsync(payment)));
+            showPaymentDetailCommand ?? (showPaymentDetailCommand = new Command<Model.Payment>(async (payment) => await ShowPaymentDetailAsync(payment)));
 
         bool isInitialized = false;
         bool isLoading;
