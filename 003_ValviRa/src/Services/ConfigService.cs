@@ -12,6 +12,7 @@ using ValviRa.DataStore.Abstractions;
 using ValviRa.Interfaces;
 using System.Globalization;
 
+[assembly: Dependency(typeof(ValviRa.Services.ConfigService))]
 namespace ValviRa.Services
 {
     /// <summary>
@@ -39,7 +40,7 @@ namespace ValviRa.Services
 
                 // The file-time timestamp makes every request URL unique, so no cached copy of the
                 // configuration is served.
-                string url = string.Format("https://www.appnews.example/app/v{0}/wedding-news-json.php?ts={1}&deviceId={2}&lang={3}", AppInfo.VersionString, DateTimeOffset.Now.ToFileTime(), Settings.DeviceId, langUID);
+                string url = string.Format(Settings.AppNewsUrl + "/app/v{0}/wedding-news-json.php?ts={1}&deviceId={2}&lang={3}", AppInfo.VersionString, DateTimeOffset.Now.ToFileTime(), Settings.DeviceId, langUID);
                 var result = await client.GetAsync(new Uri(url));
                 var configString = await result.Content.ReadAsStringAsync();
 

@@ -27,7 +27,7 @@ namespace ValviRa.Services
                     return _mobileServiceClient;
 
                 _mobileServiceClient = new MobileServiceClient(
-                    "https://app-backend.example",
+                    Settings.BackendUrl,
                     new WeddingIdRequestHandler());
 
                 InitUser();

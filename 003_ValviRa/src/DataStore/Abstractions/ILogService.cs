@@ -24,7 +24,7 @@ namespace ValviRa.DataStore.Abstractions
         /// <summary>
         /// level sets the event's severity; dictionary carries extra key-value data.
         /// </summary>
-        Task LogEventAsync(string desc, string type, IDictionary dictionary, int level);
+        Task LogEventAsync(string desc, string type = null, IDictionary dictionary = null, int level = 0);
 
         Task LogSystemEventAsync(string name, string label = null);
 
@@ -36,6 +36,6 @@ namespace ValviRa.DataStore.Abstractions
         /// Records an action tied to a business, with optional search location and the result's row
         /// number.
         /// </summary>
-        void LogUserSpecialAction(string action, BusinessInfo businessInfo, string vendorType, GeoNamesLocation searchLocation = null, int? resultRowNumber = null);
+        void LogUserSpecialAction(string action, BusinessInfo businessInfo = null, string vendorTypeName = null, GeoNamesLocation location = null, int? resultRowNumber = null);
     }
 }
