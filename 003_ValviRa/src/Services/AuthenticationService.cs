@@ -12,6 +12,7 @@ using Newtonsoft.Json;
 using System.Net;
 using Microsoft.WindowsAzure.MobileServices;
 
+[assembly: Dependency(typeof(ValviRa.Services.AuthenticationService))]
 namespace ValviRa.Services
 {
     /// <summary>

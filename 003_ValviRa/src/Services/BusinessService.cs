@@ -7,6 +7,7 @@ using ValviRa.Helpers;
 using ValviRa.Model.Server_Requests;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(ValviRa.Services.BusinessService))]
 namespace ValviRa.Services
 {
     public class BusinessService : IBusinessService

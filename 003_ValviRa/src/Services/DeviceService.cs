@@ -11,6 +11,7 @@ using Newtonsoft.Json.Linq;
 using System.Globalization;
 using ValviRa.DataStore.Abstractions;
 
+[assembly: Dependency(typeof(ValviRa.Services.DeviceService))]
 namespace ValviRa.Services
 {
     public class DeviceService : IDeviceService

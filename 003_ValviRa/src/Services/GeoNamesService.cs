@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using ValviRa.Helpers;
+using Xamarin.Forms;
 
+[assembly: Dependency(typeof(ValviRa.Services.GeoNamesService))]
 namespace ValviRa.Services
 {
     public class GeoNamesService : IGeoNamesService

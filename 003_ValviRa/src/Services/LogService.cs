@@ -15,6 +15,7 @@ using System.Linq;
 using Microsoft.AppCenter.Analytics;
 using Task = System.Threading.Tasks.Task;
 
+[assembly: Dependency(typeof(ValviRa.Services.LogService))]
 namespace ValviRa.Services
 {
     public class LogService : ILogService

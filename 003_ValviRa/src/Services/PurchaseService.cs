@@ -8,6 +8,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(ValviRa.Services.PurchaseService))]
 namespace ValviRa.Services
 {
     // Validation and Purchase handling

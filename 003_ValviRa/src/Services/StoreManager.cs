@@ -7,6 +7,7 @@ using ValviRa.DataStore.Abstractions;
 using ValviRa.DataStore.Azure;
 using ValviRa.Model;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Plugin.Connectivity;
 using ModelTask = ValviRa.Model.Task;
 using Task = System.Threading.Tasks.Task;
@@ -15,6 +16,7 @@ using System.Reflection;
 using Newtonsoft.Json;
 using System.Threading;
 
+[assembly: Dependency(typeof(ValviRa.Services.StoreManager))]
 namespace ValviRa.Services
 {
     /// <summary>

@@ -13,6 +13,7 @@ using ValviRa.Model.Server_Requests;
 using Xamarin.Forms;
 using Task = System.Threading.Tasks.Task;
 
+[assembly: Dependency(typeof(ValviRa.Services.WeddingService))]
 namespace ValviRa.Services
 {
 	/// <summary>

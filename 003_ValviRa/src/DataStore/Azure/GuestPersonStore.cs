@@ -1,6 +1,8 @@
 using ValviRa.DataStore.Abstractions;
 using ValviRa.Model;
+using Xamarin.Forms;
 
+[assembly: Dependency(typeof(ValviRa.DataStore.Azure.GuestPersonStore))]
 namespace ValviRa.DataStore.Azure
 {
     /// <summary>

@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ValviRa.DataStore.Abstractions;
 using ValviRa.Model;
+using Xamarin.Forms;
 
+[assembly: Dependency(typeof(ValviRa.DataStore.Azure.InvitationStore))]
 namespace ValviRa.DataStore.Azure
 {
     public class InvitationStore : BaseStore<Invitation>, IInvitationStore

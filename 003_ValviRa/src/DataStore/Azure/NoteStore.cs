@@ -5,7 +5,9 @@ using ValviRa.DataStore.Abstractions;
 using ValviRa.Model;
 using NoteModel = ValviRa.Model.Note;
 using TaskModel = ValviRa.Model.Task;
+using Xamarin.Forms;
 
+[assembly: Dependency(typeof(ValviRa.DataStore.Azure.NoteStore))]
 namespace ValviRa.DataStore.Azure
 {
     public class NoteStore : BaseStore<NoteModel>, INoteStore

@@ -3,7 +3,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using ValviRa.DataStore.Abstractions;
 using ValviRa.Model;
+using Xamarin.Forms;
 
+[assembly: Dependency(typeof(ValviRa.DataStore.Azure.PaymentStore))]
 namespace ValviRa.DataStore.Azure
 {
     public class PaymentStore : BaseStore<Payment>, IPaymentStore

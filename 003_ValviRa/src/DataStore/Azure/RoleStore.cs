@@ -5,7 +5,9 @@ using ValviRa.DataStore.Abstractions;
 using ValviRa.Helpers;
 using ValviRa.Model;
 using ValviRa.Model.Extensions;
+using Xamarin.Forms;
 
+[assembly: Dependency(typeof(ValviRa.DataStore.Azure.RoleStore))]
 namespace ValviRa.DataStore.Azure
 {
     public class RoleStore : BaseStore<Role>, IRoleStore

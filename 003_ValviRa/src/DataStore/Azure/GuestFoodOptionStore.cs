@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using ValviRa.DataStore.Abstractions;
+using ValviRa.DataStore.Azure;
+using ValviRa.Model;
+using Xamarin.Forms;
+
+[assembly: Dependency(typeof(GuestFoodOptionStore))]
+namespace ValviRa.DataStore.Azure
+{
+    public class GuestFoodOptionStore : BaseStore<GuestFoodOption>, IGuestFoodOptionStore
+    {
+        protected override string Identifier => "GuestFoodOption";
+
+        /// <summary>
+        /// Sorted by name. A null event gives an empty list with no query.
+        /// </summary>
+        public async Task<List<GuestFoodOption>> GetItemsForGuestEventAsync(GuestEvent guestEvent)
+        {
+            return guestEvent == null
+                ? new List<GuestFoodOption>()
+                : await Table.Where(x => x.GuestEventId == guestEvent.Id)
+                    .OrderBy(x => x.Name)
+                    .ToListAsync()
+                    .ConfigureAwait(false);
+        }
+
+        public async Task<bool> DeleteItemsForGuestEventAsync(GuestEvent guestEvent)
+        {
+            foreach (var item in await GetItemsForGuestEventAsync(guestEvent))
+            {
+                await RemoveAsync(item).ConfigureAwait(false);
+            }
+
+            return true;
+        }
+    }
+}
