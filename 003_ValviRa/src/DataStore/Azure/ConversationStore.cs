@@ -43,7 +43,7 @@ namespace ValviRa.DataStore.Azure
                 {
                     BusinessLookupId = business.BusinessLookupId,
                     BusinessName = business.Name,
-                    BusinessAvatarUrl = business.PickerImageUrl,
+                    BusinessAvatarUrl = business.DisplayImageUrl,
                     IsBusinessInquiry = true
                 };
                 await InsertAsync(conversation).ConfigureAwait(false);
