@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using ValviRa;
 
 using Xamarin.Essentials;
-using ValviRa.Views;
 using ValviRa.ViewModel;
 using Microsoft.WindowsAzure.MobileServices;
 
