@@ -283,14 +283,23 @@ namespace Xamarin.Forms.Platform.Android
         public static IReadOnlyList<Page> Pages => showing.ToList();
 
         /// <summary>The open alerts (AlertArguments) and action sheets (ActionSheetArguments), oldest first.</summary>
-        public static IReadOnlyList<object> Dialogs => dialogs.ToList();
+        public static IReadOnlyList<object> Dialogs
+        {
+            get
+            {
+                lock (dialogs)
+                {
+                    return dialogs.ToList();
+                }
+            }
+        }
 
         internal static void Show(Xamarin.Forms.Application application)
         {
             Application = application;
             Xamarin.Forms.Application.Current = application;
-            MessagingCenter.Subscribe<Page, AlertArguments>(application, Page.AlertSignalName, (page, alert) => dialogs.Add(alert));
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(application, Page.ActionSheetSignalName, (page, sheet) => dialogs.Add(sheet));
+            MessagingCenter.Subscribe<Page, AlertArguments>(application, Page.AlertSignalName, (page, alert) => Open(alert));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(application, Page.ActionSheetSignalName, (page, sheet) => Open(sheet));
             application.NavigationProxy.Inner = modals;
             application.PropertyChanged += (sender, e) =>
             {
@@ -305,6 +314,22 @@ namespace Xamarin.Forms.Platform.Android
             Refresh();
         }
 
+        static void Open(object dialog)
+        {
+            lock (dialogs)
+            {
+                dialogs.Add(dialog);
+            }
+        }
+
+        static void Close(object dialog)
+        {
+            lock (dialogs)
+            {
+                dialogs.Remove(dialog);
+            }
+        }
+
         /// <summary>
         /// Answers the newest open alert or action sheet with the button of that text (case aside); a null button
         /// is the back key, which cancels it. False when nothing is open or it has no such button.
@@ -312,17 +337,17 @@ namespace Xamarin.Forms.Platform.Android
         public static bool Answer(string button)
         {
             bool Is(string text) => text != null && string.Equals(text.Trim(), button?.Trim(), StringComparison.OrdinalIgnoreCase);
-            switch (dialogs.LastOrDefault())
+            switch (Dialogs.LastOrDefault())
             {
                 case AlertArguments alert when button == null || Is(alert.Accept) || Is(alert.Cancel):
-                    dialogs.Remove(alert);
+                    Close(alert);
                     alert.SetResult(button != null && Is(alert.Accept));
                     return true;
                 case ActionSheetArguments sheet:
                     var chosen = button == null ? sheet.Cancel : new[] { sheet.Cancel, sheet.Destruction }.Concat(sheet.Buttons).FirstOrDefault(Is);
                     if (button != null && chosen == null)
                         return false;
-                    dialogs.Remove(sheet);
+                    Close(sheet);
                     sheet.SetResult(chosen);
                     return true;
                 default:
