@@ -31,6 +31,7 @@ namespace AndroidDevice
 
         // What the last print showed: visible texts with what a tap on them reaches, and the input fields.
         List<(string Text, object Target)> texts;
+        List<(string Text, object Target, string Row)> inRows;
         List<(string[] Names, object Field)> fields;
         List<string> lines;
         string lastLabel;
@@ -63,6 +64,7 @@ namespace AndroidDevice
         public string Print()
         {
             texts = new List<(string, object)>();
+            inRows = new List<(string, object, string)>();
             fields = new List<(string[], object)>();
             lines = new List<string> { "----" };
             lastLabel = null;
@@ -242,7 +244,9 @@ namespace AndroidDevice
 
         void Row(ListView list, Cell cell, List<string> output)
         {
+            var start = texts.Count;
             var line = string.Join(" | ", Parts(cell));
+            inRows.AddRange(texts.Skip(start).Select(t => (t.Text, t.Target, line)));
             output.Add("- " + line + (list.SelectedItem != null && list.SelectedItem == cell.BindingContext ? " (selected)" : ""));
             texts.Add((line, cell));
             if (!appeared.TryGetValue(cell, out _))
@@ -356,7 +360,10 @@ namespace AndroidDevice
         {
             if (FormsDisplay.Dialogs.Count > 0 || Dialog.Showing.Count > 0)
                 return "a dialog is open (answer it or go back)";
-            var target = Find(texts, text, t => new[] { t.Text }).Target;
+            var at = text.IndexOf(" @ ", StringComparison.Ordinal);
+            var target = at < 0 ? Find(texts, text, t => new[] { t.Text }).Target
+                : Find(inRows.Where(t => t.Row.IndexOf(text.Substring(at + 3).Trim(), StringComparison.OrdinalIgnoreCase) >= 0).ToList(),
+                    text.Substring(0, at), t => new[] { t.Text }).Target;
             switch (target)
             {
                 case null:
@@ -400,9 +407,9 @@ namespace AndroidDevice
                 if (element is Cell cell && cell.Parent is ListView list)
                 {
                     var items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
-                    var at = items.GetGroupAndIndexOfItem(cell.BindingContext);
+                    var index = items.GetGroupAndIndexOfItem(cell.BindingContext);
                     if (list.IsGroupingEnabled)
-                        list.NotifyRowTapped(at.Item1, at.Item2, cell);
+                        list.NotifyRowTapped(index.Item1, index.Item2, cell);
                     else
                         list.NotifyRowTapped(items.IndexOf(cell), cell);
                     return null;
