@@ -9,6 +9,7 @@ namespace ValviRa.Tests
         public async Task MainActivityStartsTheAppOnTheLoggedOutPage()
         {
             await using var phone = await Phone.StartAsync();
+            Assert.Contains("(loading)", phone.Screens[0]);
             Assert.DoesNotContain("Start a Wedding", phone.Screens[0]);
 
             var screen = phone.WaitFor("Start a Wedding");
