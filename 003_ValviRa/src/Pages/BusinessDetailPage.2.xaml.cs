@@ -50,11 +50,21 @@ namespace ValviRa.Pages
             return button;
         }
 
+        /// <summary>
+        /// One carousel page: the photo of a BusinessProfilePhoto, filling the carousel's height.
+        /// </summary>
+        private static object LoadCarouselImageTemplate()
+        {
+            var image = new Image { Aspect = Aspect.AspectFill, HeightRequest = 200d };
+            image.SetBinding(Image.SourceProperty, "Url");
+            return image;
+        }
+
         private void InitializeComponent()
         {
             NavigationPage.SetBackButtonTitle(this, "Back");
             BackgroundColor = Color.White;
-            SetBinding(Page.TitleProperty, "Business.Name");
+            this.SetBinding(Page.TitleProperty, "Business.Name");
 
             var rootLayout = new StackLayout { Padding = new Thickness(0d), Spacing = 0d };
             rootLayout.Children.Add(new SectionDivider());

@@ -7,14 +7,10 @@ using Xamarin.Forms.Xaml;
 
 namespace ValviRa.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BusinessDetailPage : Pages.Vendors.VendorPageBase
     {
-        async void ContentPage_Appearing(object sender, EventArgs e)
+        async void LoadMap()
         {
-            fpa();
-
-
             // Pins are cleared on every appearance so a marker left from an earlier showing of
             // this page never stays when the business has no location.
             MapView.Pins.Clear();

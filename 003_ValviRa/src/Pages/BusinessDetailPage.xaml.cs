@@ -71,6 +71,7 @@ namespace ValviRa.Pages
 
     protected async override void OnAppearing()
     {
+      base.OnAppearing();
       // Only a view model that already has a vendor loads the map. The hard cast throws if the
       // binding context is not a BusinessDetailViewModel, unlike the property setters, which
       // quietly do nothing then.

@@ -10,13 +10,6 @@ namespace ValviRa.Pages
 {
 	public partial class HomePage : WeddingPageBase
 	{
-		public HomePage ()
-		{
-			pageName = "Countdown";
-			InitializeComponent ();
-		}
-
-
 		async void NextPayment_Clicked (object sender, EventArgs e)
 		{
 			var homeViewModel = ViewModel as HomeViewModel;

@@ -8,10 +8,7 @@ namespace ValviRa.Pages.GuestList
 {
     public partial class GuestEventEditPage : GuestEventPageBase
     {
-        public GuestEventEditPage()
-        {
-            InitializeComponent();
-        }
+        GuestEventEditPage guestEventEditPage;
 
         private void InitializeComponent()
         {
@@ -29,9 +26,9 @@ namespace ValviRa.Pages.GuestList
                 { "StringIsEmptyBooleanConverter", new StringIsEmptyBooleanConverter() }
             };
 
-            SetBinding(Page.TitleProperty, "PageTitle");
-            SetBinding(WHModelPage.NavigationIconProperty, "NavigationIcon");
-            SetBinding(WHModelPage.LeftNavigationCommandProperty, "CancelCommand");
+            this.SetBinding(Page.TitleProperty, "PageTitle");
+            this.SetBinding(WHModelPage.NavigationIconProperty, "NavigationIcon");
+            this.SetBinding(WHModelPage.LeftNavigationCommandProperty, "CancelCommand");
 
             var saveToolbarItem = new ToolbarItem();
             saveToolbarItem.SetBinding(MenuItem.TextProperty, "SaveOrNextButtonLabelText");

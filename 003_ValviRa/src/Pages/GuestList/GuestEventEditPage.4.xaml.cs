@@ -14,10 +14,6 @@ namespace ValviRa.Pages.GuestList
 {
 	public partial class GuestEventEditPage : GuestEventPageBase
 	{
-		private bool isNewGuestEvent;
-
-		public bool IsNewGuestEvent { set { isNewGuestEvent = value; } }
-
 		/// <summary>
 		/// Builds one meal-choice row for the list's data template. parentValues must be set before
 		/// LoadDataTemplate runs, because its length sizes both provider arrays.
@@ -182,6 +178,7 @@ namespace ValviRa.Pages.GuestList
 			internal object[] parentValues;
 			internal GuestEventEditPage root;
 
+			internal object LoadDataTemplate() => root.CreateGuestGroupTemplate().CreateContent();
 		}
 	}
 }

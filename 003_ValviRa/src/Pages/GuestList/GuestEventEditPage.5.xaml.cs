@@ -10,12 +10,6 @@ namespace ValviRa.Pages.GuestList
 	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class GuestEventEditPage : GuestEventPageBase
 	{
-		public GuestEventEditPage ()
-		{
-			InitializeComponent ();
-
-		}
-
 		// Row for one guest group: tapping it runs the page's EditGroupCommand with the group.
 		private DataTemplate CreateGuestGroupTemplate ()
 		{

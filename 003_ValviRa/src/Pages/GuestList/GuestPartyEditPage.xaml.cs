@@ -12,6 +12,7 @@ namespace ValviRa.Pages.GuestList
 		{
 			pageName = "Guest Party Edit";
 			InitializeComponent();
+			GuestPersonsRepeater.ItemTemplate = CreateGuestPersonItemTemplate();
 			// The view model receives this page's Navigation so it can push and pop pages itself.
 			BindingContext = new GuestPartyEditViewModel(Navigation);
 		}

@@ -15,7 +15,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ValviRa.Pages.GuestList
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GuestPartyListPage : GuestEventPageBase
     {
         /// <summary>
@@ -285,6 +284,44 @@ namespace ValviRa.Pages.GuestList
             if (Resources != null && Resources.TryGetValue(key, out var value))
                 return value;
             return Application.Current.Resources[key];
+        }
+
+        /// <summary>
+        /// Row of the list grouped by name or group: one GuestParty.
+        /// </summary>
+        sealed class GuestPartyItemTemplate
+        {
+            internal object[] parentValues;
+            internal GuestPartyListPage root;
+
+            internal object LoadDataTemplate() => new Cells.GuestPartyCell();
+        }
+
+        sealed class GuestPartyGroupHeaderTemplate
+        {
+            internal object[] parentValues;
+            internal GuestPartyListPage root;
+
+            internal object LoadDataTemplate() => root.CreateGroupHeaderCell();
+        }
+
+        sealed class RsvpGroupHeaderTemplate
+        {
+            internal object[] parentValues;
+            internal GuestPartyListPage root;
+
+            internal object LoadDataTemplate() => root.CreateGroupHeaderCell();
+        }
+
+        /// <summary>
+        /// Row of the list grouped by RSVP status: one GuestPartyGrouping, shown by its DisplayName.
+        /// </summary>
+        sealed class RsvpItemTemplate
+        {
+            internal object[] parentValues;
+            internal GuestPartyListPage root;
+
+            internal object LoadDataTemplate() => root.CreateGuestPartyCell();
         }
     }
 }

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ValviRa.Pages.GuestList
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class GuestPartyListPage : GuestEventPageBase
 	{
 		/// <summary>

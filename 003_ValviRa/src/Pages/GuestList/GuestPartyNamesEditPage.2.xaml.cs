@@ -8,9 +8,10 @@ using Xamarin.Forms.Xaml;
 
 namespace ValviRa.Pages.GuestList
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GuestPartyNamesEditPage : GuestPartyPageBase
     {
+        GuestPartyNamesEditPage guestPartyNamesEditPage;
+
         /// <summary>
         /// Builds the page in code; address and placeholder toggle on DisplayAddress, and the busy
         /// overlay covers content.
@@ -28,9 +29,9 @@ namespace ValviRa.Pages.GuestList
                 { "StringIsEmptyBooleanConverter", new StringIsEmptyBooleanConverter() }
             };
 
-            SetBinding(Page.TitleProperty, "PageTitle");
-            SetBinding(WHModelPage.NavigationIconProperty, "NavigationIcon");
-            SetBinding(WHModelPage.LeftNavigationCommandProperty, "CancelCommand");
+            this.SetBinding(Page.TitleProperty, "PageTitle");
+            this.SetBinding(WHModelPage.NavigationIconProperty, "NavigationIcon");
+            this.SetBinding(WHModelPage.LeftNavigationCommandProperty, "CancelCommand");
 
             var saveToolbarItem = new ToolbarItem();
             saveToolbarItem.SetBinding(MenuItem.TextProperty, "SaveOrNextButtonLabelText");
@@ -306,7 +307,7 @@ namespace ValviRa.Pages.GuestList
 
             var additionalPersonsView = new RepeaterView();
             additionalPersonsView.SetBinding(RepeaterView.ItemsSourceProperty, "AdditionalPersons");
-            additionalPersonsView.SetValue(RepeaterView.ItemTemplateProperty, new DataTemplate(LoadAdditionalPersonTemplate));
+            additionalPersonsView.SetValue(RepeaterView.ItemTemplateProperty, LoadDataTemplate());
 
             var addGuestButton = new Button
             {

@@ -9,6 +9,9 @@ namespace ValviRa.Pages.Payments
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PaymentDetailPage : PaymentPageBase
     {
+        private CustomDatePicker DatePickerPopup;
+        private CustomDatePicker PaidDatePickerPopup;
+
         private void InitializeComponent()
         {
             var vendorNameConverter = new VendorNameLabelDisplayConverter();

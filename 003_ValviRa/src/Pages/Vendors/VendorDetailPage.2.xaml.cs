@@ -12,17 +12,15 @@ namespace ValviRa.Pages.Vendors
         /// </summary>
         private static readonly Color RowBackground = Color.FromHex("#FFFFFF");
 
-        public VendorDetailPage() : base(pageDisplayName: "Vendor Details")
-        {
-            InitializeComponent();
-        }
+        private ScrollView ScrollView;
+        private StackLayout suggestedVendorAdUnit;
 
         private void InitializeComponent()
         {
             ScrollView = new ScrollView();
             suggestedVendorAdUnit = new StackLayout();
 
-            SetBinding(TitleProperty, "VendorDetails");
+            this.SetBinding(TitleProperty, "VendorDetails");
             NavigationPage.SetBackButtonTitle(this, "Back");
             SetDynamicResource(BackgroundColorProperty, "ViewBackground");
 
