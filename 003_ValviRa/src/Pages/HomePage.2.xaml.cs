@@ -18,7 +18,7 @@ namespace ValviRa.Pages
         /// Handler for the next task's completion. It fades the card out, reloads page data, fades
         /// the card back in, then notifies other screens.
         /// </summary>
-        private async void NextTask_Completed(object sender, bool e)
+        private async void NextTask_Completed(object sender, EventArgs e)
         {
             if (ViewModel is HomeViewModel vm)
             {
@@ -41,7 +41,7 @@ namespace ValviRa.Pages
         /// <summary>
         /// Runs the same sequence for the most recent task.
         /// </summary>
-        private async void LastTask_Completed(object sender, bool e)
+        private async void LastTask_Completed(object sender, EventArgs e)
         {
             if (ViewModel is HomeViewModel vm)
             {

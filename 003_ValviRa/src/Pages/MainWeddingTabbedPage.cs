@@ -77,8 +77,8 @@ namespace ValviRa.Pages
 
 			// The menu icon is bound to the home page's binding context, which is read once here,
 			// so it must already be set when HomePage is constructed.
-			this.SetBinding(NavigationIconProperty, "HamburgerIcon", source: homePage.BindingContext);
-			this.SetBinding(LeftNavigationCommandProperty, "ShowMoreCommand", source: this);
+			this.SetBinding(NavigationIconProperty, new Binding("HamburgerIcon", BindingMode.OneWay, source: homePage.BindingContext));
+			this.SetBinding(LeftNavigationCommandProperty, new Binding("ShowMoreCommand", BindingMode.OneWay, source: this));
 
 			taskListPage = new TaskListPage
 			{
