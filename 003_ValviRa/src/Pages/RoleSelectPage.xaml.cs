@@ -9,7 +9,7 @@ namespace ValviRa.Pages
     /// </summary>
 	public partial class RoleSelectPage : Controls.WHModelPage
 	{
-        public RoleSelectPage(bool isCurrentUsersRole, bool isCreatingWedding, bool isShowingProfessionals)
+        public RoleSelectPage(bool isCurrentUsersRole, bool isCreatingWedding = false, bool isShowingProfessionals = false)
         {
             pageName = "Role Select";
 

@@ -247,7 +247,7 @@ namespace ValviRa.ViewModel
                 await NavigationService.TryPopAsync(Navigation, true);
             });
 
-            var page = new RoleSelectPage(inviteSelect: false, onboardingSelect: false, userSelect: false);
+            var page = new RoleSelectPage(false, false, false);
             await NavigationService.PushAsync(Navigation, page, true);
         }
 
