@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ValviRa.Pages.Payments
 {
-    [XamlFilePath("Pages/Payments/PaymentAddPartialPage.xaml")]
     public partial class PaymentAddPartialPage : PaymentPageBase
     {
         public PaymentAddPartialPage()
