@@ -12,7 +12,6 @@ using Plugin.Connectivity;
 using ValviRa.Pages.GuestList;
 using System.Windows.Input;
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using System.Linq;
 using ValviRa.DataStore.Abstractions;
 using ValviRa.Services;
