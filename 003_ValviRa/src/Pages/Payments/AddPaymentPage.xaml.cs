@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using ValviRa.Controls;
 using ValviRa.Model;
 using ValviRa.ViewModel.Payment;
