@@ -11,24 +11,24 @@ namespace ValviRa.Helpers
     /// runs is dropped, not queued.
     /// </summary>
     static bool navigating;
-    public static async Task PushAsync(INavigation navigation, Page page, bool animate = true)
+    public static async Task PushAsync(INavigation navigation, Page page, bool animated = true)
     {
       if (navigating)
         return;
       navigating = true;
       // The push methods have no try/finally, so an exception here leaves the flag set and blocks
       // all later navigation.
-      await navigation.PushAsync(page, animate);
+      await navigation.PushAsync(page, animated);
       navigating = false;
     }
-    public static async Task TryPopAsync(INavigation navigation, bool animate = true)
+    public static async Task TryPopAsync(INavigation navigation, bool animated = true)
     {
       if (navigating)
         return;
       navigating = true;
       try
       {
-        await navigation.PopAsync(animate);
+        await navigation.PopAsync(animated);
       }
       catch
       {

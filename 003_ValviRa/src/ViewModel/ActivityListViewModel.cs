@@ -74,7 +74,7 @@ namespace ValviRa.ViewModel
         {
             // Opening goes through the deep-link handler by object type and id, not by pushing a
             // page here.
-            MessagingService.Current.SendMessage(MessageKeys.OpenDeepLinkPage, new DeepLinkPage
+            MessagingService.Current.SendMessage(MessageKeys.OpenDeepLink, new DeepLinkPage
             {
                 Entity = activity.ActivityObjectType,
                 ObjectId = activity.ActivityObjectId
