@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using ValviRa.Views;
 using ValviRa.Model;
 using ValviRa.Services;
 
