@@ -7,6 +7,7 @@ using Xamarin.Forms.Xaml;
 namespace ValviRa.Cells
 {
     //The xaml for this control is at: Cells\TaskCell.xaml
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TaskCellView : ContentView
     {
         public TaskCellView()

@@ -39,7 +39,7 @@ namespace ValviRa.Controls
             typeof(ICommand),
             typeof(WHModelPage),
             null,
-            BindingMode.OneWayToSource);
+            BindingMode.OneWay);
 
         private static readonly BindableProperty LeftNavigationCommandParameterProperty =
             BindableProperty.Create(
@@ -47,7 +47,7 @@ namespace ValviRa.Controls
                 typeof(object),
                 typeof(WHModelPage),
                 null,
-                BindingMode.OneWayToSource);
+                BindingMode.OneWay);
 
         public static readonly BindableProperty NavigationIconProperty =
             BindableProperty.Create(
@@ -55,7 +55,7 @@ namespace ValviRa.Controls
                 typeof(FileImageSource),
                 typeof(WHModelPage),
                 null,
-                BindingMode.OneWayToSource);
+                BindingMode.OneWay);
 
         protected string pageName;
 

@@ -7,15 +7,14 @@ namespace ValviRa.Controls
     public class WHTabbedPage : TabbedPage
     {
         /// <summary>
-        /// One-way-to-source: the page pushes its value out to the bound source, and reading it
-        /// back here returns only what the page set.
+        /// One-way: the page takes its value from the bound source.
         /// </summary>
         protected static readonly BindableProperty LeftNavigationCommandProperty = BindableProperty.Create(
             nameof(LeftNavigationCommand),
             typeof(ICommand),
             typeof(WHTabbedPage),
             null,
-            BindingMode.OneWayToSource);
+            BindingMode.OneWay);
 
         /// <summary>
         /// Private, so only this class can set it; as created here it keeps null unless set from
@@ -27,7 +26,7 @@ namespace ValviRa.Controls
                 typeof(object),
                 typeof(WHTabbedPage),
                 null,
-                BindingMode.OneWayToSource);
+                BindingMode.OneWay);
 
         protected static readonly BindableProperty NavigationIconProperty =
             BindableProperty.Create(
@@ -35,7 +34,7 @@ namespace ValviRa.Controls
                 typeof(FileImageSource),
                 typeof(WHTabbedPage),
                 null,
-                BindingMode.OneWayToSource);
+                BindingMode.OneWay);
 
         /// <summary>
         /// Read-only wrappers; derived classes set values through the protected properties.
