@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 using ValviRa.Controls;
 using ValviRa.Model;
 using ValviRa.ViewModel.Payment;
@@ -9,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ValviRa.Pages.Payments
 {
-    [XamlFilePath("Pages/Payments/PaymentAddPartialPage.xaml")]
     public partial class PaymentAddPartialPage : PaymentPageBase
     {
         public PaymentAddPartialPage()
