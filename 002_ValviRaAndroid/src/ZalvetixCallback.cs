@@ -9,7 +9,6 @@ using FormsToolkit;
 using Com.Zalvetix.Sdk;
 using ValviRa.DataStore;
 using ValviRa.Helpers;
-using Com.Zalvetix.Sdk.Attribution;
 using System.Threading.Tasks;
 using ValviRa.DataStore.Abstractions;
 

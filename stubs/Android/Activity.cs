@@ -267,7 +267,7 @@ namespace Android.App
 
     /// <summary>An intent the app lets the system send later; matched by request code and intent, not by extras.</summary>
     [Register("android/app/PendingIntent", DoNotGenerateAcw = true)]
-    public sealed class PendingIntent : Java.Lang.Object
+    public sealed partial class PendingIntent : Java.Lang.Object
     {
         static readonly List<PendingIntent> active = new List<PendingIntent>();
 
@@ -318,9 +318,14 @@ namespace Android.App
             }
         }
 
-        /// <summary>Delivers the broadcast to the receiver the intent names.</summary>
+        /// <summary>Delivers the broadcast to the receiver the intent names (an activity intent starts the activity).</summary>
         public void Send()
         {
+            if (typeof(Activity).IsAssignableFrom(Intent.Component))
+            {
+                context.StartActivity(Intent);
+                return;
+            }
             var receiver = (BroadcastReceiver)Activator.CreateInstance(Intent.Component);
             receiver.OnReceive(context, Intent);
         }

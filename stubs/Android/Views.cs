@@ -465,7 +465,7 @@ namespace Android.Widget
     }
 
     [Register("android/widget/ImageView", DoNotGenerateAcw = true)]
-    public class ImageView : View
+    public partial class ImageView : View
     {
         public ImageView(Context context) : base(context)
         {

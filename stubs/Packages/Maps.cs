@@ -80,7 +80,7 @@ namespace Xamarin
 {
     public static class FormsMaps
     {
-        public static void Init(Android.Content.Context activity, object bundle)
+        public static void Init(Android.Content.Context activity, Android.OS.Bundle bundle)
         {
         }
     }

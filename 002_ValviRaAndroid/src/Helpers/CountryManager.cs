@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using ValviRa.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ValviRa.Android.Helpers.CountryManager))]
 namespace ValviRa.Android.Helpers
 {
     /// <summary>
@@ -35,7 +36,7 @@ namespace ValviRa.Android.Helpers
         {
             Dictionary<string, RegionInfo> regions = new Dictionary<string, RegionInfo>();
             IEnumerable<RegionInfo> regionInfos = CultureInfo.GetCultures(CultureTypes.SpecificCultures)
-                .Select(x => new RegionInfo(x.LCID));
+                .Select(x => new RegionInfo(x.Name));
 
             foreach (RegionInfo region in regionInfos)
             {

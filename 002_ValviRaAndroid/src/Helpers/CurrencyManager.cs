@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using ValviRa.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ValviRa.Android.Helpers.CurrencyManager))]
 namespace ValviRa.Android.Helpers
 {
     /// <summary>
@@ -56,7 +57,7 @@ namespace ValviRa.Android.Helpers
 
             Dictionary<string, RegionInfo> currencies = new Dictionary<string, RegionInfo>();
             IEnumerable<RegionInfo> regionInfoCurrencies = CultureInfo.GetCultures(CultureTypes.SpecificCultures)
-                .Select(x => new RegionInfo(x.LCID));
+                .Select(x => new RegionInfo(x.Name));
 
             foreach (RegionInfo currency in regionInfoCurrencies)
             {

@@ -5,6 +5,7 @@ using Android.Net;
 using System.IO;
 using Android.Graphics;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ValviRa.Android.Helpers.PicturePicker))]
 namespace ValviRa.Android.Helpers
 {
     public class PicturePicker : IPicturePicker

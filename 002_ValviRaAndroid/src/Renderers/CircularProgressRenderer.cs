@@ -9,6 +9,7 @@ using ValviRa.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ExtendedProgressRing), typeof(CircularProgressRenderer))]
 namespace ValviRa.Android.Renderers
 {
 	public class CircularProgressRenderer : ProgressRingRenderer

@@ -15,6 +15,7 @@ using DatePicker = Xamarin.Forms.DatePicker;
 using RelativeLayout = Android.Widget.RelativeLayout;
 using View = Android.Views.View;
 
+[assembly: ExportRenderer(typeof(CustomDatePicker), typeof(CustomDatePickerRenderer))]
 namespace ValviRa.Android.Renderers
 {
     public class CustomDatePickerRenderer : DatePickerRenderer

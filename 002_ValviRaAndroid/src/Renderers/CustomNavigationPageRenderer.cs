@@ -20,6 +20,7 @@ using DatePicker = Xamarin.Forms.DatePicker;
 using Object = Java.Lang.Object;
 using Switch = Xamarin.Forms.Switch;
 
+[assembly: ExportRenderer(typeof(WHNavigationPage), typeof(ValviRa.Android.Renderers.CustomNavigationPageRenderer))]
 namespace ValviRa.Android.Renderers
 {
     /// <summary>

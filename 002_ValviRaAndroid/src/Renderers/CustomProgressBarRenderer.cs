@@ -10,6 +10,7 @@ using Xamarin.Forms.Platform.Android;
 using Color = Android.Graphics.Color;
 using View = Android.Views.View;
 
+[assembly: ExportRenderer(typeof(ExtendedProgressBar), typeof(CustomProgressBarRenderer))]
 namespace ValviRa.Android.Renderers
 {
     public class CustomProgressBarRenderer : ProgressBarRenderer

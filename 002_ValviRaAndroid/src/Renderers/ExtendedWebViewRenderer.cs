@@ -7,6 +7,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using WebView = Xamarin.Forms.WebView;
 
+[assembly: ExportRenderer(typeof(ExtendedWebView), typeof(ExtendedWebViewRenderer))]
 namespace ValviRa.Android.Renderers
 {
     public class ExtendedWebViewRenderer : WebViewRenderer

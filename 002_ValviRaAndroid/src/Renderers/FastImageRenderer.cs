@@ -6,6 +6,7 @@ using ValviRa.Android.Libraries.MonoDroidToolkit.ImageLoader;
 using ValviRa.Controls;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(FastImage), typeof(ValviRa.Android.Renderers.FastImageRenderer))]
 namespace ValviRa.Android.Renderers
 {
     /// <summary>

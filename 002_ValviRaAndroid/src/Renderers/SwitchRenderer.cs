@@ -9,6 +9,7 @@ using Xamarin.Forms.Platform.Android;
 using AWidget = Android.Widget;
 using Switch = Xamarin.Forms.Switch;
 
+[assembly: ExportRenderer(typeof(Switch), typeof(SwitchRenderer))]
 namespace ValviRa.Android.Renderers
 {
     /// <summary>

@@ -14,6 +14,7 @@ using Xamarin.Forms.Platform.Android;
 using ListView = Xamarin.Forms.ListView;
 using View = Android.Views.View;
 
+[assembly: ExportRenderer(typeof(TaskListView), typeof(TaskListViewRenderer))]
 namespace ValviRa.Android.Renderers
 {
     public class TaskListViewRenderer : ListViewRenderer

@@ -12,6 +12,7 @@ using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
 using Color = Android.Graphics.Color;
 
+[assembly: ExportRenderer(typeof(ValviRa.Controls.WHTabbedPage), typeof(WHTabbedPageRenderer))]
 namespace ValviRa.Android.Renderers
 {
     public class WHTabbedPageRenderer : Xamarin.Forms.Platform.Android.AppCompat.TabbedPageRenderer

@@ -18,7 +18,9 @@ using ValviRa.DataStore.Abstractions;
 using ValviRa.Model.Server_Requests;
 using ValviRa.Model.Extensions;
 using System.Threading.Tasks;
+using Task = System.Threading.Tasks.Task;
 
+[assembly: Dependency(typeof(ValviRa.Android.Services.AdLoaderService))]
 namespace ValviRa.Android.Services
 {
     /// <summary>
@@ -47,18 +49,18 @@ namespace ValviRa.Android.Services
         {
             screenNames = new Dictionary<string, string>
             {
-                { "/AD_MANAGER_NETWORK_CODE/HomeNativeAdUnit", "on Home tab" },
-                { "/AD_MANAGER_NETWORK_CODE/HomeSuggestionNativeAdUnit", "on Home tab" },
-                { "/AD_MANAGER_NETWORK_CODE/TaskDetailSuggestionNativeAdUnit", "on Task detail" },
-                { "/AD_MANAGER_NETWORK_CODE/VendorDetailSuggestionNativeAdUnit", "on Vendor detail" }
+                { Constants.HomeDfpAdUnitId, "on Home tab" },
+                { Constants.HomeSuggestionAdUnitId, "on Home tab" },
+                { Constants.TaskDetailSuggestionAdUnitId, "on Task detail" },
+                { Constants.VendorDetailSuggestionAdUnitId, "on Vendor detail" }
             };
 
             adUnitNames = new Dictionary<string, string>
             {
-                { "/AD_MANAGER_NETWORK_CODE/HomeNativeAdUnit", "Sponsor Ad Unit" },
-                { "/AD_MANAGER_NETWORK_CODE/HomeSuggestionNativeAdUnit", "Suggestion Ad Unit" },
-                { "/AD_MANAGER_NETWORK_CODE/TaskDetailSuggestionNativeAdUnit", "Suggestion Ad Unit" },
-                { "/AD_MANAGER_NETWORK_CODE/VendorDetailSuggestionNativeAdUnit", "Suggestion Ad Unit" }
+                { Constants.HomeDfpAdUnitId, "Sponsor Ad Unit" },
+                { Constants.HomeSuggestionAdUnitId, "Suggestion Ad Unit" },
+                { Constants.TaskDetailSuggestionAdUnitId, "Suggestion Ad Unit" },
+                { Constants.VendorDetailSuggestionAdUnitId, "Suggestion Ad Unit" }
             };
 
             adLoadedListeners = new Dictionary<string, NativeAdLoadedListener>();

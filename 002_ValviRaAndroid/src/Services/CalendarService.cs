@@ -5,6 +5,7 @@ using ValviRa.Model.Extensions;
 using ValviRa.Services;
 using Task = ValviRa.Model.Task;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ValviRa.Android.Services.CalendarService))]
 namespace ValviRa.Android.Services
 {
     /// <summary>

@@ -12,7 +12,9 @@ using ValviRa.Android.Contacts;
 using ValviRa.Model;
 using ValviRa.Model.Extensions;
 using ValviRa.Services;
+using Task = System.Threading.Tasks.Task;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ValviRa.Android.Services.ContactService))]
 namespace ValviRa.Android.Services
 {
     /// <summary>

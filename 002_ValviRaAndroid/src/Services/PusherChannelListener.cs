@@ -19,6 +19,7 @@ using ValviRa.Helpers;
 using ValviRa.Model.Extensions;
 using ValviRa.Interfaces;
 
+[assembly: Dependency(typeof(ValviRa.Android.Services.PusherChannelListener))]
 namespace ValviRa.Android.Services
 {
     /// <summary>
