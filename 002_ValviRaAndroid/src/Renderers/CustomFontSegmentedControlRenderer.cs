@@ -11,6 +11,7 @@ using AWidget = Android.Widget;
 using SegmentedControl.FormsPlugin.Abstractions;
 
 
+[assembly: ExportRenderer(typeof(ValviRa.Controls.CustomSegmentedControl), typeof(CustomFontSegmentedControlRenderer))]
 namespace ValviRa.Android.Renderers
 {
     public class CustomFontSegmentedControlRenderer : SegmentedControlRenderer
