@@ -8,14 +8,14 @@ namespace ValviRa.Controls
     public class ExtendedProgressBar : ProgressBar
     {
         public static readonly BindableProperty BorderThicknessProperty =
-            BindableProperty.Create(nameof(BorderThickness), typeof(double), typeof(ExtendedProgressBar), 0d);
+            BindableProperty.Create(nameof(BorderThickness), typeof(float), typeof(ExtendedProgressBar), 0f);
 
         public static readonly BindableProperty BorderColorProperty =
             BindableProperty.Create(nameof(BorderColor), typeof(Color), typeof(ExtendedProgressBar), Color.Default);
 
-        public double BorderThickness
+        public float BorderThickness
         {
-            get => (double)GetValue(BorderThicknessProperty);
+            get => (float)GetValue(BorderThicknessProperty);
             set => SetValue(BorderThicknessProperty, value);
         }
 

@@ -61,7 +61,7 @@ namespace ValviRa.Pages
             }
             if (vm.IsSuggestedVendorVisible && CheckVisible(suggestedVendorAdUnit))
             {
-                vm.RecordImpression("/YOUR_AD_NETWORK_ID/HomeSuggestionNativeAdUnit");
+                vm.RecordImpression("/YOUR_NETWORK_CODE/HomeSuggestionNativeAdUnit");
             }
         }
 

@@ -129,7 +129,7 @@ namespace ValviRa.Services
 
         public void LoadVendorSearchEnabledAdUnit()
         {
-            adLoaderService.LoadAdUnit("/YOUR_AD_NETWORK_CODE/VendorSearchEnabled-prod", this);
+            adLoaderService.LoadAdUnit("/YOUR_NETWORK_CODE/VendorSearchEnabled-prod", this);
         }
 
         /// <summary>

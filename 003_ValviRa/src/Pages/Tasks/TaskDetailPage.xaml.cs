@@ -84,7 +84,7 @@ namespace ValviRa.Pages.Tasks
 			if (BindingContext is TaskDetailViewModel vm) {
 				if (vm.IsSuggestedVendorVisible) {
 					if (CheckVisible(suggestedVendorAdUnit)) {
-						vm.RecordImpression("/AD_NETWORK_CODE/TaskDetailSuggestionNativeAdUnit");
+						vm.RecordImpression("/YOUR_NETWORK_CODE/TaskDetailSuggestionNativeAdUnit");
 					}
 				}
 			}

@@ -56,7 +56,7 @@ namespace ValviRa.Pages.Vendors
             {
                 if (CheckVisible(suggestedVendorAdUnit))
                 {
-                    viewModel.RecordImpression("/YOUR_AD_NETWORK_ID/VendorDetailSuggestionNativeAdUnit");
+                    viewModel.RecordImpression("/YOUR_NETWORK_CODE/VendorDetailSuggestionNativeAdUnit");
                 }
             }
         }

@@ -443,7 +443,7 @@ namespace ValviRa.ViewModel.Tasks
 		public void ShowAdUnit(bool visible, AdContent adContent)
 		{
 			// Only this page's ad unit is handled. Content for other unit ids is ignored.
-			if (Equals(adContent.AdUnitId, "/YOUR_AD_NETWORK_CODE/TaskDetailSuggestionNativeAdUnit"))
+			if (Equals(adContent.AdUnitId, "/YOUR_NETWORK_CODE/TaskDetailSuggestionNativeAdUnit"))
 			{
 				SuggestedVendorAdContent = adContent;
 				IsSuggestedVendorVisible = visible;
@@ -473,7 +473,7 @@ namespace ValviRa.ViewModel.Tasks
 		public ICommand PerformSuggestedAdClickCommand
 		{
 			// Clicks are reported against the same ad unit id that SetupAdUnits loads.
-			get { return performSuggestedAdClickCommand ?? (performSuggestedAdClickCommand = new Command<string>((adEntry) => adLoaderService.HandleAdClick("/YOUR_AD_NETWORK_CODE/TaskDetailSuggestionNativeAdUnit", adEntry))); }
+			get { return performSuggestedAdClickCommand ?? (performSuggestedAdClickCommand = new Command<string>((adEntry) => adLoaderService.HandleAdClick("/YOUR_NETWORK_CODE/TaskDetailSuggestionNativeAdUnit", adEntry))); }
 		}
 
 		private bool isSuggestedVendorVisible;
@@ -491,7 +491,7 @@ namespace ValviRa.ViewModel.Tasks
 			if (DateTime.UtcNow > NextReloadAds)
 			{
 
-				adLoaderService.LoadNativeAdUnit("/YOUR_AD_NETWORK_CODE/TaskDetailSuggestionNativeAdUnit", "YOUR_NATIVE_AD_TEMPLATE_ID", Wedding, Vendor, this);
+				adLoaderService.LoadNativeAdUnit("/YOUR_NETWORK_CODE/TaskDetailSuggestionNativeAdUnit", "YOUR_NATIVE_AD_TEMPLATE_ID", Wedding, Vendor, this);
 
 				NextReloadAds = DateTime.UtcNow.AddMinutes(2);
 			}

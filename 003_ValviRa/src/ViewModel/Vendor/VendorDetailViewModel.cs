@@ -29,7 +29,7 @@ namespace ValviRa.ViewModel.Vendor
 	/// </summary>
 	public class VendorDetailViewModel : VendorViewModelBase, IAdLoaderNativeDelegate
     {
-		private const string VendorDetailSuggestionNativeAdUnitId = "/AD_NETWORK_CODE/VendorDetailSuggestionNativeAdUnit";
+		private const string VendorDetailSuggestionNativeAdUnitId = "/YOUR_NETWORK_CODE/VendorDetailSuggestionNativeAdUnit";
 		private const string VendorDetailSuggestionTemplateId = "NATIVE_TEMPLATE_ID";
 
 		private readonly IConfigService configService = DependencyService.Get<IConfigService>();
