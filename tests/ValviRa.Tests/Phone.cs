@@ -25,10 +25,12 @@ namespace ValviRa.Tests
         readonly DeviceContext context = new DeviceContext();
         readonly Func<string, string> command;
         readonly string folder;
+        readonly bool ownsBackend;
 
-        Phone(RunningBackend backend, string folder, string[] options)
+        Phone(RunningBackend backend, bool ownsBackend, string folder, string[] options)
         {
             Backend = backend;
+            this.ownsBackend = ownsBackend;
             this.folder = folder;
             var runner = context.LoadFromAssemblyName(new AssemblyName("AndroidDevice")).GetType("AndroidDevice.Runner");
             var args = new[] { "--backend", backend.BaseUrl, "--data", Path.Combine(folder, "device") }.Concat(options).ToArray();
@@ -40,8 +42,12 @@ namespace ValviRa.Tests
         {
             var folder = Directory.CreateTempSubdirectory("valvira-test-").FullName;
             var backend = await BackendHost.StartAsync("http://127.0.0.1:0", Path.Combine(folder, "server"));
-            return new Phone(backend, folder, options);
+            return new Phone(backend, true, folder, options);
         }
+
+        /// <summary>A second phone against this phone's backend (another user of the same wedding service).</summary>
+        public Phone StartAnother(params string[] options) =>
+            new Phone(Backend, false, Directory.CreateTempSubdirectory("valvira-test-").FullName, options);
 
         /// <summary>The backend stand-in: ReadOutbox(), MarkAccountExpired(email), GrantPremium(weddingId, n).</summary>
         public RunningBackend Backend { get; }
@@ -107,7 +113,8 @@ namespace ValviRa.Tests
         {
             command("quit");
             context.Unload();
-            await Backend.DisposeAsync();
+            if (ownsBackend)
+                await Backend.DisposeAsync();
             try
             {
                 Directory.Delete(folder, true);
