@@ -217,6 +217,7 @@ namespace ValviRa.ViewModel.Vendor
 
             if (stubVendor != null)
             {
+                stubVendor.VendorTypeName = vendorType.Name;
                 var page = new Pages.Vendors.VendorSearchPage
                 {
                     Vendor = stubVendor,

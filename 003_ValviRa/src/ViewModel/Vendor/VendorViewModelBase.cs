@@ -180,10 +180,9 @@ namespace ValviRa.ViewModel.Vendor
                 {
                     if (IsNewVendor)
                     {
-                        // Both flags are cleared before the insert, so the stored vendor is not
-                        // marked new and later saves take the update path.
+                        // The vendor's flag is cleared before the insert, so the stored vendor is not
+                        // marked new; the page's flag stays for the tasks question and the close.
                         vendor.IsNewVendor = false;
-                        IsNewVendor = false;
                         await VendorStore.InsertAsync(vendor);
                     }
                     else
