@@ -157,7 +157,9 @@ namespace ValviRa.Model.Extensions
             }
 
             var result = new List<Grouping<string, GuestPartyGrouping>>();
-            foreach (var status in RsvpStatusOrder.Where(x => rsvpStatusFilter == null || x == rsvpStatusFilter))
+            // The Invited filter keeps every status of an invited guest.
+            foreach (var status in RsvpStatusOrder.Where(x => rsvpStatusFilter == null || x == rsvpStatusFilter
+                || rsvpStatusFilter == GuestPartyRsvpStatus.Invited && x != GuestPartyRsvpStatus.NotYetInvited))
             {
                 var partyGroupings = new List<GuestPartyGrouping>();
                 foreach (var guestParty in guestParties)

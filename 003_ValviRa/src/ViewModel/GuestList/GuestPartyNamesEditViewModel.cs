@@ -176,8 +176,9 @@ namespace ValviRa.ViewModel.GuestList
 
         protected override bool ShouldSaveGuestParty()
         {
-            // A null party, a null primary person or an empty display name all block the save.
-            if (string.IsNullOrEmpty(this.GuestParty?.PrimaryGuestPerson?.DisplayName()))
+            // A null party, a null primary person or a primary person without a first or last name
+            // all block the save (DisplayName never comes back empty: it falls back to "guest").
+            if (string.IsNullOrWhiteSpace(this.GuestParty?.PrimaryGuestPerson?.FirstName) && string.IsNullOrWhiteSpace(this.GuestParty?.PrimaryGuestPerson?.LastName))
             {
                 var args = new MessagingServiceAlert
                 {
