@@ -205,8 +205,13 @@ namespace AndroidDevice
                         output.Add(Tappable(Name(image, image.Source), image));
                     return;
             }
+            var before = output.Count;
+            var named = lastLabel;
             foreach (var child in ((IElementController)element).LogicalChildren)
                 Visit(child, output);
+            // A view that takes a tap but shows no text (an empty field that opens a page) is named by the label before it.
+            if (output.Count == before && element is View blank && HasTap(blank))
+                output.Add(Tappable("(" + (named ?? Name(blank, null)) + ")", blank));
         }
 
         /// <summary>An input field: shown as &lt;name: value&gt;, found by its placeholder or title, the label before it, or its automation id.</summary>
