@@ -119,17 +119,47 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D3_VendorWebsite_OfflineAsksForTheNetwork()
+        public async Task VendorPages_Offline_AskForTheNetwork()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
+            SetWeddingLocation(phone, "Portl", "Portland @ Oregon");
             OpenVendors(phone);
             AddVendor(phone, "Florist", "Rosa Flowers", website: "www.rosaflowers.example");
+            // The list reloads after the change and finds search enabled: segment 0 is now Search.
+            phone.WaitFor("segments: *Search* | By Type | By Name\n- Bakeries\n");
+            phone.Tap("By Type");
+            phone.WaitFor("- Rosa Flowers");
             phone.Tap("Rosa Flowers");
-            phone.WaitFor("[www.rosaflowers.example]");
+            phone.WaitFor("Search for Florists");
 
             phone.Offline = true;
             var screen = phone.Tap("www.rosaflowers.example");
+            Assert.Contains("alert: Network Required\n  Please connect to the Internet to continue.\n  [OK]", screen);
+            Assert.DoesNotContain("handed to another app", screen);
+            phone.Answer("OK");
+            Assert.Contains("alert: Network Required\n  Please connect to the Internet to continue.", phone.Tap("Search for Florists"));
+            phone.Answer("OK");
+            Assert.Contains("# Florist Details", phone.Screen);
+
+            phone.Offline = false;
+            phone.Tap("Search for Florists");
+            phone.WaitFor("- Pearl District Flowers");
+            phone.Offline = true;
+            Assert.Contains("alert: Network Required\n  Please connect to the Internet.\n", phone.Tap("Pearl District Flowers"));
+            phone.Answer("OK");
+            Assert.Contains("# Florists", phone.Screen);
+            Assert.Contains("alert: Network Required\n  Please connect to the Internet.\n", phone.Type("Enter a city, town or zip/postal code", "Aus"));
+            phone.Answer("OK");
+            Assert.DoesNotContain("Austin", phone.Screen);
+
+            phone.Offline = false;
+            phone.Type("Search by name (optional)", "");
+            phone.WaitFor("- Pearl District Flowers");
+            phone.Tap("Pearl District Flowers");
+            phone.WaitFor("[Send a Message]");
+            phone.Offline = true;
+            screen = phone.Tap("pearlflowers.test");
             Assert.Contains("alert: Network Required\n  Please connect to the Internet to continue.", screen);
             Assert.DoesNotContain("handed to another app", screen);
         }

@@ -77,6 +77,10 @@ namespace ValviRa.ViewModel.Vendor
                 {
                     IsShowingVendors = true;
                 }
+                else
+                {
+                    IsShowingVendors = SelectedSegment != Search;
+                }
             }
         }
 
