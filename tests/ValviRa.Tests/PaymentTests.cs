@@ -78,6 +78,13 @@ namespace ValviRa.Tests
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
+            phone.Tap("Vendors");
+            phone.WaitFor("Venue Details");
+            phone.Tap("Venue Details");
+            phone.WaitFor("# Venue Details");
+            phone.Tap("Payments");
+            Assert.Contains("tabs: Home | Tasks | Vendors | *Payments* | Guest List", phone.WaitFor("[Set Up Payments]"));
+            phone.Tap("Home");
 
             var screen = SetUpPayments(phone, "20000", "100");
 
@@ -99,10 +106,12 @@ namespace ValviRa.Tests
             SetUpPayments(phone, "5000", "50");
             AddPayment(phone, "Venue", "1000");
             AddPayment(phone, "Caterer", "500", DateTime.Today.AddDays(7));
-            var screen = phone.WaitFor("- [checkbox_unchecked.png] | Caterer | €500.00");
+            AddPayment(phone, "Florist", "250", DateTime.Today.AddDays(-1));
+            var screen = phone.WaitFor("- [checkbox_unchecked.png] | Florist | €250.00");
 
-            Assert.Contains("- Paid | €0.00 | Balance | €1,500.00 | Total | €1,500.00 | Cost per Guest | €30.00 | Remaining Budget | €3,500.00", screen);
-            Assert.Contains("## Due today\n- [checkbox_unchecked.png] | Venue | €1,000.00\n## " + Long(DateTime.Today.AddDays(7)) + "\n- [checkbox_unchecked.png] | Caterer | €500.00", screen);
+            Assert.Contains("- Paid | €0.00 | Balance | €1,750.00 | Total | €1,750.00 | Cost per Guest | €35.00 | Remaining Budget | €3,250.00", screen);
+            Assert.Contains("## Past due\n- [checkbox_unchecked.png] | Florist | €250.00\n## Due today\n- [checkbox_unchecked.png] | Venue | €1,000.00\n## "
+                + Long(DateTime.Today.AddDays(7)) + "\n- [checkbox_unchecked.png] | Caterer | €500.00", screen);
 
             screen = phone.Tap("checkbox_unchecked.png @ Venue");
             Assert.Contains("- [checkbox_checked.png] | Venue | €1,000.00", screen);
@@ -111,13 +120,14 @@ namespace ValviRa.Tests
 
             screen = phone.Tap("Paid#2");
             screen = phone.WaitFor("## " + Long(DateTime.Today));
-            Assert.Contains("- Paid | €1,000.00 | Balance | €500.00 | Total | €1,500.00", screen);
+            Assert.Contains("- Paid | €1,000.00 | Balance | €750.00 | Total | €1,750.00", screen);
             Assert.Contains("## " + Long(DateTime.Today) + "\n- [checkbox_checked.png] | Venue | €1,000.00", screen);
             Assert.DoesNotContain("Caterer", screen);
 
             phone.Tap("By Vendor");
             screen = phone.WaitFor("## Caterer |");
             Assert.Contains("## Caterer | Paid | €0.00 | Balance | €500.00 | Total | €500.00\n- [checkbox_unchecked.png] | Caterer | €500.00\n"
+                + "## Florist | Paid | €0.00 | Balance | €250.00 | Total | €250.00\n- [checkbox_unchecked.png] | Florist | €250.00\n"
                 + "## Venue | Paid | €1,000.00 | Balance | €0.00 | Total | €1,000.00\n- [checkbox_checked.png] | Venue | €1,000.00", screen);
 
             phone.Tap("By Type");
@@ -184,7 +194,7 @@ namespace ValviRa.Tests
             var screen = phone.WaitFor("Paid\n€0.00\nBalance\n€1,200.00");
             Assert.Contains("# Payment Details", screen);
 
-            phone.Tap("€1,200.00 @ checkbox_unchecked");
+            phone.Tap("€1,200.00");
             phone.WaitFor("# Edit Payment Amount");
             phone.Type("e.g. 100", "2,000");
             phone.Tap("Done");
@@ -301,6 +311,123 @@ namespace ValviRa.Tests
             phone.WaitFor("# Payment Details");
             screen = phone.WaitFor("Paid\n€800.00\nBalance\n€1,200.00\nTotal\n€2,000.00");
             Assert.Contains("Venue\nStatus", screen);
+        }
+
+        [Fact]
+        public async Task PaymentSetup_WithoutAGuestCountOrWithZero_AsksForTheMissingFields()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            phone.Tap("Payments");
+            phone.Tap("Set Up Payments");
+            phone.WaitFor("What currency?");
+            phone.Type("Budget amount", "9000");
+
+            var screen = phone.Tap("Done");
+            Assert.Contains("alert: Missing Information\n  Please complete the missing fields.\n  [OK]", screen);
+            phone.Answer("OK");
+            phone.Type("Number of guests", "0");
+            screen = phone.Tap("Done");
+            Assert.Contains("alert: Missing Information\n  Please complete the missing fields.\n  [OK]", screen);
+            screen = phone.Answer("OK");
+            Assert.Contains("# Set Up Payments", screen);
+            Assert.Null((int?)BackendWedding(phone)["guestCount"]);
+
+            phone.Type("Number of guests", "12");
+            phone.Tap("Done");
+            phone.WaitFor("## Spending Summary");
+        }
+
+        [Fact]
+        public async Task PaymentSetup_SomeoneOtherThanTheOwner_IsAskedToGetTheOwner()
+        {
+            await using var owner = await Phone.StartAsync();
+            owner.SignUp();
+            using (var http = new System.Net.Http.HttpClient())
+            {
+                var verify = owner.Backend.ReadOutbox().Single(m => m.Kind == "verify").Body;
+                await http.GetStringAsync(verify.Substring(verify.IndexOf("http://", StringComparison.Ordinal)).Split('\n')[0].Trim());
+            }
+            // The app learns of the verified address at its next log-in.
+            owner.Tap("hamburger_icon.png");
+            owner.Tap("Log out");
+            owner.LogIn("ann@example.org", "secret1");
+            owner.WaitFor("Let's Get Started!", 30);
+            owner.Tap("OK");
+            owner.WaitFor("*Home*");
+            owner.Tap("Invite Others to Plan");
+            owner.Type("First name", "Cal");
+            owner.Type("Last name", "Moss");
+            owner.Type("Email", "cal@example.org");
+            owner.Tap("Role");
+            owner.Tap("Best man");
+            owner.Tap("Done");
+            Assert.Contains("<Can they access Payments?: on>", owner.Screen);
+            owner.Tap("Send Invitation");
+            owner.WaitFor("toast: ValviRa: Invitation sent.");
+            var invitation = owner.Backend.ReadOutbox().Single(m => m.Kind == "invitation").Body;
+            var link = invitation.Split('\n').Single(l => l.Contains("acceptInvitation?code=")).Trim();
+
+            await using var member = owner.StartAnother();
+            member.WaitFor("Start a Wedding");
+            member.Link(link);
+            member.WaitFor("cal@example.org");
+            member.Type("Password", "secret2");
+            member.WaitFor("Let's Get Started!", 30);
+            member.Tap("OK");
+            member.WaitFor("| Vendors | Payments | Guest List");
+            member.Tap("Payments");
+            member.WaitFor("[Set Up Payments]");
+
+            var screen = member.Tap("Set Up Payments");
+            Assert.Contains("alert: Please ask the wedding project owner to set up payments.\n  [OK]", screen);
+            screen = member.Answer("OK");
+            Assert.Contains("Keep Track of Your Payments", screen);
+            Assert.DoesNotContain("What currency?", screen);
+        }
+
+        [Fact]
+        public async Task PaymentAmount_TextIsCleanedToANumber_TextWithoutOneLeavesNoAmount()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            SetUpPayments(phone, null, "10");
+            phone.Tap("green_plus_button_toolbar.png");
+            phone.WaitFor("- Venue");
+            phone.Tap("Venue");
+            phone.Tap("Next");
+            phone.WaitFor("Add New Payment");
+
+            Assert.Contains("Total\n€1,200.50\n", phone.Type("e.g. 100", "$ 1,200.50"));
+            Assert.Contains("Total\n€0.00\n", phone.Type("e.g. 100", "1.2.3"));
+            Assert.Contains("Total\n€0.00\n", phone.Type("e.g. 100", "about two hundred"));
+            phone.Tap("Add");
+
+            var screen = phone.WaitFor("- [checkbox_unchecked.png] | Venue");
+            Assert.Contains("- [checkbox_unchecked.png] | Venue", screen.Split('\n'));
+            var row = WaitForBackendPayment(phone, p => (string)p["name"] == "Venue");
+            Assert.Equal(JTokenType.Null, row["amount"].Type);
+        }
+
+        [Fact]
+        public async Task SpendingSummary_RemainingBudgetTurnsToOverBudget_CostPerGuestOverAllPayments()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            SetUpPayments(phone, "1000", "3");
+
+            var screen = AddPayment(phone, "Venue", "400");
+            screen = phone.WaitFor("| Venue | €400.00");
+            Assert.Contains("- Paid | €0.00 | Balance | €400.00 | Total | €400.00 | Cost per Guest | €133.33 | Remaining Budget | €600.00", screen);
+
+            AddPayment(phone, "Caterer", "800");
+            screen = phone.WaitFor("| Caterer | €800.00");
+            Assert.Contains("- Paid | €0.00 | Balance | €1,200.00 | Total | €1,200.00 | Cost per Guest | €400.00 | Over Budget | €200.00", screen);
+
+            phone.Tap("checkbox_unchecked.png @ Caterer");
+            phone.Tap("Paid#2");
+            screen = phone.WaitFor("segments: Unpaid | *Paid*");
+            Assert.Contains("- Paid | €800.00 | Balance | €400.00 | Total | €1,200.00 | Cost per Guest | €400.00 | Over Budget | €200.00", screen);
         }
     }
 }
