@@ -98,7 +98,8 @@ namespace ValviRa.ViewModel
         public virtual Model.Wedding Wedding
         {
             get { return wedding; }
-            set { SetProperty(ref wedding, value); }
+            // Weddings equal by id, so SetProperty would keep the copy read before; a reload must replace it.
+            set { wedding = value; OnPropertyChanged(); }
         }
         protected Model.Wedding wedding;
 
