@@ -149,7 +149,10 @@ namespace ValviRa.Tests
             var screen = SetUpPayments(phone, null, "10");
             Assert.DoesNotContain("Budget", screen);
 
-            phone.Tap("green_plus_button_toolbar.png");
+            phone.Tap("Home");
+            screen = phone.Tap("green_plus_button_toolbar.png");
+            Assert.Contains("action sheet: What would you like to add?\n  [Task] [Vendor] [Payment] [Guest] [Cancel]", screen);
+            phone.Answer("Payment");
             screen = phone.WaitFor("- Venue");
             Assert.Contains("# Select Vendor", screen);
             phone.Tap("Venue");
@@ -168,7 +171,9 @@ namespace ValviRa.Tests
             Assert.Contains("Due Date\n" + Long(DateTime.Today.AddDays(-3)), screen);
             phone.Type("e.g. deposit", "deposit");
             phone.Tap("Add");
+            phone.WaitFor("*Home*");
 
+            phone.Tap("Payments");
             phone.Tap("Paid#2");
             screen = phone.WaitFor("| Venue | €1,200.50 | deposit");
             Assert.Contains("- Paid | €1,200.50 | Balance | €0.00 | Total | €1,200.50 | Cost per Guest | €120.05", screen);
