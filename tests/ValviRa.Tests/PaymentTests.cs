@@ -223,7 +223,10 @@ namespace ValviRa.Tests
             phone.Tap("Due Date");
             phone.Date("Due Date", DateTime.Today.AddDays(30));
             phone.Tap("Not paid");
-            screen = phone.WaitFor("Paid Date\n" + Long(DateTime.Today));
+            phone.WaitFor("Paid Date\n" + Long(DateTime.Today));
+            phone.Tap("Paid Date");
+            phone.Date("Paid Date", DateTime.Today.AddDays(-2));
+            screen = phone.WaitFor("Paid Date\n" + Long(DateTime.Today.AddDays(-2)));
             Assert.Contains("Amount\n€2,000.00\nPaid\n€2,000.00\nBalance\n€0.00\nTotal\n€2,000.00\nCaterer\n", screen);
             Assert.Contains("Due Date\n" + Long(DateTime.Today.AddDays(30)), screen);
             Assert.Contains("Payee\nGrand Hall Ltd\nPayment Method\nCredit card\nMemo\nfinal payment", screen);
@@ -233,6 +236,7 @@ namespace ValviRa.Tests
             Assert.Equal("Grand Hall Ltd", (string)row["payee"]);
             Assert.Equal("credit", (string)row["method"]);
             Assert.Equal(DateTime.Today.AddDays(30), ((DateTime)row["dueDate"]).ToLocalTime().Date);
+            WaitForBackendPayment(phone, p => p["paidDate"].Type == JTokenType.Date && ((DateTime)p["paidDate"]).ToLocalTime().Date == DateTime.Today.AddDays(-2));
 
             screen = phone.Tap("task_detail_calendar.png");
             Assert.Contains("handed to another app: INSERT vnd.android.cursor.item/event {title=Caterer", screen);
