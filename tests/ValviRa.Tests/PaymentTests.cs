@@ -49,29 +49,25 @@ namespace ValviRa.Tests
             return phone.WaitFor("## Spending Summary");
         }
 
-        /// <summary>The payment rows the backend keeps for the phone's weddings (deleted ones too).</summary>
-        static List<JObject> BackendPayments(Phone phone)
+        /// <summary>The rows of a table the backend keeps for the phone's weddings (deleted ones too).</summary>
+        static List<JObject> BackendRows(Phone phone, string table)
         {
             var state = JObject.Parse(File.ReadAllText(Path.Combine(phone.Backend.DataFolder, "state.json")));
-            return (state["Tables"]?["Payment"] as JObject)?.Properties().Select(p => (JObject)p.Value).ToList() ?? new List<JObject>();
+            return (state["Tables"]?[table] as JObject)?.Properties().Select(p => (JObject)p.Value).ToList() ?? new List<JObject>();
         }
 
-        /// <summary>Waits until the backend holds a payment row that matches (the app pushes after it navigates).</summary>
-        static JObject WaitForBackendPayment(Phone phone, Func<JObject, bool> match)
+        /// <summary>Waits until the backend holds a matching row (the app pushes after it navigates).</summary>
+        static JObject WaitForBackendRow(Phone phone, string table, Func<JObject, bool> match)
         {
             var until = DateTime.UtcNow.AddSeconds(10);
             JObject row;
-            while ((row = BackendPayments(phone).FirstOrDefault(match)) == null && DateTime.UtcNow < until)
+            while ((row = BackendRows(phone, table).FirstOrDefault(match)) == null && DateTime.UtcNow < until)
                 Thread.Sleep(200);
-            Assert.True(row != null, "the backend holds no such payment:\n" + string.Join("\n", BackendPayments(phone)));
+            Assert.True(row != null, $"the backend holds no such {table}:\n" + string.Join("\n", BackendRows(phone, table)));
             return row;
         }
 
-        static JObject BackendWedding(Phone phone)
-        {
-            var state = JObject.Parse(File.ReadAllText(Path.Combine(phone.Backend.DataFolder, "state.json")));
-            return (JObject)((JObject)state["Tables"]["Wedding"]).Properties().Single().Value;
-        }
+        static JObject WaitForBackendPayment(Phone phone, Func<JObject, bool> match) => WaitForBackendRow(phone, "Payment", match);
 
         [Fact]
         public async Task E1_SetUpPayments_OwnerSetsBudgetGuestsCurrencyAndGetsTheList()
@@ -92,8 +88,7 @@ namespace ValviRa.Tests
             Assert.Contains("segments: *Unpaid* | Paid | By Vendor | By Type", screen);
             Assert.Contains("No Payments Found", screen);
             Assert.Contains("toolbar: [hamburger_icon.png] [green_plus_button_toolbar.png]", screen);
-            var wedding = BackendWedding(phone);
-            Assert.Equal(100, (int)wedding["guestCount"]);
+            var wedding = WaitForBackendRow(phone, "Wedding", w => (int?)w["guestCount"] == 100);
             Assert.Equal(20000m, (decimal)wedding["budget"]);
             Assert.Equal("EUR", (string)wedding["currency"]);
         }
@@ -340,7 +335,7 @@ namespace ValviRa.Tests
             Assert.Contains("alert: Missing Information\n  Please complete the missing fields.\n  [OK]", screen);
             screen = phone.Answer("OK");
             Assert.Contains("# Set Up Payments", screen);
-            Assert.Null((int?)BackendWedding(phone)["guestCount"]);
+            Assert.Null((int?)BackendRows(phone, "Wedding").Single()["guestCount"]);
 
             phone.Type("Number of guests", "12");
             phone.Tap("Done");
