@@ -76,6 +76,7 @@ namespace ValviRa.ViewModel.Vendor
             // vendor's other payments.
             paymentAdd.Payment.VendorTypeName = Vendor.VendorTypeName;
             paymentAdd.Payment.CategoryName = Vendor.CategoryName;
+            paymentAdd.Payment.Name = Vendor.DisplayName();
 
             var v = new WHNavigationPage(paymentAdd);
 
