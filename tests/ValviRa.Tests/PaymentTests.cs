@@ -307,11 +307,11 @@ namespace ValviRa.Tests
             phone.Type("e.g. 100", "1200");
             phone.Tap("Add");
             phone.Tap("Unpaid");
-            screen = phone.WaitFor("€1,200.00");
+            screen = phone.WaitFor("| Venue | €1,200.00");
             Assert.Contains("- Paid | €800.00 | Balance | €1,200.00 | Total | €2,000.00", screen);
-            Assert.Contains("## Due today\n- [checkbox_unchecked.png] | €1,200.00", screen);
+            Assert.Contains("## Due today\n- [checkbox_unchecked.png] | Venue | €1,200.00", screen);
 
-            phone.Tap("€1,200.00 @ checkbox_unchecked");
+            phone.Tap("Venue @ 1,200");
             phone.WaitFor("# Payment Details");
             screen = phone.WaitFor("Paid\n€800.00\nBalance\n€1,200.00\nTotal\n€2,000.00");
             Assert.Contains("Venue\nStatus", screen);
