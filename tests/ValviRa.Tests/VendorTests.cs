@@ -116,6 +116,9 @@ namespace ValviRa.Tests
 
             phone.Tap("Notes");
             phone.WaitFor("# Note");
+            phone.Type("ExpandableEditor", "Ask for peonies");
+            phone.Tap("Done");
+            phone.WaitFor("Notes\n1\n");
         }
 
         [Fact]
