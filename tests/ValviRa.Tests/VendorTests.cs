@@ -103,8 +103,7 @@ namespace ValviRa.Tests
             screen = phone.WaitFor("# Add Task");
             Assert.Contains("Vendor\nRosa Flowers", screen);
             phone.Type("Task name", "Pick the bouquet");
-            if (phone.Screen.Contains("# Add Task"))
-                phone.Tap("Add");
+            phone.Tap("Add");
             screen = phone.WaitFor("Next Task to Do");
             Assert.Contains("Pick the bouquet", screen);
             Assert.Contains("All Tasks\n1\n", screen);
@@ -213,8 +212,8 @@ namespace ValviRa.Tests
             phone.Tap("trash_button.png");
             phone.WaitFor("alert: Please Confirm\n  Are you sure you want to delete Favors?\n  [Cancel] [Delete]");
             phone.Answer("Delete");
-            var screen = phone.WaitFor("# ValviRa > Vendors");
-            Assert.DoesNotContain("Favors", phone.WaitFor("- Florist Details"));
+            var screen = phone.WaitFor("## Dress Shop\n- Dress Shop Details\n## Florist\n");
+            Assert.Contains("# ValviRa > Vendors", screen);
 
             // The only one, a stub with tasks: Cancel keeps it.
             phone.Tap("Venue Details");
@@ -345,7 +344,7 @@ namespace ValviRa.Tests
             phone.WaitFor("- Distillery Hall");
             await phone.Backend.StopAsync();
             phone.Type("Search by name (optional)", "hall");
-            screen = phone.WaitFor("<Search by name (optional): hall>");
+            phone.WaitFor("<Search by name (optional): hall>");
             await Task.Delay(1000);
             screen = phone.Screen;
             Assert.DoesNotContain("Distillery Hall", screen);
