@@ -116,8 +116,8 @@ namespace Xamarin.Forms
             return await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
         }
 
-        /// <summary>Forms caches downloaded images here for its image renderers; this device draws none.</summary>
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No image cache on this device.");
+        /// <summary>Forms caches downloaded images here (UriImageSource takes it when first used).</summary>
+        public IIsolatedStorageFile GetUserStoreForApplication() => new ImageCacheFolder();
 
         public void OpenUriAction(Uri uri) =>
             Forms.Context.StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(uri.ToString())));
@@ -145,6 +145,24 @@ namespace Xamarin.Forms
     }
 
     /// <summary>Animation frames: a tick every 16 ms on the main looper while Forms has animations running.</summary>
+    /// <summary>The app's storage for Forms' image cache: its data folder.</summary>
+    sealed class ImageCacheFolder : IIsolatedStorageFile
+    {
+        static string Full(string path) => Path.Combine(global::Android.App.Application.Context.FilesDir.AbsolutePath, path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(File.Open(Full(path), mode, access));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(File.Open(Full(path), mode, access, share));
+    }
+
     sealed class LooperTicker : Ticker
     {
         readonly Handler handler;

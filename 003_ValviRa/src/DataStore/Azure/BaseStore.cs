@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using FormsToolkit;
 using Microsoft.WindowsAzure.MobileServices;
 using Microsoft.WindowsAzure.MobileServices.Sync;
 using ValviRa.DataStore.Abstractions;
@@ -14,7 +15,8 @@ namespace ValviRa.DataStore.Azure
     /// <summary>
     /// A store of one table of the local offline store. Writes go to the local table and reach the
     /// backend with the next push; a sync pushes and then pulls the rows changed since the last
-    /// pull, which Identifier names on the device.
+    /// pull, which Identifier names on the device. After each pull it announces "{Identifier}_list_changed",
+    /// so the pages showing the table reload.
     /// </summary>
     public abstract class BaseStore<T> : IBaseStore<T>, ISyncingStore where T : BaseDataObject
     {
@@ -93,6 +95,7 @@ namespace ValviRa.DataStore.Azure
                 await InitializeStore().ConfigureAwait(false);
                 await MobileService.MobileServiceClient.SyncContext.PushAsync().ConfigureAwait(false);
                 await Table.PullAsync(Identifier, Table.CreateQuery()).ConfigureAwait(false);
+                MessagingService.Current.SendMessage(Identifier + MessageKeys.ListChanged);
                 return true;
             }
             catch (System.Exception)
@@ -110,6 +113,7 @@ namespace ValviRa.DataStore.Azure
             {
                 await InitializeStore().ConfigureAwait(false);
                 await Table.PullAsync(Identifier, Table.CreateQuery()).ConfigureAwait(false);
+                MessagingService.Current.SendMessage(Identifier + MessageKeys.ListChanged);
                 return true;
             }
             catch (System.Exception)
