@@ -141,7 +141,8 @@ namespace ValviRa.Server
                 return Reply.Ok(Failure("This invitation has already been accepted. Please log in."));
             }
             var account = Store.AccountByEmail(Store.Str(invitation, "EmailSentTo"));
-            if (account != null && !account.CheckPassword(call.Arg("password")))
+            // The invitee's own session stands for the password (the app asks none of a signed-in invitee).
+            if (account != null && call.Account?.Id != account.Id && !account.CheckPassword(call.Arg("password")))
             {
                 return Reply.Ok(Failure("The password is not correct."));
             }

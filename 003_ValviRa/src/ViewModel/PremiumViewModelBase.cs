@@ -21,11 +21,10 @@ namespace ValviRa.ViewModel
         protected ProductInfo oneUserProduct;
         
         /// <summary>
-        /// This flag is static and shared by every instance. Once it is set, later instances return
-        /// at the top of LoadProductInfo, so this method never fills their own button fields and
-        /// labels.
+        /// Once set, later loads of this screen return at the top of LoadProductInfo; each screen
+        /// fills its own button fields and labels once.
         /// </summary>
-        private static bool productInfoLoaded;
+        private bool productInfoLoaded;
 
         string whPremiumButtonLabel;
         public string WhPremiumButtonLabel {
