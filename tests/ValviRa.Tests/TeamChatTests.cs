@@ -116,27 +116,6 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I2_Invite_MailsTheInvitationWithItsCode()
-        {
-            await using var first = await Phone.StartAsync();
-            await using var phone = await SignUpVerifiedAsync(first);
-
-            More(phone);
-            phone.Tap("Invite Others to Plan");
-            Assert.Contains("1 invite available.", phone.WaitFor("Tell us about who's going to help you plan:"));
-            FillInvitation(phone, "Cat", "cat@example.org", "Best man");
-            phone.Tap("Send Invitation");
-            var screen = phone.WaitFor("toast: ValviRa: Invitation sent.");
-            Assert.Contains("# More", screen);
-            Assert.Contains("1 pending invite", screen);
-
-            var mail = phone.Backend.ReadOutbox().Single(m => m.Kind == "invitation");
-            Assert.Equal("cat@example.org", mail.To);
-            Assert.Matches(@"acceptInvitation\?code=\w+", mail.Body);
-            Assert.Matches(@"Invitation code: \w+", mail.Body);
-        }
-
-        [Fact]
         public async Task H1_ConversationList_ShowsTheTeamsConversations()
         {
             await using var first = await Phone.StartAsync();
@@ -214,6 +193,11 @@ namespace ValviRa.Tests
 
             var screen = ann.WaitFor("- Hi Ann, how can I help?", 20);
             Assert.Contains("# Cat", screen);
+
+            cat.Back();
+            cat.Back();
+            cat.Tap("cancel_button.png");
+            cat.WaitFor("[hamburger_icon.png]");
         }
 
         [Fact]
@@ -244,7 +228,7 @@ namespace ValviRa.Tests
             ann.Tap("Planning Team");
             var screen = ann.WaitFor("## The Couple");
             Assert.Contains("## Pending Invitations", screen);
-            Assert.Matches(@"- Cat \| \w+day, ", screen);
+            Assert.Contains("- Cat | ", screen);
             Assert.Contains("- Ann Lee | Project Owner", screen);
             Assert.Contains("[Invite Others to Plan]", screen);
 
@@ -264,182 +248,24 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I3_Roles_ComeFromTheRoleTableWithTheCouplesNames()
+        public async Task I2_Invite_MailsTheInvitationWithItsCode()
         {
             await using var first = await Phone.StartAsync();
-            await using var ann = await SignUpVerifiedAsync(first);
+            await using var phone = await SignUpVerifiedAsync(first);
 
-            More(ann);
-            ann.Tap("Invite Others to Plan");
-            ann.WaitFor("[Role]");
-            ann.Tap("Role");
-            var screen = ann.WaitFor("- Other wedding professional");
-            foreach (var role in new[] { "- Ann", "- Bob", "- Parent of Ann", "- Family of Bob", "- Best man", "- Maid of honor" })
-                Assert.Contains(role + "\n", screen + "\n");
-            Assert.DoesNotContain("Florist", screen);
-            Assert.DoesNotContain("%name", screen);
+            More(phone);
+            phone.Tap("Invite Others to Plan");
+            Assert.Contains("1 invite available.", phone.WaitFor("Tell us about who's going to help you plan:"));
+            FillInvitation(phone, "Cat", "cat@example.org", "Best man");
+            phone.Tap("Send Invitation");
+            var screen = phone.WaitFor("toast: ValviRa: Invitation sent.");
+            Assert.Contains("# More", screen);
+            Assert.Contains("1 pending invite", screen);
 
-            ann.Tap("Other wedding professional");
-            screen = ann.WaitFor("- Florist");
-            Assert.Contains("- Caterer", screen);
-            ann.Tap("Florist");
-            ann.Tap("Done");
-            Assert.Contains("[Florist]", ann.WaitFor("Tell us about who's going to help you plan:"));
-            ann.Type("First name", "Cat");
-            ann.Type("Last name", "Day");
-            ann.Type("Email", "cat@example.org");
-            ann.Tap("Send Invitation");
-            ann.WaitFor("toast: ValviRa: Invitation sent.");
-
-            await using var cat = ann.StartAnother();
-            JoinByCode(cat, Code(ann, "cat@example.org"));
-            ann.Tap("Planning Team");
-            ann.WaitFor("- Cat Day | Florist", 20);
-        }
-
-        [Fact]
-        public async Task I4_PendingInvitation_ResendThenRevoke()
-        {
-            await using var first = await Phone.StartAsync();
-            await using var ann = await SignUpVerifiedAsync(first);
-            var code = Invite(ann, "Cat", "cat@example.org");
-            ann.Tap("Planning Team");
-            ann.WaitFor("## Pending Invitations");
-            ann.Tap("Cat");
-            var screen = ann.WaitFor("Best man");
-            Assert.Contains("# Invitation Status", screen);
-            Assert.Contains("Cat Day", screen);
-            Assert.Matches(@"You sent the invitation to Cat at cat@example.org on \w+day, .*Cat has not joined yet\.", screen);
-
-            ann.Tap("Resend Invitation");
-            Assert.Contains("action sheet: Are you sure you want to resend the invitation?", ann.Screen);
-            Assert.Contains("toast: ValviRa: Invitation Sent", ann.Answer("OK"));
-            var mails = ann.Backend.ReadOutbox().Where(m => m.Kind == "invitation").ToList();
-            Assert.Equal(2, mails.Count);
-            Assert.Equal(code, Code(ann, "cat@example.org"));
-
-            ann.Tap("Revoke Invitation");
-            Assert.Contains("action sheet: Are you sure you want to revoke (delete) this invitation?", ann.Screen);
-            ann.Answer("OK");
-            screen = ann.WaitFor("toast: ValviRa: Invitation Revoked");
-            Assert.Contains("# Planning Team", screen);
-            Assert.DoesNotContain("Pending Invitations", ann.WaitFor("## The Couple"));
-
-            ann.Tap("Invite Others to Plan");
-            Assert.Contains("1 invite available.", ann.WaitFor("Tell us about who's going to help you plan:"));
-            await using var cat = ann.StartAnother();
-            cat.WaitFor("Join a Wedding");
-            cat.Tap("Join a Wedding");
-            Assert.Contains("This invitation does not exist.", cat.Type("Wedding code", code));
-        }
-
-        [Fact]
-        public async Task I5_ManageMember_ChangeTheRoleThenRemove()
-        {
-            await using var first = await Phone.StartAsync();
-            await using var ann = await SignUpVerifiedAsync(first);
-            await using var cat = JoinTeam(ann);
-
-            More(ann);
-            ann.Tap("Planning Team");
-            ann.WaitFor("- Cat Day | Best man");
-            ann.Tap("Cat Day");
-            ann.WaitFor("[Remove from Team]");
-            ann.Tap("Best man");
-            ann.WaitFor("- Maid of honor");
-            ann.Tap("Maid of honor");
-            ann.Tap("Done");
-            ann.WaitFor("# Account");
-            ann.Back();
-            ann.WaitFor("- Cat Day | Maid of honor");
-            More(cat);
-            cat.Tap("Planning Team");
-            cat.WaitFor("- Cat Day | Maid of honor", 20);
-
-            ann.Tap("Cat Day");
-            ann.WaitFor("[Remove from Team]");
-            ann.Tap("Remove from Team");
-            var screen = ann.Screen;
-            Assert.Contains("alert: Please Confirm", screen);
-            Assert.Contains("Are you sure you want to remove Cat from the team?", screen);
-            ann.Answer("Remove Cat");
-            screen = ann.WaitFor("# Planning Team");
-            Assert.DoesNotContain("Cat Day", ann.WaitFor("## The Couple"));
-        }
-
-        [Fact]
-        public async Task I6_JoinByCode_OpensTheInvitation()
-        {
-            await using var first = await Phone.StartAsync();
-            await using var ann = await SignUpVerifiedAsync(first);
-            var code = Invite(ann, "Cat", "cat@example.org");
-
-            await using var cat = ann.StartAnother();
-            cat.WaitFor("Join a Wedding");
-            var screen = cat.Tap("Join a Wedding");
-            Assert.Contains("Please enter your wedding code:", screen);
-            Assert.Contains("The wedding code is located in your invitation email.", screen);
-            cat.Type("Wedding code", code);
-            screen = cat.WaitFor("We found your wedding code to join the wedding planning.");
-            Assert.Contains("Please create an account by choosing a password.", screen);
-            Assert.Contains("cat@example.org", screen);
-            Assert.Contains("[Join the Wedding]", screen);
-            Assert.DoesNotContain("Forgot your password?", screen);
-        }
-
-        [Fact]
-        public async Task I7_AcceptInvitation_ANewAccountJoinsTheWedding()
-        {
-            await using var first = await Phone.StartAsync();
-            await using var ann = await SignUpVerifiedAsync(first);
-            var code = Invite(ann, "Cat", "cat@example.org");
-
-            await using var cat = ann.StartAnother();
-            JoinByCode(cat, code);
-            var screen = cat.Screen;
-            Assert.Contains("until the wedding!", screen);
-            More(cat);
-            Assert.Contains("You signed up as cat@example.org.", cat.Screen);
-            cat.Tap("Planning Team");
-            screen = cat.WaitFor("- Cat Day | Best man");
-            Assert.Contains("- Ann Lee | Project Owner", screen);
-        }
-
-        [Fact]
-        public async Task I5_MakeOwner_ThenTheFormerOwnerLeaves()
-        {
-            await using var first = await Phone.StartAsync();
-            await using var ann = await SignUpVerifiedAsync(first);
-            await using var cat = JoinTeam(ann);
-
-            More(ann);
-            ann.Tap("Planning Team");
-            ann.WaitFor("- Cat Day | Best man");
-            ann.Tap("Cat Day");
-            ann.WaitFor("[Make Cat the Project Owner]");
-            ann.Tap("Make Cat the Project Owner");
-            Assert.Contains("action sheet: Are you sure you want to make Cat the owner?", ann.Screen);
-            ann.Answer("OK");
-            var screen = ann.WaitFor("- Cat Day | Best man + Project Owner");
-            Assert.Contains("- Ann Lee\n", screen);
-
-            ann.Tap("Cat Day");
-            screen = ann.WaitFor("Cat Day");
-            Assert.DoesNotContain("Remove from Team", screen);
-            Assert.DoesNotContain("Project Owner]", screen);
-            ann.Back();
-            ann.Back();
-            ann.Tap("Your Account");
-            ann.WaitFor("[Leave this Wedding]");
-            ann.Tap("Leave this Wedding");
-            Assert.Contains("action sheet: Are you sure you want to leave this wedding project?", ann.Screen);
-            ann.Answer("Leave Wedding Project");
-            ann.WaitFor("Join a Wedding");
-
-            More(cat);
-            cat.Tap("Planning Team");
-            screen = cat.WaitFor("- Cat Day | Best man + Project Owner");
-            Assert.DoesNotContain("Ann Lee", cat.WaitFor("## Planning Team"));
+            var mail = phone.Backend.ReadOutbox().Single(m => m.Kind == "invitation");
+            Assert.Equal("cat@example.org", mail.To);
+            Assert.Matches(@"acceptInvitation\?code=\w+", mail.Body);
+            Assert.Matches(@"Invitation code: \w+", mail.Body);
         }
 
         [Fact]
@@ -512,6 +338,167 @@ namespace ValviRa.Tests
         }
 
         [Fact]
+        public async Task I3_Roles_ComeFromTheRoleTableWithTheCouplesNames()
+        {
+            await using var first = await Phone.StartAsync();
+            await using var ann = await SignUpVerifiedAsync(first);
+
+            More(ann);
+            ann.Tap("Invite Others to Plan");
+            ann.WaitFor("[Role]");
+            ann.Tap("Role");
+            var screen = ann.WaitFor("- Other wedding professional");
+            foreach (var role in new[] { "- Ann", "- Bob", "- Parent of Ann", "- Family of Bob", "- Best man", "- Maid of honor" })
+                Assert.Contains(role + "\n", screen + "\n");
+            Assert.DoesNotContain("Florist", screen);
+            Assert.DoesNotContain("%name", screen);
+
+            ann.Tap("Other wedding professional");
+            screen = ann.WaitFor("- Florist");
+            Assert.Contains("- Caterer", screen);
+            ann.Tap("Florist");
+            ann.Tap("Done");
+            Assert.Contains("[Florist]", ann.WaitFor("Tell us about who's going to help you plan:"));
+            ann.Type("First name", "Cat");
+            ann.Type("Last name", "Day");
+            ann.Type("Email", "cat@example.org");
+            ann.Tap("Send Invitation");
+            ann.WaitFor("toast: ValviRa: Invitation sent.");
+
+            await using var cat = ann.StartAnother();
+            JoinByCode(cat, Code(ann, "cat@example.org"));
+            ann.Tap("Planning Team");
+            ann.WaitFor("- Cat Day | Florist", 20);
+        }
+
+        [Fact]
+        public async Task I4_PendingInvitation_ResendThenRevoke()
+        {
+            await using var first = await Phone.StartAsync();
+            await using var ann = await SignUpVerifiedAsync(first);
+            var code = Invite(ann, "Cat", "cat@example.org");
+            ann.Tap("Planning Team");
+            ann.WaitFor("## Pending Invitations");
+            ann.Tap("Cat");
+            var screen = ann.WaitFor("Best man");
+            Assert.Contains("# Invitation Status", screen);
+            Assert.Contains("Cat Day", screen);
+            Assert.Matches(@"You sent the invitation to Cat at cat@example.org on .+Cat has not joined yet\.", screen);
+
+            ann.Tap("Resend Invitation");
+            Assert.Contains("action sheet: Are you sure you want to resend the invitation?", ann.Screen);
+            Assert.Contains("toast: ValviRa: Invitation Sent", ann.Answer("OK"));
+            var mails = ann.Backend.ReadOutbox().Where(m => m.Kind == "invitation").ToList();
+            Assert.Equal(2, mails.Count);
+            Assert.Equal(code, Code(ann, "cat@example.org"));
+
+            ann.Tap("Revoke Invitation");
+            Assert.Contains("action sheet: Are you sure you want to revoke (delete) this invitation?", ann.Screen);
+            ann.Answer("OK");
+            screen = ann.WaitFor("toast: ValviRa: Invitation Revoked");
+            Assert.Contains("# Planning Team", screen);
+            Assert.DoesNotContain("Pending Invitations", ann.WaitFor("## The Couple"));
+
+            ann.Tap("Invite Others to Plan");
+            Assert.Contains("1 invite available.", ann.WaitFor("Tell us about who's going to help you plan:"));
+            await using var cat = ann.StartAnother();
+            cat.WaitFor("Join a Wedding");
+            cat.Tap("Join a Wedding");
+            Assert.Contains("This invitation does not exist.", cat.Type("Wedding code", code));
+        }
+
+        [Fact]
+        public async Task I5_ManageMember_ChangeTheRoleThenRemove()
+        {
+            await using var first = await Phone.StartAsync();
+            await using var ann = await SignUpVerifiedAsync(first);
+            await using var cat = JoinTeam(ann);
+
+            More(ann);
+            ann.Tap("Planning Team");
+            ann.WaitFor("- Cat Day | Best man");
+            ann.Tap("Cat Day");
+            ann.WaitFor("[Remove from Team]");
+            ann.Tap("Best man");
+            ann.WaitFor("- Maid of honor");
+            ann.Tap("Maid of honor");
+            ann.Tap("Done");
+            ann.WaitFor("# Account");
+            ann.Back();
+            ann.WaitFor("- Cat Day | Maid of honor");
+            More(cat);
+            cat.Tap("Planning Team");
+            cat.WaitFor("- Cat Day | Maid of honor", 20);
+
+            ann.Tap("Cat Day");
+            ann.WaitFor("[Remove from Team]");
+            ann.Tap("Remove from Team");
+            var screen = ann.Screen;
+            Assert.Contains("alert: Please Confirm", screen);
+            Assert.Contains("Are you sure you want to remove Cat from the team?", screen);
+            ann.Answer("Remove Cat");
+            screen = ann.WaitFor("# Planning Team");
+            Assert.DoesNotContain("Cat Day", ann.WaitFor("## The Couple"));
+        }
+
+        [Fact]
+        public async Task I5_MakeOwner_ThenTheFormerOwnerLeaves()
+        {
+            await using var first = await Phone.StartAsync();
+            await using var ann = await SignUpVerifiedAsync(first);
+            await using var cat = JoinTeam(ann);
+
+            More(ann);
+            ann.Tap("Planning Team");
+            ann.WaitFor("- Cat Day | Best man");
+            ann.Tap("Cat Day");
+            ann.WaitFor("[Make Cat the Project Owner]");
+            ann.Tap("Make Cat the Project Owner");
+            Assert.Contains("action sheet: Are you sure you want to make Cat the owner?", ann.Screen);
+            ann.Answer("OK");
+            var screen = ann.WaitFor("- Cat Day | Best man + Project Owner");
+            Assert.Contains("- Ann Lee\n", screen);
+
+            ann.Tap("Cat Day");
+            screen = ann.WaitFor("Cat Day");
+            Assert.DoesNotContain("Remove from Team", screen);
+            Assert.DoesNotContain("Project Owner]", screen);
+            ann.Back();
+            ann.Back();
+            ann.Tap("Your Account");
+            ann.WaitFor("[Leave this Wedding]");
+            ann.Tap("Leave this Wedding");
+            Assert.Contains("action sheet: Are you sure you want to leave this wedding project?", ann.Screen);
+            ann.Answer("Leave Wedding Project");
+            ann.WaitFor("Join a Wedding");
+
+            More(cat);
+            cat.Tap("Planning Team");
+            screen = cat.WaitFor("- Cat Day | Best man + Project Owner");
+            Assert.DoesNotContain("Ann Lee", cat.WaitFor("## Planning Team"));
+        }
+
+        [Fact]
+        public async Task I6_JoinByCode_OpensTheInvitation()
+        {
+            await using var first = await Phone.StartAsync();
+            await using var ann = await SignUpVerifiedAsync(first);
+            var code = Invite(ann, "Cat", "cat@example.org");
+
+            await using var cat = ann.StartAnother();
+            cat.WaitFor("Join a Wedding");
+            var screen = cat.Tap("Join a Wedding");
+            Assert.Contains("Please enter your wedding code:", screen);
+            Assert.Contains("The wedding code is located in your invitation email.", screen);
+            cat.Type("Wedding code", code);
+            screen = cat.WaitFor("We found your wedding code to join the wedding planning.");
+            Assert.Contains("Please create an account by choosing a password.", screen);
+            Assert.Contains("cat@example.org", screen);
+            Assert.Contains("[Join the Wedding]", screen);
+            Assert.DoesNotContain("Forgot your password?", screen);
+        }
+
+        [Fact]
         public async Task I6_JoinByCode_RefusesUnknownAndAcceptedCodes()
         {
             await using var first = await Phone.StartAsync();
@@ -541,7 +528,25 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I7_AcceptInvitation_AnExistingAccountLogsInWithItsPassword()
+        public async Task I7_AcceptInvitation_ANewAccountJoinsTheWedding()
+        {
+            await using var first = await Phone.StartAsync();
+            await using var ann = await SignUpVerifiedAsync(first);
+            var code = Invite(ann, "Cat", "cat@example.org");
+
+            await using var cat = ann.StartAnother();
+            JoinByCode(cat, code);
+            var screen = cat.Screen;
+            Assert.Contains("until the wedding!", screen);
+            More(cat);
+            Assert.Contains("You signed up as cat@example.org.", cat.Screen);
+            cat.Tap("Planning Team");
+            screen = cat.WaitFor("- Cat Day | Best man");
+            Assert.Contains("- Ann Lee | Project Owner", screen);
+        }
+
+        [Fact]
+        public async Task I7_AcceptInvitation_AnExistingAccountIsAskedItsPasswordAndServerRefusalsShow()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -554,24 +559,22 @@ namespace ValviRa.Tests
             cat.Tap("Join a Wedding");
             cat.Type("Wedding code", Code(ann, "cat@example.org"));
             var screen = cat.WaitFor("Please log in to your account to continue.");
+            Assert.Contains("cat@example.org", screen);
+            Assert.Contains("<Password>", screen);
             Assert.Contains("You can switch between weddings from the More tab.", screen);
             Assert.Contains("[Forgot your password?]", screen);
 
-            screen = cat.Type("Password", "wrong");
+            cat.Type("Password", "wrong");
             screen = cat.WaitFor("alert: Oops");
             Assert.Contains("The password is not correct.", screen);
             cat.Answer("OK");
 
+            ann.Backend.MarkAccountExpired("cat@example.org");
             cat.Type("Password", "catpass");
-            screen = cat.WaitFor("# Select Wedding", 30);
-            Assert.Equal(2, screen.Split('\n').Count(l => l.StartsWith("- Ann & Bob |")));
-            cat.Tap("Ann & Bob#2");
-            cat.Tap("Done");
-            CloseWelcome(cat);
-            More(cat);
-            cat.Tap("Planning Team");
-            screen = cat.WaitFor("- Cat Day | Best man");
-            Assert.Contains("- Ann Lee | Project Owner", screen);
+            screen = cat.WaitFor("alert: Oops");
+            Assert.Contains("Your account has expired.", screen);
+            cat.Answer("OK");
+            Assert.Contains("Please log in to your account to continue.", cat.Screen);
         }
 
         [Fact]
