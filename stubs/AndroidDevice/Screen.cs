@@ -209,10 +209,10 @@ namespace AndroidDevice
                 Visit(child, output);
         }
 
-        /// <summary>An input field: shown as &lt;name: value&gt;, found by its placeholder or title, the label before it, or its automation id.</summary>
+        /// <summary>An input field: shown as &lt;name: value&gt;, found by its placeholder or title, the label before it, its automation id, else the type name it shows.</summary>
         string Field(VisualElement input, string own, string value)
         {
-            var names = new[] { own, lastLabel, input.AutomationId }.Where(n => !string.IsNullOrEmpty(n)).ToArray();
+            var names = new[] { own, lastLabel, input.AutomationId }.Where(n => !string.IsNullOrEmpty(n)).DefaultIfEmpty(input.GetType().Name).ToArray();
             lastLabel = null;
             fields.Add((names, input));
             return "<" + (names.FirstOrDefault() ?? input.GetType().Name) + (string.IsNullOrEmpty(value) ? "" : ": " + value) + ">"
