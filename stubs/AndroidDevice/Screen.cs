@@ -22,7 +22,7 @@ namespace AndroidDevice
 {
     sealed class Screen
     {
-        const string Help = "commands: tap TEXT | type FIELD TEXT | pick FIELD ITEM | toggle FIELD | date FIELD yyyy-mm-dd | back | answer BUTTON | link URI | sleep | resume | quit";
+        const string Help = "commands: tap TEXT | type FIELD TEXT | pick FIELD ITEM | toggle FIELD | date FIELD yyyy-mm-dd | pull | back | answer BUTTON | link URI | sleep | resume | quit";
 
         static readonly ConditionalWeakTable<Cell, object> appeared = new ConditionalWeakTable<Cell, object>();
 
@@ -33,6 +33,7 @@ namespace AndroidDevice
         List<(string Text, object Target)> texts;
         List<(string Text, object Target, string Row)> inRows;
         List<(string[] Names, object Field)> fields;
+        List<ListView> lists;
         List<string> lines;
         string lastLabel;
 
@@ -66,6 +67,7 @@ namespace AndroidDevice
             texts = new List<(string, object)>();
             inRows = new List<(string, object, string)>();
             fields = new List<(string[], object)>();
+            lists = new List<ListView>();
             lines = new List<string> { "----" };
             lastLabel = null;
             var popup = PopupNavigation.Instance.PopupStack.LastOrDefault();
@@ -222,6 +224,7 @@ namespace AndroidDevice
         /// <summary>A list's header, its rows (one line each, "- " and the row's parts) under their group headers ("## "), and its footer.</summary>
         void Rows(ListView list, List<string> output)
         {
+            lists.Add(list);
             Visit(list.HeaderElement, output);
             var items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
             if (list.IsGroupingEnabled)
@@ -321,6 +324,12 @@ namespace AndroidDevice
                     });
                 case "date":
                     return Date(rest);
+                case "pull":
+                    var pulled = lists.FirstOrDefault(l => l.IsPullToRefreshEnabled);
+                    if (pulled == null)
+                        return "no list here can be pulled to refresh";
+                    ((IListViewController)pulled).SendRefreshing();
+                    return null;
                 case "back":
                     return Back();
                 case "answer":
