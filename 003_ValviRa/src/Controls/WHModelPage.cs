@@ -173,8 +173,9 @@ namespace ValviRa.Controls
             {
                 await loadPageTask;
                 // Set only after the load completes; an exception leaves the page to reload on
-                // appearing.
-                isPageInitialized = true;
+                // appearing. A page that has not appeared yet hears no refresh message, so it
+                // loads again when it first appears.
+                isPageInitialized = isPageSubscribed;
             }
         }
     }

@@ -98,7 +98,8 @@ namespace ValviRa.ViewModel
         public virtual Model.Wedding Wedding
         {
             get { return wedding; }
-            set { SetProperty(ref wedding, value); }
+            // Assigned even when equal: a wedding re-read from the store equals (same Id) the one held.
+            set { wedding = value; OnPropertyChanged(); }
         }
         protected Model.Wedding wedding;
 

@@ -59,7 +59,8 @@ namespace ValviRa.ViewModel.Tasks
         public Model.Vendor Vendor
         {
             get { return vendor; }
-            set { SetProperty(ref vendor, value); }
+            // Assigned even when equal: a vendor re-read from the store equals (same Id) the one held.
+            set { vendor = value; OnPropertyChanged(); }
         }
         public virtual DateTime DueDate
         {
