@@ -389,5 +389,171 @@ namespace ValviRa.Tests
             phone.Back();
             phone.WaitFor("Notes\n2");
         }
+
+        [Fact]
+        public async Task HomeCountdown_WordsTheDayAndWhoseWedding()
+        {
+            await using var phone = await Phone.StartAsync();
+            Assert.Contains("Happy Wedding Day!", SignUpWith(phone, DateTime.Today, "I'm Ann", "ann@example.org"));
+
+            await using var guest = phone.StartAnother();
+            Assert.Contains("1 day until the wedding!", SignUpWith(guest, DateTime.Today.AddDays(1), "Best man", "cy@example.org"));
+        }
+
+        [Fact]
+        public async Task HomeCards_ActivityNeedsVerifiedEmail_PremiumNeedsNetworkAndGoesOncePaid()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            phone.Tap("Recent Activity");
+            Assert.Contains("alert: \n  Please verify your email to view recent activity.\n  [OK]", phone.WaitFor("alert:"));
+            phone.Answer("OK");
+
+            phone.Offline = true;
+            phone.Tap("Upgrade to Premium");
+            Assert.Contains("alert: Network Required\n  Please connect to the Internet to continue.\n  [OK]", phone.WaitFor("alert:"));
+            phone.Answer("OK");
+            phone.Offline = false;
+            phone.Tap("Upgrade to Premium");
+            phone.WaitFor("toolbar: [Navigate up]\nValviRa Premium\n");
+            phone.Back();
+
+            // Once the wedding is paid (and synced), Home drops the premium card when it next loads.
+            phone.Backend.GrantPremium(WeddingId(phone), 3);
+            phone.Sleep();
+            phone.Resume();
+            phone.WaitFor("*Home*");
+            phone.Tap("checkbox_unchecked.png");
+            phone.WaitFor("Last Completed Task");
+            Assert.DoesNotContain("Upgrade to Premium", phone.WaitFor("1 tasks completed"));
+        }
+
+        [Fact]
+        public async Task AddTask_BlankNameSavesNothing()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            phone.Tap("Tasks");
+            phone.Tap("green_plus_button_toolbar.png");
+            phone.WaitFor("# Add Task");
+            phone.Type("Task name", "   ");
+            phone.Tap("Add#2");
+            Assert.Contains("# Add Task", phone.Screen);
+            phone.Tap("cancel_button.png");
+            Assert.DoesNotContain("Due today", phone.WaitFor("*Tasks*"));
+        }
+
+        [Fact]
+        public async Task TaskDueDate_SuggestedPastDueAndCompletedRules()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            var detail = OpenTask(phone, "Hire a wedding planner");
+            Assert.Contains($"Suggested Due Date\n{Long(Due(320))}", detail);
+
+            // A date set by hand is no longer suggested; one in the past is due as soon as possible.
+            phone.Tap("Suggested Due Date");
+            phone.Date("Due Date", DateTime.Today.AddDays(-2));
+            detail = phone.WaitFor("As soon as possible");
+            Assert.Contains("[Hire a wedding planner]\nDue Date\nAs soon as possible\n", detail);
+            phone.Back();
+            phone.WaitFor("## Complete as soon as possible\n- [checkbox_unchecked.png] | Hire a wedding planner\n## ");
+
+            // A completed task is never past due, and its due date can't be changed.
+            OpenTask(phone, "Hire a wedding planner");
+            phone.Tap("checkbox_unchecked.png");
+            phone.WaitFor("# popup");
+            phone.Tap("Cancel");
+            detail = phone.WaitFor("Completed date");
+            Assert.Contains($"Due Date\n{Long(DateTime.Today.AddDays(-2))}\n", detail);
+            phone.Tap("Due Date");
+            Assert.DoesNotContain("date picker:", phone.Screen);
+        }
+
+        [Fact]
+        public async Task CompleteTask_PromptsOnlyForABookingTaskWhoseVendorIsAStub()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            OpenTask(phone, "Hire a photographer");
+            phone.Tap("checkbox_unchecked.png");
+            phone.WaitFor("Would you like to add the Photographer information now?");
+            phone.Tap("Cancel");
+            Assert.Contains("# Task Details", phone.WaitFor("Completed date"));
+
+            // Once the vendor has a name, completing its booking task asks nothing.
+            phone.Tap("checkbox_checked.png");
+            phone.WaitFor("[checkbox_unchecked.png]");
+            phone.Tap("Photographer Details");
+            phone.WaitFor("# Photographer Details");
+            phone.Tap("Add Details");
+            phone.WaitFor("# Edit Photographer");
+            phone.Type("Company", "Snap Co");
+            phone.Tap("Done");
+            phone.WaitFor("Photographer Information\nSnap Co");
+            phone.Back();
+            phone.WaitFor("Snap Co");
+            phone.Tap("checkbox_unchecked.png");
+            Assert.DoesNotContain("# popup", phone.WaitFor("Completed date"));
+
+            // Neither does a task without a vendor that is not the guest list's.
+            phone.Back();
+            phone.Tap("checkbox_unchecked.png @ Send save-the-dates");
+            phone.Tap("Completed");
+            Assert.DoesNotContain("# popup", phone.WaitFor("- [checkbox_checked.png] | Send save-the-dates"));
+        }
+
+        [Fact]
+        public async Task IdeasAndAdvice_OnlyForListedNamesAndNeedsNetwork()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            Assert.DoesNotContain("Ideas & Advice", OpenTask(phone, "Send save-the-dates"));
+            phone.Back();
+
+            // The key is the name in lower-case letters and digits only.
+            OpenTask(phone, "Book the venue");
+            phone.Tap("Book the venue");
+            phone.Type("Task name", "BOOK the Venue!");
+            phone.Tap("Done");
+            phone.WaitFor("[BOOK the Venue!]");
+            phone.WaitFor("Ideas & Advice");
+
+            phone.Offline = true;
+            phone.Tap("Ideas & Advice");
+            Assert.Contains("alert: Network Required\n  Please connect to the Internet to continue.\n  [OK]", phone.WaitFor("alert:"));
+            phone.Answer("OK");
+            phone.Offline = false;
+            phone.Tap("Ideas & Advice");
+            phone.WaitFor("ideas-and-advice/bookthevenue.php?");
+        }
+
+        [Fact]
+        public async Task Notes_BlankNewNoteIsDropped_TaskShowsItsVendorsNotes()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            OpenTask(phone, "Hire a florist");
+            phone.Tap("Notes");
+            phone.WaitFor("# Note");
+            phone.Tap("Done");
+            phone.WaitFor("# Task Details");
+            phone.Tap("Notes");
+            Assert.Contains("<ExpandableEditor>", phone.WaitFor("# Note"));
+            phone.Back();
+
+            // A note written on the vendor shows among the task's notes.
+            phone.Tap("Florist Details");
+            phone.WaitFor("# Florist Details");
+            phone.Tap("Notes");
+            phone.WaitFor("# Note");
+            phone.Type("ExpandableEditor", "Peonies, not roses");
+            phone.Tap("Done");
+            phone.WaitFor("# Florist Details");
+            phone.Back();
+            phone.WaitFor("Notes\n1");
+            phone.Tap("Notes");
+            phone.WaitFor("- Peonies, not roses");
+        }
     }
 }
