@@ -98,7 +98,7 @@ namespace ValviRa.ViewModel
         public virtual Model.Wedding Wedding
         {
             get { return wedding; }
-            // Assigned even when equal: a wedding re-read from the store equals (same Id) the one held.
+            // Weddings equal by id, so SetProperty would keep the copy read before; a reload must replace it.
             set { wedding = value; OnPropertyChanged(); }
         }
         protected Model.Wedding wedding;
