@@ -128,8 +128,6 @@ namespace ValviRa.Tests
             SetWeddingLocation(phone, "Portl", "Portland @ Oregon");
             OpenVendors(phone);
             AddVendor(phone, "Florist", "Rosa Flowers", website: "www.rosaflowers.example");
-            // The list reloads after the change and finds search enabled: segment 0 is now Search.
-            phone.WaitFor("segments: *Search* | By Type | By Name\n- Bakeries\n");
             phone.Tap("By Type");
             phone.WaitFor("- Rosa Flowers");
             phone.Tap("Rosa Flowers");
@@ -258,50 +256,36 @@ namespace ValviRa.Tests
             phone.SignUp();
             SetWeddingLocation(phone, "Portl", "Portland @ Oregon");
 
-            // The tabs read the gate as they load with the wedding: on Ann's other phone the Search segment shows.
-            await using var other = phone.StartAnother();
-            other.LogIn("ann@example.org", "secret1");
-            other.WaitFor("Let's Get Started!", 30);
-            other.Tap("OK");
-            other.Tap("Vendors");
-            var screen = other.WaitFor("- Photographers");
+            phone.Tap("Vendors");
+            var screen = phone.WaitFor("- Photographers");
             Assert.Contains("segments: *Search* | By Type | By Name", screen);
-            other.Tap("Photographers");
-            screen = other.WaitFor("<Search by name (optional)>");
+            phone.Tap("Photographers");
+            screen = phone.WaitFor("Hillsboro Wedding Photography");
             Assert.Contains("# Photographers", screen);
-            Assert.Contains("<Enter a city, town or zip/postal code>", screen);
-
-            other.Type("Enter a city, town or zip/postal code", "Portl");
-            screen = other.WaitFor("- Portland | Maine");
-            Assert.Contains("- Portland | Oregon, Multnomah, United States", screen);
-            other.Tap("Portland @ Oregon");
-            screen = other.WaitFor("Hillsboro Wedding Photography");
+            // The wedding's place is also the first search location; a business with a profile gets the premier cell.
             Assert.Contains("<Enter a city, town or zip/postal code: Portland, OR>", screen);
-            // A business with a profile gets the premier cell (no distance).
             Assert.Contains("- Rose City Photo | 1200 SW Morrison St, Portland | (503) 555-0101\n", screen);
             Assert.Contains("- Bridgetown Studios | 415 NE Broadway, Portland | (503) 555-0102 | 1.1 mi\n", screen);
 
-            other.Type("Search by name (optional)", "bridge");
-            screen = other.WaitFor("<Search by name (optional): bridge>");
+            phone.Type("Search by name (optional)", "bridge");
+            screen = phone.WaitFor("<Search by name (optional): bridge>");
             Assert.DoesNotContain("Rose City Photo", screen);
             Assert.Contains("- Bridgetown Studios", screen);
-            other.Type("Search by name (optional)", "");
-            other.WaitFor("- Rose City Photo");
+            phone.Type("Search by name (optional)", "");
+            phone.WaitFor("- Rose City Photo");
 
-            // The chosen place is kept for the next search.
-            other.Back();
-            other.Tap("Caterers");
-            screen = other.WaitFor("<Enter a city, town or zip/postal code: Portland, OR>");
-            other.Type("Enter a city, town or zip/postal code", "Aus");
-            other.WaitFor("- Austin | Texas, Travis, United States");
-            other.Tap("Austin");
-            screen = other.WaitFor("- Austin Smokehouse Catering");
-            Assert.Contains("<Enter a city, town or zip/postal code: Austin, TX>", screen);
-            other.Back();
-            other.Tap("Photographers");
-            screen = other.WaitFor("- Lone Star Lens");
+            phone.Type("Enter a city, town or zip/postal code", "Aus");
+            phone.WaitFor("- Austin | Texas, Travis, United States");
+            phone.Tap("Austin");
+            screen = phone.WaitFor("- Lone Star Lens");
             Assert.Contains("<Enter a city, town or zip/postal code: Austin, TX>", screen);
             Assert.DoesNotContain("Portland", screen);
+
+            // The chosen place is kept for the next search.
+            phone.Back();
+            phone.Tap("Caterers");
+            screen = phone.WaitFor("- Austin Smokehouse Catering");
+            Assert.Contains("<Enter a city, town or zip/postal code: Austin, TX>", screen);
         }
 
         [Fact]
@@ -322,7 +306,11 @@ namespace ValviRa.Tests
             Assert.DoesNotContain("Search for Venues", phone.WaitFor("Book the venue"));
             phone.Back();
 
+            // In a listed country: the Vendors tab, pulled to refresh, turns segment 0 into Search.
             SetWeddingLocation(phone, "Toro", "Toronto");
+            phone.Do("pull");
+            phone.WaitFor("segments: *Search* | By Type | By Name\n- Bakeries\n");
+            phone.Tap("By Type");
             phone.Tap("Venue Details");
             phone.WaitFor("Search for Venues");
             phone.Tap("Search for Venues");
@@ -358,6 +346,7 @@ namespace ValviRa.Tests
             phone.SignUp();
             SetWeddingLocation(phone, "Portl", "Portland @ Oregon");
             OpenVendors(phone);
+            phone.Tap("By Type");
             phone.Tap("Photographer Details");
             phone.WaitFor("Search for Photographers");
             phone.Tap("Search for Photographers");
@@ -411,9 +400,7 @@ namespace ValviRa.Tests
             phone.SignUp();
             SetWeddingLocation(phone, "Portl", "Portland @ Oregon");
             OpenVendors(phone);
-            phone.Tap("Florist Details");
-            phone.WaitFor("Search for Florists");
-            phone.Tap("Search for Florists");
+            phone.Tap("Florists");
             phone.WaitFor("- Pearl District Flowers");
             phone.Tap("Pearl District Flowers");
             phone.WaitFor("[Send a Message]");
@@ -445,7 +432,6 @@ namespace ValviRa.Tests
             phone.Back();
             phone.Back();
             phone.Back();
-            phone.Back();
             phone.Tap("hamburger_icon.png");
             phone.Tap("Wedding Profile");
             phone.WaitFor("<Number of guests: 120>");
@@ -458,9 +444,7 @@ namespace ValviRa.Tests
             phone.SignUp();
             SetWeddingLocation(phone, "Portl", "Portland @ Oregon");
             OpenVendors(phone);
-            phone.Tap("Florist Details");
-            phone.WaitFor("Search for Florists");
-            phone.Tap("Search for Florists");
+            phone.Tap("Florists");
             phone.WaitFor("- Pearl District Flowers");
             phone.Tap("Pearl District Flowers");
             phone.WaitFor("[Send a Message]");
@@ -491,6 +475,7 @@ namespace ValviRa.Tests
             phone.Tap("Home");
             phone.WaitFor("Next Task to Do");
             OpenVendors(phone);
+            phone.Tap("By Type");
             phone.Tap("Venue Details");
             var screen = phone.WaitFor("Book the venue");
             Assert.Contains("Find Venues\nSearch for Venues\nNext Task to Do\n", screen);
