@@ -237,6 +237,19 @@ namespace Android.App
             }
         }
 
+        /// <summary>Time passes until the earliest alarm that is set: it goes off (its pending intent is sent). False when none is set.</summary>
+        public bool GoOffNext()
+        {
+            Alarm next;
+            lock (alarms)
+            {
+                next = alarms.OrderBy(a => a.TriggerAtMillis).FirstOrDefault();
+                alarms.Remove(next);
+            }
+            next?.Operation.Send();
+            return next != null;
+        }
+
         public sealed class Alarm
         {
             internal Alarm(AlarmType type, long triggerAtMillis, PendingIntent operation)

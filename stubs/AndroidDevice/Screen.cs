@@ -22,7 +22,7 @@ namespace AndroidDevice
 {
     sealed class Screen
     {
-        const string Help = "commands: tap TEXT | type FIELD TEXT | pick FIELD ITEM | toggle FIELD | date FIELD yyyy-mm-dd | back | answer BUTTON | link URI | sleep | resume | quit";
+        const string Help = "commands: tap TEXT | type FIELD TEXT | pick FIELD ITEM | toggle FIELD | date FIELD yyyy-mm-dd | back | answer BUTTON | link URI | sleep | resume | wait | notification TEXT | quit";
 
         static readonly ConditionalWeakTable<Cell, object> appeared = new ConditionalWeakTable<Cell, object>();
 
@@ -41,7 +41,12 @@ namespace AndroidDevice
             this.runner = runner;
             ToastNotification.Shown += toast => Notice("toast: " + string.Join(": ", new[] { toast.Title, toast.Description }.Where(t => !string.IsNullOrEmpty(t))));
             StoreReviewImplementation.StorePageOpened += app => Notice("store page opened: " + app);
-            Context.ActivityStarted += (sender, intent) => Notice("handed to another app: " + Describe(intent));
+            Context.ActivityStarted += (sender, intent) =>
+            {
+                if (!typeof(Activity).IsAssignableFrom(intent.Component))
+                    Notice("handed to another app: " + Describe(intent));
+            };
+            NotificationManager.Posted += (id, notification) => Notice("notification: " + notification);
         }
 
         public void Crashed(Exception e) => Notice("! " + e.GetType().Name + ": " + e.Message);
@@ -194,7 +199,7 @@ namespace AndroidDevice
                     Rows(list, output);
                     return;
                 case WebView web:
-                    output.Add("web: " + (web.Source as UrlWebViewSource)?.Url);
+                    output.Add("web: " + ((web.Source as UrlWebViewSource)?.Url ?? OneLine((web.Source as HtmlWebViewSource)?.Html)));
                     return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning)
@@ -205,8 +210,13 @@ namespace AndroidDevice
                         output.Add(Tappable(Name(image, image.Source), image));
                     return;
             }
+            var before = output.Count;
+            var named = lastLabel;
             foreach (var child in ((IElementController)element).LogicalChildren)
                 Visit(child, output);
+            // A view that takes a tap but shows no text (an empty field that opens a page) is named by the label before it.
+            if (output.Count == before && element is View blank && HasTap(blank))
+                output.Add(Tappable("(" + (named ?? Name(blank, null)) + ")", blank));
         }
 
         /// <summary>An input field: shown as &lt;name: value&gt;, found by its placeholder or title, the label before it, or its automation id.</summary>
@@ -333,6 +343,14 @@ namespace AndroidDevice
                     return null;
                 case "resume":
                     runner.Resume();
+                    return null;
+                case "wait":
+                    return ((AlarmManager)Android.App.Application.Context.GetSystemService(Context.AlarmService)).GoOffNext() ? null : "no alarm is set";
+                case "notification":
+                    var shown = NotificationManager.Active.LastOrDefault(n => n.Value.ToString().IndexOf(rest, StringComparison.OrdinalIgnoreCase) >= 0);
+                    if (shown.Value == null)
+                        return $"no notification \"{rest}\" in the shade";
+                    NotificationManager.Open(shown.Key);
                     return null;
                 default:
                     return Help;

@@ -21,11 +21,9 @@ namespace ValviRa.ViewModel
         protected ProductInfo oneUserProduct;
         
         /// <summary>
-        /// This flag is static and shared by every instance. Once it is set, later instances return
-        /// at the top of LoadProductInfo, so this method never fills their own button fields and
-        /// labels.
+        /// Set once this screen's buttons are filled, so a reload does not query the store again.
         /// </summary>
-        private static bool productInfoLoaded;
+        private bool productInfoLoaded;
 
         string whPremiumButtonLabel;
         public string WhPremiumButtonLabel {
