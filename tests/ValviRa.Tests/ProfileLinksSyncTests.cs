@@ -1,0 +1,452 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace ValviRa.Tests
+{
+    /// <summary>
+    /// The wedding profile and its location search (J1, J2), the More screens (K1-K4), links from outside and inside
+    /// the app (L1, L2) and the background sync (M).
+    /// </summary>
+    public class ProfileLinksSyncTests
+    {
+        const string Ann = "ann@example.org";
+        const string Password = "secret1";
+
+        [Fact]
+        public async Task J1_WeddingProfile_OwnerSavesNamesDateGuestsBudgetAndCurrency()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            OpenMore(phone, "Wedding Profile");
+            phone.WaitFor("<First name: Bob>");
+
+            phone.Type("Last name", "Lee");
+            phone.Type("Last name#2", "Ray");
+            phone.Date("Wedding Date", new DateTime(2027, 6, 5));
+            phone.Type("Budget amount", "20000");
+            phone.Type("Number of guests", "120");
+            phone.Pick("Currency", "Euro (€)");
+            phone.Tap("Done#2");
+
+            phone.WaitFor("# More");
+            var wedding = WaitForRow(phone, "Wedding", w => (string)w["lastName2"] == "Ray");
+            Assert.Equal("Lee", (string)wedding["lastName1"]);
+            Assert.StartsWith("2027-06-05", (string)wedding["weddingDate"]);
+            Assert.Equal(20000m, (decimal)wedding["budget"]);
+            Assert.Equal(120, (int)wedding["guestCount"]);
+            Assert.Equal("EUR", (string)wedding["currency"]);
+        }
+
+        [Fact]
+        public async Task J1_WeddingProfile_BlankNameIsRefusedWithItsMessage()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            OpenMore(phone, "Wedding Profile");
+            phone.WaitFor("<First name: Bob>");
+
+            phone.Type("First name#2", " ");
+            var screen = phone.Tap("Done#2");
+
+            Assert.Contains("alert: Missing Information", screen);
+            Assert.Contains("Please enter the names and select the clothing preferences of the couple.", screen);
+            phone.Answer("OK");
+            Assert.Contains("# Wedding Profile", phone.Screen);
+            Assert.Equal("Bob", (string)Row(phone, "Wedding", w => true)["name2"]);
+        }
+
+        [Fact]
+        public async Task J2_LocationSearch_ByNameThenByTheDevicesCurrentLocation()
+        {
+            await using var phone = await Phone.StartAsync("--location", "30.2672,-97.7431,78701");
+            phone.SignUp();
+            OpenMore(phone, "Wedding Profile");
+            phone.WaitFor("<First name: Bob>");
+
+            phone.Tap("(Where is the wedding?)");
+            phone.WaitFor("Use Current Location");
+            phone.Type("Enter a city", "Port");
+            var screen = phone.WaitFor("- Portland | Maine");
+            Assert.Contains("- Portland | Oregon, Multnomah, United States", screen);
+            phone.Tap("Portland | Oregon");
+            phone.WaitFor("Portland, OR");
+
+            phone.Tap("Portland, OR");
+            phone.WaitFor("Use Current Location");
+            phone.Tap("Use Current Location");
+            phone.WaitFor("Austin, TX");
+            phone.Tap("Done#2");
+
+            var wedding = WaitForRow(phone, "Wedding", w => (string)w["city"] == "Austin");
+            Assert.Equal("TX", (string)wedding["region"]);
+            Assert.Equal("US", (string)wedding["country"]);
+        }
+
+        [Fact]
+        public async Task J2_LocationSearch_BlankTextFindsNothingOutsideTheUsTheRegionIsItsNameAndOfflineSelectionIsRefused()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            OpenMore(phone, "Wedding Profile");
+            phone.WaitFor("<First name: Bob>");
+            phone.Tap("(Where is the wedding?)");
+            phone.WaitFor("Use Current Location");
+
+            phone.Type("Enter a city", " ");
+            Assert.DoesNotContain("- ", phone.Screen);
+
+            phone.Type("Enter a city", "Lond");
+            phone.WaitFor("- London");
+            phone.Offline = true;
+            var screen = phone.Tap("London");
+            Assert.Contains("alert: Network Required", screen);
+            Assert.Contains("Please connect to the Internet to continue.", screen);
+            phone.Answer("OK");
+            Assert.Contains("# Choose Location", phone.Screen);
+
+            phone.Offline = false;
+            phone.Tap("London");
+            phone.WaitFor("London, England");
+        }
+
+        [Fact]
+        public async Task J1_J2_WeddingProfile_IsReadOnlyForATeamMemberWhoIsNotTheOwner()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            await using var owner = await VerifiedPhoneAsync(phone);
+            var link = Invite(owner, "Cat", "cat@example.org");
+            await using var member = owner.StartAnother();
+            Join(member, link, "secret2");
+
+            OpenMore(member, "Wedding Profile");
+            var screen = member.WaitFor("<First name: Bob> (disabled)");
+            Assert.Contains("<Currency> (disabled)", screen);
+            Assert.DoesNotContain("\n[Done]", screen);
+            member.Tap("(Where is the wedding?)");
+            member.Tap("Done");
+            Thread.Sleep(500);
+            Assert.Contains("# Wedding Profile", member.Screen);
+        }
+
+        [Fact]
+        public async Task K1_ActivityFeed_ShowsWhatWasDoneAndOpensTheItem()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            CompleteTask(phone, "Book the venue");
+            phone.Sleep();
+            phone.Resume();
+
+            OpenMore(phone, "Recent Planning Activity");
+            phone.WaitFor("- You marked the task complete: Book the venue");
+            phone.Tap("You marked the task complete: Book the venue");
+
+            var screen = phone.WaitFor("# Task Details");
+            Assert.Contains("[Book the venue]", screen);
+            Assert.Contains("[checkbox_checked.png]", screen);
+        }
+
+        [Fact]
+        public async Task K1_HomeActivityCard_NeedsAVerifiedEmail_AndAnItemThatIsGoneOpensNothing()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            var screen = phone.Tap("Recent Activity");
+            Assert.Contains("Please verify your email to view recent activity.", screen);
+            phone.Answer("OK");
+
+            CompleteTask(phone, "Book the venue");
+            phone.Tap("Completed");
+            phone.WaitFor("Book the venue");
+            phone.Tap("Book the venue");
+            phone.WaitFor("# Task Details");
+            phone.Tap("trash_button.png");
+            phone.Answer("Delete Task");
+            phone.WaitFor("No Tasks Found");
+
+            await using var verified = await VerifiedPhoneAsync(phone);
+            verified.Tap("Recent Activity");
+            verified.WaitFor("- You deleted the task: Book the venue");
+            verified.Tap("You marked the task complete: Book the venue");
+            Thread.Sleep(1000);
+            Assert.Contains("# Activity", verified.Screen);
+        }
+
+        [Fact]
+        public async Task K2_Export_APaidWeddingWithAVerifiedEmailGetsItsCsvFilesByMail()
+        {
+            await using var first = await Phone.StartAsync();
+            first.SignUp();
+            first.Backend.GrantPremium(WeddingId(first), 0);
+            await using var phone = await VerifiedPhoneAsync(first);
+
+            OpenMore(phone, "Export Wedding Data");
+            phone.WaitFor("We will send your data in CSV file format for your tasks, vendors, payments and notes.");
+            var screen = phone.Tap("Export CSV files");
+
+            screen = screen.Contains("toast:") ? screen : phone.WaitFor("toast:");
+            Assert.Contains("toast: ValviRa: We have sent your files. Please check your email.", screen);
+            phone.WaitFor("# More");
+            var mail = phone.Backend.ReadOutbox().Single(m => m.Kind == "export");
+            Assert.Equal(Ann, mail.To);
+            Assert.Equal(new[] { "notes.csv", "payments.csv", "tasks.csv", "vendors.csv" }, mail.Attachments.Keys.OrderBy(k => k));
+            Assert.Contains("Book the venue", mail.Attachments["tasks.csv"]);
+        }
+
+        [Fact]
+        public async Task K2_Export_UnpaidOffersPremiumWhichTheStoreRefuses_AndAnUnverifiedEmailIsRefused()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            // The premium page fills its own buttons; the export page after it still offers its purchase.
+            OpenMore(phone, "ValviRa Premium");
+            phone.WaitFor("[Premium + 1 invitation]");
+            phone.Back();
+            phone.Tap("Export Wedding Data");
+            var screen = phone.WaitFor("[ValviRa Premium]");
+            Assert.Contains("To enable export, please purchase ValviRa Premium.", screen);
+            Assert.Contains("One-time charge. Includes Export.", screen);
+            Assert.DoesNotContain("[Export CSV files]", screen);
+
+            phone.Tap("ValviRa Premium");
+            phone.AllowTestPurchases = true;
+            phone.Tap("ValviRa Premium");
+            Thread.Sleep(1000);
+            screen = phone.Screen;
+            Assert.Contains("[ValviRa Premium]", screen);
+            Assert.DoesNotContain("Thank you!", string.Concat(phone.Screens));
+            Assert.False((bool)Row(phone, "Wedding", w => true)["isPaid"]);
+
+            phone.Backend.GrantPremium(WeddingId(phone), 0);
+            phone.Back();
+            phone.Back();
+            phone.Sleep();
+            phone.Resume();
+            OpenMore(phone, "Export Wedding Data");
+            phone.WaitFor("[Export CSV files]");
+            screen = phone.Tap("Export CSV files");
+            Assert.Contains("Please verify your email to export your wedding project.", screen);
+            Assert.DoesNotContain(phone.Backend.ReadOutbox(), m => m.Kind == "export");
+        }
+
+        [Fact]
+        public async Task K3_PremiumPage_ShowsTheCatalogueAndAPurchaseLeavesTheWeddingUnpaid()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            OpenMore(phone, "ValviRa Premium");
+            var screen = phone.WaitFor("[Premium + 5 invitations]");
+            Assert.Contains("ValviRa Premium", screen);
+            Assert.Contains("[Premium + 1 invitation]", screen);
+            Assert.Contains("web: <p><b>ValviRa Premium</b> unlocks export", screen);
+
+            phone.Tap("Premium + 1 invitation");
+            Thread.Sleep(1000);
+            Assert.DoesNotContain("Thank you!", string.Concat(phone.Screens));
+            Assert.False((bool)Row(phone, "Wedding", w => true)["isPaid"]);
+        }
+
+        [Fact]
+        public async Task K4_About_Acknowledgements_Help_AndReview()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            OpenMore(phone, "About ValviRa");
+            var screen = phone.WaitFor("[Version 1.0]");
+            Assert.Contains("web: <p>ValviRa helps you plan your wedding", screen);
+            phone.Tap("Acknowledgements");
+            phone.WaitFor("web: https://planner.example/app/v1.0/acknowledgements-android.php");
+            phone.Back();
+            phone.Back();
+
+            Assert.Contains("handed to another app: VIEW https://app-site.example/help", phone.Tap("Need Help?"));
+            Assert.Contains("store page opened: market://details?id=", phone.Tap("Review ValviRa"));
+        }
+
+        [Fact]
+        public async Task L1_Links_AnInvitationLinkOpensTheAcceptPage_AndABusinessLinkOpensTheBusiness()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            await using var owner = await VerifiedPhoneAsync(phone);
+            var link = Invite(owner, "Cat", "cat@example.org");
+            Assert.StartsWith("https://www.valvira.example/app/shared/acceptInvitation?code=", link);
+
+            await using var invitee = owner.StartAnother();
+            invitee.WaitFor("Start a Wedding");
+            invitee.Link(link);
+            var screen = invitee.WaitFor("We found your wedding code to join the wedding planning.");
+            Assert.Contains("cat@example.org", screen);
+            invitee.Type("Password", "secret2");
+            invitee.WaitFor("Let's Get Started!", 30);
+
+            owner.Tap("cancel_button.png");
+            owner.Link("valvira://business/B1001");
+            screen = owner.WaitFor("# Rose City Photo");
+            Assert.Contains("(503) 555-0101", screen);
+        }
+
+        [Fact]
+        public async Task L1_Links_AcceptPathSignsOutAnotherUser_UnknownCodesAndOtherLinksDoNothing()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            await using var owner = await VerifiedPhoneAsync(phone);
+            var code = Invite(owner, "Cat", "cat@example.org").Split("code=")[1];
+            owner.Tap("cancel_button.png");
+
+            owner.Link("https://www.valvira.example/accept/NOSUCHCODE");
+            Thread.Sleep(1000);
+            Assert.Contains("*Home*", owner.Screen);
+            owner.Link("https://www.valvira.example/app/shared/somethingElse?code=" + code);
+            Thread.Sleep(1000);
+            Assert.Contains("*Home*", owner.Screen);
+
+            owner.Link("https://www.valvira.example/accept/" + code);
+            var screen = owner.WaitFor("We found your wedding code to join the wedding planning.");
+            Assert.Contains("cat@example.org", screen);
+            owner.Tap("cancel_button.png");
+            owner.WaitFor("[Start a Wedding]");
+        }
+
+        [Fact]
+        public async Task L2_ReminderTap_OpensTheTaskItNames()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            phone.Sleep();
+            var screen = phone.Do("wait");
+            screen = screen.Contains("notification:") ? screen : phone.WaitFor("notification:");
+            Assert.Contains("notification: ValviRa: Set your budget", screen);
+
+            phone.Do("notification Set your budget");
+            screen = phone.WaitFor("# Task Details");
+            Assert.Contains("[Set your budget]", screen);
+        }
+
+        [Fact]
+        public async Task M_BackgroundSync_SleepPushesWhatWaitedOffline_AndTheOtherDeviceGetsItOnResume()
+        {
+            await using var first = await Phone.StartAsync();
+            first.SignUp();
+            await using var second = first.StartAnother();
+            second.LogIn(Ann, Password);
+            second.WaitFor("Let's Get Started!", 30);
+            second.Tap("OK");
+
+            first.Offline = true;
+            CompleteTask(first, "Book the venue");
+            Thread.Sleep(1000);
+            Assert.False((bool)Row(first, "Task", t => (string)t["name"] == "Book the venue")["completed"]);
+            first.Offline = false;
+            first.Sleep();
+            WaitForRow(first, "Task", t => (string)t["name"] == "Book the venue" && (bool)t["completed"]);
+            WaitUntil(() => State(first)["Devices"].AsObject().Count > 0 && State(first)["UsageLogs"].AsArray().Count > 0);
+
+            second.Sleep();
+            second.Resume();
+            second.Tap("Tasks");
+            second.Tap("Completed");
+            second.WaitFor("Book the venue");
+        }
+
+        /// <summary>Opens the More menu from the tabs and taps one of its rows.</summary>
+        static string OpenMore(Phone phone, string row)
+        {
+            phone.Tap("hamburger_icon.png");
+            phone.WaitFor(row);
+            return phone.Tap(row);
+        }
+
+        /// <summary>Completes a task on the Tasks tab and declines the vendor prompt that may follow.</summary>
+        static void CompleteTask(Phone phone, string task)
+        {
+            phone.Tap("Tasks");
+            phone.WaitFor(task);
+            var screen = phone.Tap("checkbox_unchecked.png @ " + task);
+            if (screen.Contains("# popup"))
+                phone.Tap("Cancel");
+        }
+
+        /// <summary>
+        /// Ann opens the verification link of her mail, then logs in on another phone, which learns that her email is
+        /// verified; it ends on Home.
+        /// </summary>
+        static async Task<Phone> VerifiedPhoneAsync(Phone phone)
+        {
+            var mail = phone.Backend.ReadOutbox().Last(m => m.Kind == "verify" && m.To == Ann);
+            var link = Regex.Match(mail.Body, @"http\S+/account/verify\?code=\S+").Value;
+            using (var http = new HttpClient())
+                (await http.GetAsync(link)).EnsureSuccessStatusCode();
+            var verified = phone.StartAnother();
+            verified.LogIn(Ann, Password);
+            verified.WaitFor("Let's Get Started!", 30);
+            verified.Tap("OK");
+            verified.WaitFor("*Home*");
+            return verified;
+        }
+
+        /// <summary>The owner, with a verified email, invites someone from More (I2); answers the link of the invitation mail.</summary>
+        static string Invite(Phone owner, string first, string email)
+        {
+            OpenMore(owner, "Invite Others to Plan");
+            owner.WaitFor("[Send Invitation]");
+            owner.Type("First name", first);
+            owner.Type("Last name", "Poe");
+            owner.Type("Email", email);
+            owner.Tap("Role");
+            owner.WaitFor("Friend of Ann");
+            owner.Tap("Friend of Ann");
+            owner.Tap("Done");
+            owner.WaitFor("[Friend of Ann]");
+            owner.Tap("Send Invitation");
+            owner.WaitFor("# More");
+            var mail = owner.Backend.ReadOutbox().Last(m => m.Kind == "invitation" && m.To == email);
+            return Regex.Match(mail.Body, @"https://\S+code=\S+").Value;
+        }
+
+        /// <summary>A signed-out phone follows the invitation link and joins with a new password (I7); ends on Home.</summary>
+        static void Join(Phone phone, string link, string password)
+        {
+            phone.WaitFor("Start a Wedding");
+            phone.Link(link);
+            phone.WaitFor("We found your wedding code");
+            phone.Type("Password", password);
+            phone.WaitFor("Let's Get Started!", 30);
+            phone.Tap("OK");
+            phone.WaitFor("*Home*");
+        }
+
+        /// <summary>The backend's saved state (state.json in its data folder).</summary>
+        static JsonNode State(Phone phone) =>
+            JsonNode.Parse(File.ReadAllText(Path.Combine(phone.Backend.DataFolder, "state.json")));
+
+        static JsonNode Row(Phone phone, string table, Func<JsonNode, bool> match) =>
+            State(phone)["Tables"][table].AsObject().Select(r => r.Value).FirstOrDefault(match);
+
+        static JsonNode WaitForRow(Phone phone, string table, Func<JsonNode, bool> match)
+        {
+            JsonNode row = null;
+            WaitUntil(() => (row = Row(phone, table, match)) != null);
+            return row;
+        }
+
+        static void WaitUntil(Func<bool> condition, int seconds = 10)
+        {
+            var until = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition() && DateTime.UtcNow < until)
+                Thread.Sleep(100);
+            Assert.True(condition(), $"The backend did not get there within {seconds} s.");
+        }
+
+        static string WeddingId(Phone phone) => (string)Row(phone, "Wedding", w => true)["id"];
+    }
+}
