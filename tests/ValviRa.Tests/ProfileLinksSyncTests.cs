@@ -333,6 +333,45 @@ namespace ValviRa.Tests
         }
 
         [Fact]
+        public async Task L2_FeedLinks_OpenTheGuestEventAndTheGuestParty_AGroupHasNoPage()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            phone.Tap("Guest List");
+            phone.WaitFor("[Add an Event]");
+            phone.Tap("Add an Event");
+            phone.WaitFor("Bob's co-workers");
+            phone.Type("Event Name", "Reception");
+            phone.Tap("Done");
+            phone.WaitFor("[Reception]");
+            phone.Tap("green_plus_button_toolbar.png");
+            phone.Answer("Add new guest manually");
+            phone.WaitFor("How many people in the party?");
+            phone.Type("First name", "Dan");
+            phone.Type("Last name", "Fox");
+            phone.Tap("Next");
+            phone.WaitFor("Which events are they invited to?");
+            phone.Tap("Done");
+            phone.WaitFor("1 Not Yet Invited");
+            phone.Sleep();
+            phone.Resume();
+
+            OpenMore(phone, "Recent Planning Activity");
+            phone.WaitFor("- You added the Dan Fox party to the Reception event");
+            phone.Tap("You added the Reception event");
+            var screen = phone.WaitFor("# Event Details");
+            Assert.Contains("Not Yet Invited\n1", screen);
+            phone.Back();
+            phone.Tap("You added the Dan Fox party to the Reception event");
+            screen = phone.WaitFor("# Edit Guests");
+            Assert.Contains("<RSVP Status: Has not responded>", screen);
+            phone.Back();
+            phone.Tap("You added the Ann's family group to the Reception event");
+            Thread.Sleep(1000);
+            Assert.Contains("# Activity", phone.Screen);
+        }
+
+        [Fact]
         public async Task M_BackgroundSync_SleepPushesWhatWaitedOffline_AndTheOtherDeviceGetsItOnResume()
         {
             await using var first = await Phone.StartAsync();

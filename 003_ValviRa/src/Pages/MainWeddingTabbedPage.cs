@@ -281,6 +281,8 @@ namespace ValviRa.Pages
 					var guestEvent = await StoreManager.GuestEventStore.GetItemAsync(objectId);
 					if (guestEvent == null) break;
 
+					// The page shows the event's RSVP counts as soon as it is given the event, as the event list counts them.
+					guestEvent.GuestCountsByRsvpStatus = await Model.Extensions.GuestEventExtensions.GetCountsByRsvpStatus(guestEvent);
 					newPage = new GuestEventDetailPage { GuestEvent = guestEvent };
 					break;
 
