@@ -238,12 +238,18 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task K3_PremiumPage_ShowsTheCatalogueAndAPurchaseLeavesTheWeddingUnpaid()
+        public async Task K3_PremiumPage_NeedsTheNetwork_ShowsTheCatalogue_AndAPurchaseLeavesTheWeddingUnpaid()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
-            OpenMore(phone, "ValviRa Premium");
-            var screen = phone.WaitFor("[Premium + 5 invitations]");
+            phone.Offline = true;
+            var screen = OpenMore(phone, "ValviRa Premium");
+            Assert.Contains("alert: Network Required", screen);
+            Assert.Contains("Please connect to the Internet to continue.", screen);
+            phone.Answer("OK");
+            phone.Offline = false;
+            phone.Tap("ValviRa Premium");
+            screen = phone.WaitFor("[Premium + 5 invitations]");
             Assert.Contains("ValviRa Premium", screen);
             Assert.Contains("[Premium + 1 invitation]", screen);
             Assert.Contains("web: <p><b>ValviRa Premium</b> unlocks export", screen);
