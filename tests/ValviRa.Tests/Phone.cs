@@ -37,7 +37,7 @@ namespace ValviRa.Tests
             command = (Func<string, string>)runner.GetMethod("Start").Invoke(null, new object[] { args, (Action<string>)Screens.Add });
         }
 
-        /// <summary>Starts a phone; options go to the device runner (--contacts FILE, --picture FILE, --location LAT,LON).</summary>
+        /// <summary>Starts a phone; options go to the device runner (--contacts FILE, --picture FILE, --location LAT,LON[,POSTCODE]).</summary>
         public static async Task<Phone> StartAsync(params string[] options)
         {
             var folder = Directory.CreateTempSubdirectory("valvira-test-").FullName;

@@ -324,18 +324,54 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task L2_ReminderTap_OpensTheTaskItNames()
+        public async Task L2_ReminderTaps_OpenThePaymentAndTheTaskTheyName()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
+            SetUpPaymentsAndAdd(phone, "Venue", DateTime.Today.AddDays(2));
             phone.Sleep();
-            var screen = phone.Do("wait");
-            screen = screen.Contains("notification:") ? screen : phone.WaitFor("notification:");
-            Assert.Contains("notification: ValviRa: Set your budget", screen);
 
+            var screen = phone.Do("wait");
+            Assert.Contains("notification: ValviRa: Payment due: Venue", screen);
+            phone.Do("notification Payment due: Venue");
+            screen = phone.WaitFor("# Payment Details");
+            Assert.Contains("€1,000.00", screen);
+
+            phone.Sleep();
+            phone.Do("wait");
+            screen = phone.Do("wait");
+            Assert.Contains("notification: ValviRa: Set your budget", screen);
             phone.Do("notification Set your budget");
             screen = phone.WaitFor("# Task Details");
             Assert.Contains("[Set your budget]", screen);
+        }
+
+        [Fact]
+        public async Task L2_FeedLinks_APaymentOpensOnlyWithPaymentAccess()
+        {
+            await using var phone = await Phone.StartAsync();
+            phone.SignUp();
+            await using var owner = await VerifiedPhoneAsync(phone);
+            SetUpPaymentsAndAdd(owner, "Venue", DateTime.Today.AddDays(30));
+            owner.Sleep();
+            owner.Resume();
+            OpenMore(owner, "Recent Planning Activity");
+            owner.WaitFor("- You added a payment for Venue");
+            owner.Tap("You added a payment for Venue");
+            owner.WaitFor("# Payment Details");
+            owner.Back();
+            owner.Back();
+            owner.Tap("cancel_button.png");
+
+            var link = Invite(owner, "Cat", "cat@example.org", "Can they access Payments?");
+            await using var member = owner.StartAnother();
+            Join(member, link, "secret2");
+            Assert.DoesNotContain("Payments", member.Screen);
+            OpenMore(member, "Recent Planning Activity");
+            member.WaitFor("- Ann added a payment for Venue");
+            member.Tap("Ann added a payment for Venue");
+            Thread.Sleep(1000);
+            Assert.Contains("# Activity", member.Screen);
         }
 
         [Fact]
@@ -421,6 +457,29 @@ namespace ValviRa.Tests
                 phone.Tap("Cancel");
         }
 
+        /// <summary>Payments tab → Set Up Payments (100 guests, euro) → "+" → a payment of 1000 to the vendor, due on the date.</summary>
+        static void SetUpPaymentsAndAdd(Phone phone, string vendor, DateTime due)
+        {
+            phone.Tap("Payments");
+            phone.WaitFor("[Set Up Payments]");
+            phone.Tap("Set Up Payments");
+            phone.WaitFor("What currency?");
+            phone.Type("Number of guests", "100");
+            phone.Pick("Currency", "Euro (€)");
+            phone.Tap("Done");
+            phone.WaitFor("## Spending Summary");
+            phone.Tap("green_plus_button_toolbar.png");
+            phone.WaitFor("- " + vendor);
+            phone.Tap(vendor);
+            phone.Tap("Next");
+            phone.WaitFor("Add New Payment");
+            phone.Type("e.g. 100", "1000");
+            phone.Tap("Due Date");
+            phone.Date("Due Date", due);
+            phone.Tap("Add");
+            phone.WaitFor("| " + vendor + " | €1,000.00");
+        }
+
         /// <summary>
         /// Ann opens the verification link of her mail, then logs in on another phone, which learns that her email is
         /// verified; it ends on Home.
@@ -439,14 +498,19 @@ namespace ValviRa.Tests
             return verified;
         }
 
-        /// <summary>The owner, with a verified email, invites someone from More (I2); answers the link of the invitation mail.</summary>
-        static string Invite(Phone owner, string first, string email)
+        /// <summary>
+        /// The owner, with a verified email, invites someone from More (I2), flipping the given switches; answers the
+        /// link of the invitation mail.
+        /// </summary>
+        static string Invite(Phone owner, string first, string email, params string[] toggles)
         {
             OpenMore(owner, "Invite Others to Plan");
             owner.WaitFor("[Send Invitation]");
             owner.Type("First name", first);
             owner.Type("Last name", "Poe");
             owner.Type("Email", email);
+            foreach (var toggle in toggles)
+                owner.Toggle(toggle);
             owner.Tap("Role");
             owner.WaitFor("Friend of Ann");
             owner.Tap("Friend of Ann");
