@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
+using Xunit.Sdk;
 
 namespace ValviRa.Tests
 {
@@ -256,6 +257,7 @@ namespace ValviRa.Tests
 
             phone.Tap("Premium + 1 invitation");
             Thread.Sleep(1000);
+            Assert.Contains("[Premium + 1 invitation]", phone.Screen);
             Assert.DoesNotContain("Thank you!", string.Concat(phone.Screens));
             Assert.False((bool)Row(phone, "Wedding", w => true)["isPaid"]);
         }
@@ -331,16 +333,13 @@ namespace ValviRa.Tests
             SetUpPaymentsAndAdd(phone, "Venue", DateTime.Today.AddDays(2));
             phone.Sleep();
 
-            var screen = phone.Do("wait");
-            Assert.Contains("notification: ValviRa: Payment due: Venue", screen);
+            WaitForReminder(phone, "Payment due: Venue");
             phone.Do("notification Payment due: Venue");
-            screen = phone.WaitFor("# Payment Details");
+            var screen = phone.WaitFor("# Payment Details");
             Assert.Contains("€1,000.00", screen);
 
             phone.Sleep();
-            phone.Do("wait");
-            screen = phone.Do("wait");
-            Assert.Contains("notification: ValviRa: Set your budget", screen);
+            WaitForReminder(phone, "Set your budget");
             phone.Do("notification Set your budget");
             screen = phone.WaitFor("# Task Details");
             Assert.Contains("[Set your budget]", screen);
@@ -455,6 +454,25 @@ namespace ValviRa.Tests
             var screen = phone.Tap("checkbox_unchecked.png @ " + task);
             if (screen.Contains("# popup"))
                 phone.Tap("Cancel");
+        }
+
+        /// <summary>Time passes, alarm after alarm, until the reminder shows.</summary>
+        static void WaitForReminder(Phone phone, string text)
+        {
+            // Going to the background sets the alarms after a few store reads; until then none is set.
+            var until = DateTime.UtcNow.AddSeconds(10);
+            while (!phone.Do("").Contains("notification: ValviRa: " + text))
+            {
+                Assert.True(DateTime.UtcNow < until, "No reminder " + text);
+                try
+                {
+                    phone.Do("wait");
+                }
+                catch (XunitException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
         }
 
         /// <summary>Payments tab → Set Up Payments (100 guests, euro) → "+" → a payment of 1000 to the vendor, due on the date.</summary>
