@@ -21,7 +21,8 @@ namespace ValviRa.ViewModel
         protected ProductInfo oneUserProduct;
         
         /// <summary>
-        /// Set once this screen's buttons are filled, so a reload does not query the store again.
+        /// Once set, later loads of this screen return at the top of LoadProductInfo; each screen
+        /// fills its own button fields and labels once.
         /// </summary>
         private bool productInfoLoaded;
 
