@@ -250,9 +250,9 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D6_VendorSearch_PlaceNameAndTheSavedLocation()
+        public async Task D6_VendorSearch_PlaceNameCurrentLocationAndTheSavedLocation()
         {
-            await using var phone = await Phone.StartAsync();
+            await using var phone = await Phone.StartAsync("--location", "45.5203,-122.6843,97205");
             phone.SignUp();
             SetWeddingLocation(phone, "Portl", "Portland @ Oregon");
 
@@ -286,6 +286,12 @@ namespace ValviRa.Tests
             phone.Tap("Caterers");
             screen = phone.WaitFor("- Austin Smokehouse Catering");
             Assert.Contains("<Enter a city, town or zip/postal code: Austin, TX>", screen);
+
+            // The device's place: its postcode's first match.
+            phone.Type("Enter a city, town or zip/postal code", "");
+            phone.Tap("Use Current Location");
+            screen = phone.WaitFor("<Enter a city, town or zip/postal code: Portland, OR>");
+            Assert.DoesNotContain("Austin Smokehouse Catering", screen);
         }
 
         [Fact]
@@ -358,6 +364,7 @@ namespace ValviRa.Tests
             Assert.Contains("(503) 555-0101", screen);
             Assert.Contains("Website\nrosecityphoto.test\n", screen);
             Assert.Contains("1200 SW Morrison St, Portland, OR 97205, US", screen);
+            Assert.Contains("web: <p>Documentary wedding photography in Portland and along the coast.</p>", screen);
             Assert.Contains("[facebook_icon.png]", screen);
             Assert.Contains("[Send a Message]", screen);
             screen = phone.Tap("rosecityphoto.test");
