@@ -67,6 +67,8 @@ namespace ValviRa
             // Clears any pending sign-in flow, so a late "loggedin" message no longer loads or
             // picks a wedding.
             loggingInState = LoggingInState.None;
+            // Ends the wedding-creation flow too, so a later login no longer creates its wedding.
+            MessagingService.Current.SendMessage("create_wedding_canceled");
             
             // force GA to initialize?
             await LogService.InitGoogleAnalyticsAsync();

@@ -116,8 +116,9 @@ namespace Xamarin.Forms
             return await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
         }
 
-        /// <summary>Forms caches downloaded images here for its image renderers; this device draws none.</summary>
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No image cache on this device.");
+        /// <summary>Where Forms caches downloaded images (UriImageSource): a folder in the app's data folder.</summary>
+        public IIsolatedStorageFile GetUserStoreForApplication() =>
+            new FolderStore(Path.Combine(global::Android.App.Application.Context.FilesDir.AbsolutePath, "isolated-storage"));
 
         public void OpenUriAction(Uri uri) =>
             Forms.Context.StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(uri.ToString())));
@@ -142,6 +143,32 @@ namespace Xamarin.Forms
         /// <summary>Nothing is drawn, so every native view measures the same small size.</summary>
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
             new SizeRequest(new Size(40, 20));
+    }
+
+    /// <summary>The app's isolated storage: paths are relative to a folder of its own.</summary>
+    sealed class FolderStore : IIsolatedStorageFile
+    {
+        readonly string root;
+
+        public FolderStore(string root)
+        {
+            this.root = root;
+        }
+
+        string Full(string path) => Path.Combine(root, path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+            Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
     }
 
     /// <summary>Animation frames: a tick every 16 ms on the main looper while Forms has animations running.</summary>

@@ -1,8 +1,8 @@
 // Stand-in for the device's screen and touch input: prints what the app shows as plain text lines and runs the
 // user's typed commands on it (on the main thread). It shows the top popup, else the pages showing
 // (FormsDisplay.Pages: title, toolbar items, tabs, the current page's views, list rows realised from their
-// templates), the open alerts and action sheets, and since the last command the toasts, what the device handed
-// to other apps and what the app threw.
+// templates), the open alerts and action sheets, the alarms the app has set, and since the last command the
+// toasts, what the device handed to other apps and what the app threw.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -120,6 +120,8 @@ namespace AndroidDevice
                     lines.Add("  " + string.Join(" ", sheet.Buttons.Concat(new[] { sheet.Destruction, sheet.Cancel }).Where(b => b != null).Select(b => "[" + b + "]")));
                 }
             }
+            foreach (var alarm in ((AlarmManager)Android.App.Application.Context.GetSystemService(Context.AlarmService)).Alarms)
+                lines.Add($"alarm: {DateTimeOffset.FromUnixTimeMilliseconds(alarm.TriggerAtMillis).LocalDateTime:yyyy-MM-dd HH:mm} {alarm.Operation.Intent.Extras?.GetString("message")}");
             lock (notices)
             {
                 lines.AddRange(notices);
@@ -145,7 +147,7 @@ namespace AndroidDevice
         }
 
         /// <summary>What names an element that shows no text: its automation id, else its image's file (or URL).</summary>
-        static string Name(Element element, ImageSource image) => element.AutomationId ?? (image as FileImageSource)?.File
+        static string Name(Element element, ImageSource image) => element.AutomationId ?? (image as FileImageSource)?.File ?? (image as UriImageSource)?.Uri?.ToString()
             ?? element.GetType().GetProperty("ImageUrl")?.GetValue(element) as string ?? element.GetType().Name;
 
         static bool HasTap(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().Any();

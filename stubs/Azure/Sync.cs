@@ -23,6 +23,7 @@ namespace Microsoft.WindowsAzure.MobileServices.Sync
         readonly SemaphoreSlim pushLock = new SemaphoreSlim(1, 1);
         MobileServiceSQLiteStore store;
         MobileServiceSyncHandler handler;
+        Task initializing;
 
         internal MobileServiceSyncContext(MobileServiceClient client)
         {
@@ -43,7 +44,7 @@ namespace Microsoft.WindowsAzure.MobileServices.Sync
         /// </summary>
         public Task InitializeAsync(MobileServiceSQLiteStore store, MobileServiceSyncHandler handler)
         {
-            return Task.Run(() =>
+            return initializing = Task.Run(() =>
             {
                 store.Open();
                 this.handler = handler ?? new MobileServiceSyncHandler();
@@ -51,7 +52,15 @@ namespace Microsoft.WindowsAzure.MobileServices.Sync
             });
         }
 
-        internal MobileServiceSQLiteStore Store => store ?? throw new InvalidOperationException("The sync context is not initialized.");
+        /// <summary>The store; an operation that comes while the context is being initialized waits for it.</summary>
+        internal MobileServiceSQLiteStore Store
+        {
+            get
+            {
+                initializing?.Wait();
+                return store ?? throw new InvalidOperationException("The sync context is not initialized.");
+            }
+        }
 
         internal MobileServiceClient Client => client;
 

@@ -22,19 +22,38 @@ namespace ValviRa.Tests
     /// </summary>
     public sealed class Phone : IAsyncDisposable
     {
-        readonly DeviceContext context = new DeviceContext();
-        readonly Func<string, string> command;
+        readonly string[] args;
         readonly string folder;
         readonly bool ownsBackend;
+        DeviceContext context;
+        Func<string, string> command;
 
         Phone(RunningBackend backend, bool ownsBackend, string folder, string[] options)
         {
             Backend = backend;
             this.ownsBackend = ownsBackend;
             this.folder = folder;
+            args = new[] { "--backend", backend.BaseUrl, "--data", Path.Combine(folder, "device") }.Concat(options).ToArray();
+            Boot();
+        }
+
+        void Boot()
+        {
+            context = new DeviceContext();
             var runner = context.LoadFromAssemblyName(new AssemblyName("AndroidDevice")).GetType("AndroidDevice.Runner");
-            var args = new[] { "--backend", backend.BaseUrl, "--data", Path.Combine(folder, "device") }.Concat(options).ToArray();
             command = (Func<string, string>)runner.GetMethod("Start").Invoke(null, new object[] { args, (Action<string>)Screens.Add });
+        }
+
+        /// <summary>
+        /// The user closes the app and starts it again: a fresh app on the same device data and backend. While the
+        /// app is closed, whileClosed (if given) may change its data folder (its settings file, local stores).
+        /// </summary>
+        public void Restart(Action<string> whileClosed = null)
+        {
+            command("quit");
+            context.Unload();
+            whileClosed?.Invoke(Path.Combine(folder, "device"));
+            Boot();
         }
 
         /// <summary>Starts a phone; options go to the device runner (--contacts FILE, --picture FILE, --location LAT,LON).</summary>
