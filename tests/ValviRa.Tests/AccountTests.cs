@@ -158,7 +158,7 @@ namespace ValviRa.Tests
             phone.Answer("OK");
             phone.Offline = false;
 
-            screen = phone.Type("Password", "wrong1");
+            phone.Type("Password", "wrong1");
             screen = phone.WaitFor("alert: Unable to Log In");
             Assert.Contains("The email or password is not correct.", screen);
             phone.Answer("OK");
@@ -243,8 +243,8 @@ namespace ValviRa.Tests
             phone.Tap("Have an account? Log in");
             phone.Tap("Forgot your password?");
             phone.WaitFor("Reset your password:");
-            var screen = phone.Type("Email", "ann@example.org");
-            screen = phone.WaitFor("toast: Password Reset: Please check your email.");
+            phone.Type("Email", "ann@example.org");
+            var screen = phone.WaitFor("toast: Password Reset: Please check your email.");
             Assert.Contains("[Forgot your password?]", screen);
             var mail = phone.Backend.ReadOutbox().Single(m => m.Kind == "reset");
             Assert.Equal("ann@example.org", mail.To);
@@ -357,8 +357,8 @@ namespace ValviRa.Tests
             OpenAccount(phone);
             phone.Tap("Edit");
 
-            var screen = phone.Type("First name", "");
-            screen = phone.Type("Phone", "");
+            phone.Type("First name", "");
+            var screen = phone.Type("Phone", "");
             Assert.Contains("alert: Missing Information", screen);
             Assert.Contains("Please fill in your name and email.", screen);
             phone.Answer("OK");
@@ -576,11 +576,14 @@ namespace ValviRa.Tests
         {
             await using var phone = await Phone.StartAsync();
             var screen = phone.SignUp();
-            Assert.Contains("# popup", phone.Screens.First(s => s.Contains("Let's Get Started!")));
+            var welcome = phone.Screens.First(s => s.Contains("Let's Get Started!"));
+            Assert.Contains("# popup", welcome);
+            Assert.Contains("Your wedding plan is now ready.", welcome);
+            Assert.Contains("[OK]", welcome);
             Assert.DoesNotContain("Let's Get Started!", screen);
 
             phone.Restart();
-            screen = phone.WaitFor("days until your wedding!");
+            phone.WaitFor("days until your wedding!");
             Thread.Sleep(1000);
             Assert.DoesNotContain("# popup", phone.Screen);
         }
