@@ -262,6 +262,8 @@ namespace ValviRa.Tests
             phone.Tap("Log out");
             var screen = phone.WaitFor("Have an account? Log in");
             Assert.DoesNotContain("*Home*", screen);
+            Thread.Sleep(1000);
+            Assert.DoesNotContain("\n! ", phone.Screen);
 
             phone.Restart();
             phone.WaitFor("Have an account? Log in");
@@ -527,6 +529,24 @@ namespace ValviRa.Tests
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
+            phone.Tap("Payments");
+            phone.WaitFor("[Set Up Payments]");
+            phone.Tap("Set Up Payments");
+            phone.WaitFor("What currency?");
+            phone.Type("Number of guests", "100");
+            phone.Pick("Currency", "Euro (€)");
+            phone.Tap("Done");
+            phone.WaitFor("## Spending Summary");
+            phone.Tap("green_plus_button_toolbar.png");
+            phone.WaitFor("- Venue");
+            phone.Tap("Venue");
+            phone.Tap("Next");
+            phone.WaitFor("Add New Payment");
+            phone.Type("e.g. 100", "1000");
+            phone.Tap("Due Date");
+            phone.Date("Due Date", DateTime.Today.AddDays(30));
+            phone.Tap("Add");
+            phone.WaitFor("## Spending Summary");
             OpenAccount(phone);
 
             phone.Tap("Notification Preferences");
@@ -548,10 +568,12 @@ namespace ValviRa.Tests
             Assert.Contains("<Someone joins: off>", screen);
             Assert.Equal(5, Regex.Matches(screen, ": on>").Count);
 
+
             phone.Sleep();
             screen = phone.WaitFor("How is your planning going?");
             Assert.Contains($"alarm: {DateTime.Today.AddDays(7):yyyy-MM-dd} 09:00 ValviRa misses you. How is your planning going?", screen);
             Assert.Matches(@"alarm: \d{4}-\d\d-\d\d 09:00 Set your budget", screen);
+            Assert.Contains($"alarm: {DateTime.Today.AddDays(30):yyyy-MM-dd} 09:00 Payment due: Venue", screen);
         }
 
         [Fact]

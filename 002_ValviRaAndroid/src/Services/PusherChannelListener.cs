@@ -125,8 +125,9 @@ namespace ValviRa.Android.Services
                 }
 
                 // Channels are released before disconnecting, and pusher is cleared so the next
-                // subscribe goes through Init.
-                await pusher.DisconnectAsync();
+                // subscribe goes through Init. A second "logout" handler (Init subscribes again) may
+                // find it cleared already.
+                await (pusher?.DisconnectAsync() ?? System.Threading.Tasks.Task.CompletedTask);
                 pusher = null;
             }
         }
