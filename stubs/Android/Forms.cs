@@ -116,9 +116,8 @@ namespace Xamarin.Forms
             return await response.Content.ReadAsStreamAsync().ConfigureAwait(false);
         }
 
-        /// <summary>Where Forms caches downloaded images (UriImageSource): a folder in the app's data folder.</summary>
-        public IIsolatedStorageFile GetUserStoreForApplication() =>
-            new FolderStore(Path.Combine(global::Android.App.Application.Context.FilesDir.AbsolutePath, "isolated-storage"));
+        /// <summary>Forms caches downloaded images here (UriImageSource takes it when first used).</summary>
+        public IIsolatedStorageFile GetUserStoreForApplication() => new ImageCacheFolder();
 
         public void OpenUriAction(Uri uri) =>
             Forms.Context.StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(uri.ToString())));
@@ -145,17 +144,11 @@ namespace Xamarin.Forms
             new SizeRequest(new Size(40, 20));
     }
 
-    /// <summary>The app's isolated storage: paths are relative to a folder of its own.</summary>
-    sealed class FolderStore : IIsolatedStorageFile
+    /// <summary>Animation frames: a tick every 16 ms on the main looper while Forms has animations running.</summary>
+    /// <summary>The app's storage for Forms' image cache: its data folder.</summary>
+    sealed class ImageCacheFolder : IIsolatedStorageFile
     {
-        readonly string root;
-
-        public FolderStore(string root)
-        {
-            this.root = root;
-        }
-
-        string Full(string path) => Path.Combine(root, path);
+        static string Full(string path) => Path.Combine(global::Android.App.Application.Context.FilesDir.AbsolutePath, path);
 
         public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
 
@@ -165,13 +158,11 @@ namespace Xamarin.Forms
 
         public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
 
-        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(File.Open(Full(path), mode, access));
 
-        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
-            Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(File.Open(Full(path), mode, access, share));
     }
 
-    /// <summary>Animation frames: a tick every 16 ms on the main looper while Forms has animations running.</summary>
     sealed class LooperTicker : Ticker
     {
         readonly Handler handler;
