@@ -32,7 +32,7 @@ namespace ValviRa.Tests
             phone.Type("First name#2", "Bob");
             phone.Tap("Tuxedo or Suit#2");
             phone.Tap("Next");
-            phone.WaitFor("Select Your Role");
+            phone.WaitFor("- I'm Ann");
             phone.Tap("I'm Ann");
             phone.Tap("Next");
             phone.WaitFor("Create your account:");
@@ -88,7 +88,7 @@ namespace ValviRa.Tests
             phone.Offline = false;
             phone.Tap("Next");
 
-            phone.WaitFor("Select Your Role");
+            phone.WaitFor("- I'm Ann");
             screen = phone.Tap("Next");
             Assert.Contains("Select Your Role", screen);
             Assert.DoesNotContain("Create your account:", screen);
@@ -705,7 +705,7 @@ namespace ValviRa.Tests
             phone.Type("First name#2", "Dan");
             phone.Tap("Tuxedo or Suit#2");
             phone.Tap("Next");
-            phone.WaitFor("Select Your Role");
+            phone.WaitFor("- Best man");
             phone.Tap("Best man");
             phone.Tap("Next");
             phone.WaitFor("Create your account:");
