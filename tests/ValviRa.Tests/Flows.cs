@@ -15,6 +15,7 @@ namespace ValviRa.Tests
             phone.Type("First name#2", "Bob");
             phone.Tap("Tuxedo or Suit#2");
             phone.Tap("Next");
+            phone.WaitFor("I'm Ann");
             phone.Tap("I'm Ann");
             phone.Tap("Next");
             phone.Type("First name", first);
