@@ -56,7 +56,7 @@ namespace ValviRa.Tests
             Boot();
         }
 
-        /// <summary>Starts a phone; options go to the device runner (--contacts FILE, --picture FILE, --location LAT,LON).</summary>
+        /// <summary>Starts a phone; options go to the device runner (--contacts FILE, --picture FILE, --location LAT,LON[,POSTCODE]).</summary>
         public static async Task<Phone> StartAsync(params string[] options)
         {
             var folder = Directory.CreateTempSubdirectory("valvira-test-").FullName;
