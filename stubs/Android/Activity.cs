@@ -168,6 +168,12 @@ namespace Android.App
         public bool Exported { get; set; }
     }
 
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ServiceAttribute : Attribute
+    {
+        public bool Exported { get; set; }
+    }
+
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class IntentFilterAttribute : Attribute
     {
@@ -393,6 +399,45 @@ namespace Android.App
             public int DayOfMonth { get; }
 
             public DateTime Date => new DateTime(Year, MonthOfYear + 1, DayOfMonth);
+        }
+    }
+
+    public class TimePickerDialog : Dialog
+    {
+        readonly EventHandler<TimeSetEventArgs> callBack;
+
+        public TimePickerDialog(Context context, EventHandler<TimeSetEventArgs> callBack, int hourOfDay, int minute, bool is24HourView)
+            : base(context)
+        {
+            this.callBack = callBack;
+            Hour = hourOfDay;
+            Minute = minute;
+        }
+
+        public int Hour { get; private set; }
+
+        public int Minute { get; private set; }
+
+        /// <summary>The user picks a time and taps OK.</summary>
+        public void Pick(int hourOfDay, int minute)
+        {
+            Hour = hourOfDay;
+            Minute = minute;
+            Hide();
+            callBack?.Invoke(this, new TimeSetEventArgs(hourOfDay, minute));
+        }
+
+        public class TimeSetEventArgs : EventArgs
+        {
+            public TimeSetEventArgs(int hourOfDay, int minute)
+            {
+                HourOfDay = hourOfDay;
+                Minute = minute;
+            }
+
+            public int HourOfDay { get; }
+
+            public int Minute { get; }
         }
     }
 

@@ -1,7 +1,8 @@
 // Stand-in for Xamarin.Forms.Platform.Android (the Android build of Xamarin.Forms): Forms.Init/SetFlags (the
 // platform services Forms runs on: the main looper, timers, sizes), FormsAppCompatActivity (LoadApplication shows
 // the app and drives its life from the activity's), FormsDisplay (the pages showing, their alerts and action
-// sheets), ExportRendererAttribute, and the renderer bases that the Android head's renderers derive from. A
+// sheets), ExportRendererAttribute, the renderer bases that the Android head's renderers derive from, and the
+// renderers of a plain WebView (it reports each page loaded) and TimePicker (focus opens a time dialog). A
 // renderer is given its element with SetElement; it then raises OnElementChanged, creates its native control and
 // follows the element's property changes.
 using System;
@@ -20,6 +21,9 @@ using Android.Content;
 using Android.OS;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
+
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.WebView), typeof(WebViewRenderer))]
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.TimePicker), typeof(TimePickerRenderer))]
 
 namespace Xamarin.Forms
 {
@@ -665,6 +669,28 @@ namespace Xamarin.Forms.Platform.Android
         {
             base.OnElementChanged(e);
             EnsureControl(e);
+            if (e.NewElement != null)
+                Control.Adapter = new ListViewAdapter(e.NewElement);
+        }
+
+        /// <summary>The list's rows (group headers among them), as the native list is handed them.</summary>
+        sealed class ListViewAdapter : Java.Lang.Object, global::Android.Widget.IListAdapter
+        {
+            readonly ListView list;
+
+            public ListViewAdapter(ListView list)
+            {
+                this.list = list;
+            }
+
+            public int Count
+            {
+                get
+                {
+                    var items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+                    return list.IsGroupingEnabled ? Enumerable.Range(0, items.Count).Sum(g => items.GetGroup(g).Count + 1) : items.Count;
+                }
+            }
         }
     }
 
@@ -695,6 +721,69 @@ namespace Xamarin.Forms.Platform.Android
         {
             base.OnElementChanged(e);
             EnsureControl(e);
+            if (e.NewElement != null)
+                Load();
+        }
+
+        protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            base.OnElementPropertyChanged(sender, e);
+            if (e.PropertyName == WebView.SourceProperty.PropertyName)
+                Load();
+        }
+
+        /// <summary>
+        /// The page loads after the renderer is set up, as on Android: the element hears Navigating, then Navigated,
+        /// and the native view's client that its page finished. Nothing is fetched (its hosts are outside).
+        /// </summary>
+        void Load()
+        {
+            var source = Element.Source;
+            if (source == null)
+                return;
+            var url = (source as UrlWebViewSource)?.Url ?? "about:blank";
+            new Handler(Looper.MainLooper).Post(() =>
+            {
+                if (Element?.Source != source)
+                    return;
+                ((IWebViewController)Element).SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, url));
+                ((IWebViewController)Element).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, WebNavigationResult.Success));
+                Control.WebViewClient?.OnPageFinished(Control, url);
+            });
+        }
+    }
+
+    /// <summary>Focus opens a time dialog, as on Android; the time picked goes to the element.</summary>
+    public class TimePickerRenderer : ViewRenderer<TimePicker, global::Android.Widget.EditText>
+    {
+        public TimePickerRenderer(Context context) : base(context)
+        {
+        }
+
+        protected override global::Android.Widget.EditText CreateNativeControl() => new global::Android.Widget.EditText(Context);
+
+        protected override void OnElementChanged(ElementChangedEventArgs<TimePicker> e)
+        {
+            base.OnElementChanged(e);
+            EnsureControl(e);
+            if (e.OldElement != null)
+                e.OldElement.FocusChangeRequested -= OnFocusChangeRequested;
+            if (e.NewElement != null)
+                e.NewElement.FocusChangeRequested += OnFocusChangeRequested;
+        }
+
+        void OnFocusChangeRequested(object sender, VisualElement.FocusRequestArgs e)
+        {
+            e.Result = true;
+            ((IElementController)Element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, e.Focus);
+            if (!e.Focus)
+                return;
+            var element = Element;
+            new global::Android.App.TimePickerDialog(Context, (s, picked) =>
+            {
+                element.Time = new TimeSpan(picked.HourOfDay, picked.Minute, 0);
+                ((IElementController)element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+            }, element.Time.Hours, element.Time.Minutes, true).Show();
         }
     }
 

@@ -22,7 +22,7 @@ namespace AndroidDevice
 {
     sealed class Screen
     {
-        const string Help = "commands: tap TEXT | type FIELD TEXT | pick FIELD ITEM | toggle FIELD | date FIELD yyyy-mm-dd | pull | back | answer BUTTON | link URI | sleep | resume | wait | notification TEXT | quit";
+        const string Help = "commands: tap TEXT | type FIELD TEXT | pick FIELD ITEM | toggle FIELD | date FIELD yyyy-mm-dd | time FIELD HH:MM | pull | back | answer BUTTON | link URI | sleep | resume | wait | notification TEXT | quit";
 
         static readonly ConditionalWeakTable<Cell, object> appeared = new ConditionalWeakTable<Cell, object>();
 
@@ -111,7 +111,7 @@ namespace AndroidDevice
             foreach (var dialog in Dialog.Showing)
                 lines.Add(dialog is DatePickerDialog picker
                     ? $"date picker: {DialogTitle(picker)} {picker.Year:0000}-{picker.Month + 1:00}-{picker.DayOfMonth:00}"
-                    : "dialog: " + dialog.GetType().Name);
+                    : dialog is TimePickerDialog clock ? $"time picker: {clock.Hour:00}:{clock.Minute:00}" : "dialog: " + dialog.GetType().Name);
             foreach (var dialog in FormsDisplay.Dialogs)
             {
                 if (dialog is AlertArguments alert)
@@ -177,8 +177,8 @@ namespace AndroidDevice
                     lastLabel = text;
                     return;
                 case Button button:
-                    output.Add(Tappable(OneLine(button.Text) ?? Name(button, button.ImageSource), button, button.IsEnabled)
-                        + (button.Text != null && button.ImageSource is FileImageSource icon ? " (" + icon.File + ")" : ""));
+                    output.Add(Tappable(string.IsNullOrEmpty(button.Text) ? Name(button, button.ImageSource) : OneLine(button.Text), button, button.IsEnabled)
+                        + (!string.IsNullOrEmpty(button.Text) && button.ImageSource is FileImageSource icon ? " (" + icon.File + ")" : ""));
                     return;
                 case InputView input:
                     var value = input is Entry entry && entry.IsPassword && !string.IsNullOrEmpty(input.Text) ? new string('*', input.Text.Length) : OneLine(input.Text);
@@ -192,6 +192,9 @@ namespace AndroidDevice
                     return;
                 case DatePicker date:
                     output.Add(Field(date, date.GetType().GetProperty("Title")?.GetValue(date) as string, date.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)));
+                    return;
+                case TimePicker time:
+                    output.Add(Field(time, null, time.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture)));
                     return;
                 case Segments segments:
                     var options = ((System.Collections.IEnumerable)segments.GetType().GetProperty("Children")?.GetValue(segments))?.Cast<object>()
@@ -336,6 +339,8 @@ namespace AndroidDevice
                     });
                 case "date":
                     return Date(rest);
+                case "time":
+                    return Time(rest);
                 case "pull":
                     var pulled = lists.FirstOrDefault(l => l.IsPullToRefreshEnabled);
                     if (pulled == null)
@@ -479,6 +484,26 @@ namespace AndroidDevice
                 if (!(field is DatePicker picker))
                     return "not a date picker";
                 picker.Date = date;
+                return null;
+            });
+        }
+
+        string Time(string text)
+        {
+            var space = text.LastIndexOf(' ');
+            if (!TimeSpan.TryParseExact(text.Substring(space + 1), @"h\:mm", CultureInfo.InvariantCulture, out var time))
+                return "time FIELD HH:MM";
+            var open = Dialog.Showing.OfType<TimePickerDialog>().LastOrDefault();
+            if (open != null)
+            {
+                open.Pick(time.Hours, time.Minutes);
+                return null;
+            }
+            return WithField(text, (field, none) =>
+            {
+                if (!(field is TimePicker picker))
+                    return "not a time picker";
+                picker.Time = time;
                 return null;
             });
         }

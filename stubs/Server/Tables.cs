@@ -265,6 +265,15 @@ namespace ValviRa.Server
             }
             Store.SoftDelete(row);
             call.Changed(table, row);
+            if (table == "Vendor" && Store.Bool(row, "isStub"))
+            {
+                // A vendor type's stub goes with its tasks.
+                foreach (var task in Store.Live("Task", weddingId).Where(t => Store.Str(t, "vendorId") == id).ToList())
+                {
+                    Store.SoftDelete(task);
+                    call.Changed("Task", task);
+                }
+            }
             if (FeedTables.Contains(table) || table == "Invitation" || table == "WeddingPerson")
             {
                 AddActivity(call, weddingId, Store.Str(person, "id"), self ? "leave" : "delete", table, id, oldValue: Label(table, row));

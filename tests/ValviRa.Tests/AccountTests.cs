@@ -21,7 +21,6 @@ namespace ValviRa.Tests
         public async Task A1_SignUp_CreatesAccountAndWeddingThenWelcomes()
         {
             await using var phone = await Phone.StartAsync();
-            phone.WaitFor("Start a Wedding");
             var screen = phone.Tap("Start a Wedding");
             Assert.Contains($"<When is the wedding?: {DateTime.Today.AddYears(1).AddDays(1):yyyy-MM-dd}>", screen);
             Assert.Contains("Estimate is ok. You can change the date later.", screen);
@@ -32,20 +31,18 @@ namespace ValviRa.Tests
             phone.Type("First name#2", "Bob");
             phone.Tap("Tuxedo or Suit#2");
             phone.Tap("Next");
-            phone.WaitFor("- I'm Ann");
             phone.Tap("I'm Ann");
             phone.Tap("Next");
-            phone.WaitFor("Create your account:");
             phone.Type("First name", "Ann");
             phone.Type("Last name", "Lee");
             phone.Type("Email", "ann@example.org");
-            phone.Type("Password", "secret1");
+            screen = phone.Type("Password", "secret1");
 
-            screen = phone.WaitFor("Let's Get Started!", 30);
-            Assert.Contains("Your wedding plan is now ready.", screen);
-            phone.Tap("OK");
-            screen = phone.WaitFor("200 days until your wedding!");
+            Assert.Contains("Let's Get Started!\nYour wedding plan is now ready.", screen);
+            screen = phone.Tap("OK");
+            Assert.Contains("200 days until your wedding!", screen);
             Assert.Contains("*Home*", screen);
+            Assert.Contains("Total Payments\n$0.00", screen);
             Assert.Equal("ann@example.org", phone.Backend.ReadOutbox().Single(m => m.Kind == "verify").To);
             phone.Tap("hamburger_icon.png");
             phone.WaitFor("Ann & Bob");

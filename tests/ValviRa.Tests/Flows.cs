@@ -4,10 +4,10 @@ namespace ValviRa.Tests
     public static class Flows
     {
         /// <summary>Signs up from the logged-out page (A1): a wedding of Ann (dress) and Bob (suit), own role "I'm Ann",
-        /// then closes the welcome popup; ends on the Home tab.</summary>
+        /// then closes the welcome popup; ends on the Home tab. Typed without pauses: each command waits for the screen
+        /// the one before it leads to.</summary>
         public static string SignUp(this Phone phone, string email = "ann@example.org", string password = "secret1", string first = "Ann", string last = "Lee")
         {
-            phone.WaitFor("Start a Wedding");
             phone.Tap("Start a Wedding");
             phone.Tap("Next");
             phone.Type("First name", "Ann");
@@ -15,14 +15,12 @@ namespace ValviRa.Tests
             phone.Type("First name#2", "Bob");
             phone.Tap("Tuxedo or Suit#2");
             phone.Tap("Next");
-            phone.WaitFor("I'm Ann");
             phone.Tap("I'm Ann");
             phone.Tap("Next");
             phone.Type("First name", first);
             phone.Type("Last name", last);
             phone.Type("Email", email);
             phone.Type("Password", password);
-            phone.WaitFor("Let's Get Started!", 30);
             phone.Tap("OK");
             return phone.WaitFor("*Home*");
         }

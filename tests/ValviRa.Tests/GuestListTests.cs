@@ -62,7 +62,7 @@ namespace ValviRa.Tests
         }
 
         /// <summary>How the events overview and the pickers show an event's start: its date at 17:00.</summary>
-        static string StartOf(DateTime date) => date.Date.AddHours(17).ToString("f");
+        static string StartOf(DateTime date) => date.Date.AddHours(17).ToString("f", Phone.Region);
 
         [Fact]
         public async Task F1_EventsOverview_GroupedByDateWithRsvpSummaries()
@@ -107,16 +107,23 @@ namespace ValviRa.Tests
             foreach (var group in new[] { "Ann's family", "Ann's friends", "Ann's co-workers", "Bob's family", "Bob's friends" })
                 Assert.Contains(group, screen);
             var weddingDay = DateTime.Today.AddYears(1).AddDays(1);
-            Assert.Contains($"<Start date and time: {weddingDay:yyyy-MM-dd}>", screen);
+            Assert.Contains($"<Start date and time: {weddingDay:yyyy-MM-dd}>\n<TimePicker: 17:00>", screen);
             phone.Type("Event Name", "Reception");
             phone.Type("Venue (Optional)", "The Barn");
+            phone.Do("time TimePicker 18:30");
             phone.Tap("Done");
             screen = phone.WaitFor("[Reception]");
-            Assert.Contains("[" + StartOf(weddingDay) + "]", screen);
+            Assert.Contains("[" + weddingDay.AddHours(18.5).ToString("f", Phone.Region) + "]", screen);
 
+            // The start time changes on the event's page, through its time dialog.
             phone.Tap("Details");
             screen = phone.WaitFor("Bob's co-workers");
             Assert.Contains("Ann's family\n0", screen);
+            Assert.Contains("time picker: 18:30", phone.Tap("Start time"));
+            Assert.Contains("Start time\n" + weddingDay.AddHours(19.25).ToString("t", Phone.Region), phone.Do("time Start time 19:15"));
+            phone.Back();
+            phone.WaitFor("[" + weddingDay.AddHours(19.25).ToString("f", Phone.Region) + "]");
+            phone.Tap("Details");
             phone.Tap("Edit");
             screen = phone.WaitFor("# Edit Event Details");
             Assert.Contains(": The Barn>", phone.WaitFor(": Reception>"));
@@ -208,7 +215,7 @@ namespace ValviRa.Tests
             var moved = new DateTime(2031, 5, 2);
             phone.Tap("Start date");
             phone.Date("Start Date", moved);
-            phone.WaitFor(moved.ToString("D"));
+            phone.WaitFor(moved.ToString("D", Phone.Region));
             phone.Back();
             phone.WaitFor("[" + StartOf(moved) + "]");
         }
@@ -437,7 +444,7 @@ namespace ValviRa.Tests
             screen = OpenParty(phone, "Carlos Diaz");
             Assert.Contains("Ann's family", screen);
             Assert.Contains("<RSVP Status: Attending>", screen);
-            Assert.Contains("[checkbox_checked.png]\nInvitation sent\nInvitation sent on\n" + DateTime.Today.ToString("D"), screen);
+            Assert.Contains("[checkbox_checked.png]\nInvitation sent\nInvitation sent on\n" + DateTime.Today.ToString("D", Phone.Region), screen);
             Assert.Contains("[checkbox_checked.png]\nThank you note sent", screen);
             Assert.Contains("<Gift received: Vase>", screen);
             Assert.Contains("<Guest Notes: No nuts>", screen);

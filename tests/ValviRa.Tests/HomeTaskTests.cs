@@ -11,7 +11,7 @@ namespace ValviRa.Tests
     /// <summary>Home, quick add, tasks, calendar, ideas and advice, and notes (JOBS.md B1, B2, C1–C6, G1) from the app's start.</summary>
     public class HomeTaskTests
     {
-        static string Long(DateTime date) => date.ToString("D");
+        static string Long(DateTime date) => date.ToString("D", Phone.Region);
 
         /// <summary>The wedding date a sign-up keeps when the date page is left as it opens.</summary>
         static readonly DateTime DefaultWeddingDate = DateTime.Today.AddYears(1).AddDays(1);
@@ -88,12 +88,24 @@ namespace ValviRa.Tests
             Assert.Contains("Total Payments", home);
             Assert.Contains("Set Up Payments\nNext Vendor to Hire\nBakery\nRecent Activity\nUpgrade to Premium", home);
 
+            // A task renamed on the Tasks tab shows renamed on the card.
+            phone.Tap("Tasks");
+            phone.Tap("Set your budget");
+            phone.Tap("Set your budget");
+            phone.Type("Task name", "Set the budget");
+            phone.Tap("Done");
+            phone.WaitFor("[Set the budget]");
+            phone.Back();
+            phone.Tap("Home");
+            Assert.Contains($"Next Task to Do\nSet the budget\n{Long(Due(360))}", phone.WaitFor("*Home*"));
+
             // The next task's tick completes it; the card reloads with the next one and the last completed shows.
             phone.Tap("checkbox_unchecked.png");
             home = phone.WaitFor("Last Completed Task");
             Assert.Contains("4%\n24 tasks to do\n1 tasks completed", home);
             Assert.Contains($"Next Task to Do\nStart guest list\n{Long(Due(350))}", home);
-            Assert.Contains($"Last Completed Task\nSet your budget\nCompleted: {Long(DateTime.Today)}", home);
+            Assert.Contains($"Last Completed Task\nSet the budget\nCompleted: {Long(DateTime.Today)}", home);
+            PaymentTests.WaitForBackendRow(phone, "Task", t => (string)t["name"] == "Set the budget" && (bool)t["completed"]);
             phone.Tap("Start guest list");
             phone.WaitFor("# Task Details");
             phone.Back();
@@ -249,6 +261,23 @@ namespace ValviRa.Tests
             detail = phone.WaitFor("Rental Details");
             Assert.Contains("[Book the hall]", detail);
 
+            // Renamed again from the vendor's task list, it shows renamed on this page too.
+            phone.Tap("Rental Details");
+            phone.Tap("All Tasks");
+            phone.Tap("Book the hall");
+            phone.Tap("Book the hall");
+            phone.Type("Task name", "Book the barn");
+            phone.Tap("Done");
+            phone.WaitFor("[Book the barn]");
+            phone.Back();
+            phone.Back();
+            phone.Back();
+            phone.WaitFor("[Book the barn]");
+            phone.Tap("Book the barn");
+            phone.Type("Task name", "Book the hall");
+            phone.Tap("Done");
+            phone.WaitFor("[Book the hall]");
+
             // A new due date saves at once; the completed date shows once completed and saves too.
             phone.Tap("Due Date");
             phone.Date("Due Date", DateTime.Today.AddDays(20));
@@ -303,6 +332,14 @@ namespace ValviRa.Tests
             Assert.Contains("# popup\nWould you like to work on your guest list now?\n[Cancel]\n[OK]", phone.WaitFor("guest list now"));
             phone.Tap("OK");
             phone.WaitFor("*Guest List*");
+
+            // The ticked task leaves its date for Completed, and Home counts it.
+            phone.Tap("Tasks");
+            Assert.DoesNotContain("Start guest list", phone.Tap("By Date"));
+            phone.Tap("Completed");
+            phone.WaitFor("- [checkbox_checked.png] | Start guest list");
+            phone.Tap("Home");
+            phone.WaitFor("1 tasks completed");
         }
 
         [Fact]
@@ -345,6 +382,7 @@ namespace ValviRa.Tests
             var web = phone.WaitFor("web: https://");
             Assert.Contains("# Ideas and Advice", web);
             Assert.Matches(@"web: https://planner-app\.example/app/ideas-and-advice/bookthevenue\.php\?wId=[0-9A-F-]{36}&wPId=[0-9A-F-]{36}\n", web);
+            Assert.DoesNotContain("Loading...", web);
         }
 
         [Fact]

@@ -12,7 +12,7 @@ namespace ValviRa.Tests
     /// <summary>Payments (JOBS.md E1–E6) as the wedding's owner takes them, from the app's start.</summary>
     public class PaymentTests
     {
-        static string Long(DateTime date) => date.ToString("D");
+        static string Long(DateTime date) => date.ToString("D", Phone.Region);
 
         /// <summary>Payments tab → Set Up Payments → budget (when given), guests, currency → Done; ends on the payment list.</summary>
         static string SetUpPayments(Phone phone, string budget, string guests)
@@ -50,14 +50,14 @@ namespace ValviRa.Tests
         }
 
         /// <summary>The rows of a table the backend keeps for the phone's weddings (deleted ones too).</summary>
-        static List<JObject> BackendRows(Phone phone, string table)
+        internal static List<JObject> BackendRows(Phone phone, string table)
         {
             var state = JObject.Parse(File.ReadAllText(Path.Combine(phone.Backend.DataFolder, "state.json")));
             return (state["Tables"]?[table] as JObject)?.Properties().Select(p => (JObject)p.Value).ToList() ?? new List<JObject>();
         }
 
         /// <summary>Waits until the backend holds a matching row (the app pushes after it navigates).</summary>
-        static JObject WaitForBackendRow(Phone phone, string table, Func<JObject, bool> match)
+        internal static JObject WaitForBackendRow(Phone phone, string table, Func<JObject, bool> match)
         {
             var until = DateTime.UtcNow.AddSeconds(10);
             JObject row;
@@ -108,8 +108,10 @@ namespace ValviRa.Tests
             Assert.Contains("## Past due\n- [checkbox_unchecked.png] | Florist | €250.00\n## Due today\n- [checkbox_unchecked.png] | Venue | €1,000.00\n## "
                 + Long(DateTime.Today.AddDays(7)) + "\n- [checkbox_unchecked.png] | Caterer | €500.00", screen);
 
-            screen = phone.Tap("checkbox_unchecked.png @ Venue");
-            Assert.Contains("- [checkbox_checked.png] | Venue | €1,000.00", screen);
+            // The tick moves the payment to Paid, and the summary counts it.
+            phone.Tap("checkbox_unchecked.png @ Venue");
+            screen = phone.WaitFor("- Paid | €1,000.00 | Balance | €750.00 | Total | €1,750.00");
+            Assert.DoesNotContain("Venue", screen);
             var venue = WaitForBackendPayment(phone, p => (string)p["name"] == "Venue" && (bool)p["completed"]);
             Assert.Equal(DateTime.Today, ((DateTime)venue["paidDate"]).ToLocalTime().Date);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -67,6 +68,9 @@ namespace ValviRa.Tests
         /// <summary>A second phone against this phone's backend (another user of the same wedding service).</summary>
         public Phone StartAnother(params string[] options) =>
             new Phone(Backend, false, Directory.CreateTempSubdirectory("valvira-test-").FullName, options);
+
+        /// <summary>The device's region, in which the app writes its dates and amounts.</summary>
+        public static readonly CultureInfo Region = new CultureInfo("en-US");
 
         /// <summary>The backend stand-in: ReadOutbox(), MarkAccountExpired(email), GrantPremium(weddingId, n).</summary>
         public RunningBackend Backend { get; }

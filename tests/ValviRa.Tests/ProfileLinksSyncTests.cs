@@ -26,8 +26,9 @@ namespace ValviRa.Tests
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
             OpenMore(phone, "Wedding Profile");
-            phone.WaitFor("<First name: Bob>");
+            Assert.Contains("<Currency: US Dollar ($)>", phone.WaitFor("<First name: Bob>"));
 
+            phone.Tap("tux.png");
             phone.Type("Last name", "Lee");
             phone.Type("Last name#2", "Ray");
             phone.Date("Wedding Date", new DateTime(2027, 6, 5));
@@ -39,6 +40,7 @@ namespace ValviRa.Tests
             phone.WaitFor("# More");
             var wedding = WaitForRow(phone, "Wedding", w => (string)w["lastName2"] == "Ray");
             Assert.Equal("Lee", (string)wedding["lastName1"]);
+            Assert.Equal(2, (int)wedding["role1"]);
             Assert.StartsWith("2027-06-05", (string)wedding["weddingDate"]);
             Assert.Equal(20000m, (decimal)wedding["budget"]);
             Assert.Equal(120, (int)wedding["guestCount"]);
@@ -129,7 +131,7 @@ namespace ValviRa.Tests
 
             OpenMore(member, "Wedding Profile");
             var screen = member.WaitFor("<First name: Bob> (disabled)");
-            Assert.Contains("<Currency> (disabled)", screen);
+            Assert.Contains("<Currency: US Dollar ($)> (disabled)", screen);
             Assert.DoesNotContain("\n[Done]", screen);
             member.Tap("(Where is the wedding?)");
             member.Tap("Done");
@@ -271,7 +273,8 @@ namespace ValviRa.Tests
             var screen = phone.WaitFor("[Version 1.0]");
             Assert.Contains("web: <p>ValviRa helps you plan your wedding", screen);
             phone.Tap("Acknowledgements");
-            phone.WaitFor("web: https://planner.example/app/v1.0/acknowledgements-android.php");
+            screen = phone.WaitFor("web: https://planner.example/app/v1.0/acknowledgements-android.php");
+            Assert.DoesNotContain("Loading...", screen);
             phone.Back();
             phone.Back();
 
@@ -436,6 +439,10 @@ namespace ValviRa.Tests
             second.Tap("Tasks");
             second.Tap("Completed");
             second.WaitFor("Book the venue");
+
+            // Each device's push token, made on its install, is registered for the account and is in its Devices row.
+            WaitUntil(() => State(first) is var state && state["Accounts"][0]["PushTokens"].AsObject() is var tokens && tokens.Count == 2
+                && tokens.All(t => (string)state["Devices"][t.Key]?["pushToken"] == (string)t.Value));
         }
 
         /// <summary>Opens the More menu from the tabs and taps one of its rows.</summary>

@@ -111,7 +111,18 @@ namespace ValviRa.Tests
             phone.Tap("All Tasks");
             screen = phone.WaitFor("- [checkbox_unchecked.png] | Pick the bouquet");
             Assert.Contains("segments: *To Do* | Completed", screen);
+
+            // A task renamed from there shows renamed as the next task to do.
+            phone.Tap("Pick the bouquet");
+            phone.Tap("Pick the bouquet");
+            phone.Type("Task name", "Pick the roses");
+            phone.Tap("Done");
+            phone.WaitFor("[Pick the roses]");
             phone.Back();
+            phone.Back();
+            screen = phone.WaitFor("Next Task to Do");
+            Assert.Contains("Pick the roses", screen);
+            Assert.DoesNotContain("Pick the bouquet", screen);
 
             phone.Tap("Notes");
             phone.WaitFor("# Note");
@@ -220,6 +231,26 @@ namespace ValviRa.Tests
             phone.WaitFor("Are you sure you want to delete Venue and its tasks?");
             phone.Answer("Cancel");
             Assert.Contains("Venue Information", phone.Screen);
+            phone.Back();
+
+            // Delete takes its tasks along: gone from the app after a pull, deleted in the backend.
+            phone.Tap("Bakery Details");
+            phone.WaitFor("Order the cake");
+            phone.Tap("trash_button.png");
+            phone.WaitFor("Are you sure you want to delete Bakery and its tasks?");
+            phone.Answer("Delete");
+            phone.WaitFor("# ValviRa > Vendors");
+            PaymentTests.WaitForBackendRow(phone, "Task", t => (string)t["name"] == "Order the cake" && (bool)t["deleted"]);
+            phone.Tap("Tasks");
+            phone.Tap("By Date");
+            phone.Do("pull");
+            phone.WaitFor("Set your budget");
+            Assert.DoesNotContain("Order the cake", phone.Screen);
+            phone.Tap("Home");
+            phone.WaitFor("24 tasks to do");
+            phone.Tap("Vendors");
+            phone.Tap("Venue Details");
+            phone.WaitFor("Venue Information");
 
             // The only one and not a stub: it goes back to a stub, on the same page.
             phone.Tap("Add Details");

@@ -557,7 +557,8 @@ namespace ValviRa.ViewModel
         public Model.Task NextTask
         {
             get => this.nextTask;
-            set => SetProperty(ref this.nextTask, value);
+            // Tasks equal by id, so SetProperty would keep the copy read before; a reload must replace it.
+            set { this.nextTask = value; OnPropertyChanged(); }
         }
 
         private bool hasNextTask;
@@ -571,7 +572,7 @@ namespace ValviRa.ViewModel
         public Model.Task LastTask
         {
             get => this.lastTask;
-            set => SetProperty(ref this.lastTask, value);
+            set { this.lastTask = value; OnPropertyChanged(); }
         }
 
         private string lastTaskCompletedString = "";

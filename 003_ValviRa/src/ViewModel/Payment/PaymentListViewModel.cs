@@ -237,9 +237,9 @@ namespace ValviRa.ViewModel.Payment
 
 			try
 			{
-				await base.LoadPageAsync(sync);
+				isLoading = true;
 
-				isLoading = false;
+				await base.LoadPageAsync(sync);
 
 				if (!isInitialized)
 				{

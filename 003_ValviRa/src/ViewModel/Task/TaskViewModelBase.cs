@@ -43,7 +43,9 @@ namespace ValviRa.ViewModel.Tasks
                     task.PropertyChanged -= TaskPropertyChanged;
                 }
 
-                SetProperty(ref task, value);
+                // Tasks equal by id, so SetProperty would keep the copy read before; a reload must replace it.
+                task = value;
+                OnPropertyChanged();
 
                 if (value != null)
                 {

@@ -187,7 +187,9 @@ namespace ValviRa.ViewModel.Vendor
 			}
 			set
 			{
-				SetProperty(ref nextTask, value);
+				// Tasks equal by id, so SetProperty would keep the copy read before; a reload must replace it.
+				nextTask = value;
+				OnPropertyChanged();
                 // IsPastDue and IsNotPastDue are computed from nextTask, so both must be raised
                 // whenever NextTask changes.
                 OnPropertyChanged("IsPastDue");

@@ -38,7 +38,9 @@ namespace ValviRa.ViewModel.Vendor
             // IsNewVendor mirrors the model's flag whenever a vendor is assigned; null clears it.
             set 
             {
-                SetProperty(ref vendor, value);
+                // Vendors equal by id, so SetProperty would keep the copy read before; a reload must replace it.
+                vendor = value;
+                OnPropertyChanged();
                 IsNewVendor = value?.IsNewVendor ?? false;
             }
         }
