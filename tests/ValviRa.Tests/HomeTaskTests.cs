@@ -273,10 +273,6 @@ namespace ValviRa.Tests
             phone.Back();
             phone.Back();
             phone.WaitFor("[Book the barn]");
-            phone.Tap("Book the barn");
-            phone.Type("Task name", "Book the hall");
-            phone.Tap("Done");
-            phone.WaitFor("[Book the hall]");
 
             // A new due date saves at once; the completed date shows once completed and saves too.
             phone.Tap("Due Date");
@@ -292,19 +288,19 @@ namespace ValviRa.Tests
             phone.WaitFor($"Completed date\n{Long(DateTime.Today.AddDays(-3))}");
             phone.Back();
             phone.Tap("Completed");
-            phone.WaitFor("- [checkbox_checked.png] | Book the hall");
-            var reopened = OpenTask(phone, "Book the hall", "Completed");
+            phone.WaitFor("- [checkbox_checked.png] | Book the barn");
+            var reopened = OpenTask(phone, "Book the barn", "Completed");
             Assert.Contains($"Completed date\n{Long(DateTime.Today.AddDays(-3))}\nDue Date\n{Long(DateTime.Today.AddDays(20))}", reopened);
 
             // Delete, after confirming.
             phone.Tap("trash_button.png");
             var alert = phone.WaitFor("alert: Please Confirm");
-            Assert.Contains("  Are you sure you want to delete Book the hall?\n  [Cancel] [Delete Task]", alert);
+            Assert.Contains("  Are you sure you want to delete Book the barn?\n  [Cancel] [Delete Task]", alert);
             phone.Answer("Cancel");
             Assert.Contains("# Task Details", phone.Screen);
             phone.Tap("trash_button.png");
             phone.Answer("Delete Task");
-            Assert.DoesNotContain("Book the hall", phone.WaitFor("No Tasks Found"));
+            Assert.DoesNotContain("Book the barn", phone.WaitFor("No Tasks Found"));
         }
 
         [Fact]

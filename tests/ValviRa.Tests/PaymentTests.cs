@@ -50,7 +50,7 @@ namespace ValviRa.Tests
         }
 
         /// <summary>The rows of a table the backend keeps for the phone's weddings (deleted ones too).</summary>
-        internal static List<JObject> BackendRows(Phone phone, string table)
+        static List<JObject> BackendRows(Phone phone, string table)
         {
             var state = JObject.Parse(File.ReadAllText(Path.Combine(phone.Backend.DataFolder, "state.json")));
             return (state["Tables"]?[table] as JObject)?.Properties().Select(p => (JObject)p.Value).ToList() ?? new List<JObject>();
