@@ -346,7 +346,7 @@ namespace ValviRa.Android
             {
                 // The instance is discarded, because constructing it is the whole effect.
                 new ThaiBuddhistCalendar();
-            } else if (locale == "he_IL")
+            } else if (locale == "he_IL" || locale == "iw_IL")
             {
                 new HebrewCalendar();
             }
