@@ -62,7 +62,9 @@ namespace ValviRa.Android.Renderers
                 return;
             }
     
-            // Gaining or losing focus both open the dialog; the picker's own ShowDialog event does
+            SetDate(Element.Date);
+
+            // Gaining focus opens the dialog; the picker's own ShowDialog event does
             // the same.
             Control.FocusChange += OnPickerClick;
 
@@ -104,6 +106,10 @@ namespace ValviRa.Android.Renderers
 
         void OnPickerClick(object sender, EventArgs e)
         {
+            var focusArgs = e as View.FocusChangeEventArgs;
+            if (focusArgs != null && !focusArgs.HasFocus)
+                return;
+
             ShowDatePicker();
         }
 
