@@ -38,9 +38,11 @@ namespace ValviRa.Android.Renderers
             }
 
             Control.Text = "";
-            // Assumes a new element is present; a change that only removes the element would throw
-            // here.
-            Control.Checked = e.NewElement.IsToggled;
+            // Skipped when a change only removes the element.
+            if (e.NewElement != null)
+            {
+                Control.Checked = e.NewElement.IsToggled;
+            }
 
         }
 
