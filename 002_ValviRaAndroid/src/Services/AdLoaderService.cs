@@ -293,7 +293,8 @@ namespace ValviRa.Android.Services
             // URL; otherwise it falls back to the in-app business page when an id exists.
             if (displayProfile == "no" && !string.IsNullOrWhiteSpace(url))
             {
-                _ = Launcher.OpenAsync(new Uri(url));
+                if (Uri.TryCreate(url, UriKind.Absolute, out var clickUri))
+                    _ = Launcher.OpenAsync(clickUri);
             }
             else
             {
