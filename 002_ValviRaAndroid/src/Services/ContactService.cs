@@ -41,9 +41,9 @@ namespace ValviRa.Android.Services
             var uri = ContactsContract.Contacts.ContentUri;
             var ctx = global::Android.App.Application.Context;
 
-            var cursor = ctx.ApplicationContext.ContentResolver.Query(uri, null, null, null, null);
-
-            // An empty contact list returns nothing. The cursor is not closed on this path or
+            using (var cursor = ctx.ApplicationContext.ContentResolver.Query(uri, null, null, null, null))
+            {
+            // An empty contact list returns nothing. The cursor is closed on this path and
             // after the loop.
             if (cursor.Count == 0)
                 yield break;
@@ -59,6 +59,7 @@ namespace ValviRa.Android.Services
                     if (!string.IsNullOrWhiteSpace(contact.FirstName) && !string.IsNullOrWhiteSpace(contact.LastName))
                         yield return contact;
                 }
+            }
             }
         }
 
