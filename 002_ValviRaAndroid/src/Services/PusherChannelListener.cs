@@ -36,6 +36,7 @@ namespace ValviRa.Android.Services
         Pusher pusher;
         Channel weddingUpdatesChannel;
         Channel conversationChannel;
+        bool messagesSubscribed;
 
         static PusherChannelListener listener;
         /// <summary>
@@ -62,8 +63,13 @@ namespace ValviRa.Android.Services
                 pusher.ConnectAsync();
             }
 
-            // Each call to Init adds these subscriptions again, and Init is re-entered whenever
-            // pusher is null.
+            // Init is re-entered whenever pusher is null, so these subscriptions are added only
+            // on the first call.
+            if (messagesSubscribed)
+            {
+                return;
+            }
+            messagesSubscribed = true;
             MessagingService.Current.Subscribe("MainTabsLoaded", (sender) =>
             {
                 SubscribeWedding();
@@ -125,8 +131,7 @@ namespace ValviRa.Android.Services
                 }
 
                 // Channels are released before disconnecting, and pusher is cleared so the next
-                // subscribe goes through Init. A second "logout" handler (Init subscribes again) may
-                // find it cleared already.
+                // subscribe goes through Init.
                 await (pusher?.DisconnectAsync() ?? System.Threading.Tasks.Task.CompletedTask);
                 pusher = null;
             }
