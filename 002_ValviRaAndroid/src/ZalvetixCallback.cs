@@ -38,6 +38,8 @@ namespace ValviRa.Android
 
         public async void Success(Java.Lang.Object result)
         {
+            try
+            {
             var summary = result as TimelineSummaryResponse;
             // The service can return the literal text "null" as the link, so it is treated the
             // same as empty.
@@ -66,6 +68,11 @@ namespace ValviRa.Android
                 }
                 ILogService service = Xamarin.Forms.DependencyService.Get<ILogService>();
                 await service.LogSystemEventAsync("Zalvetix found deeplink", code).ConfigureAwait(false);
+            }
+            }
+            catch (System.Exception ex)
+            {
+                global::Android.Util.Log.Error("MainActivity", $"Error handling Zalvetix result {ex}");
             }
         }
     }
