@@ -122,7 +122,7 @@ namespace ValviRa
 
             if (AuthenticationService.IsAuthenticated && !string.IsNullOrEmpty(Settings.WeddingId))
             {
-                GoToMainWeddingTabs(false);
+                await GoToMainWeddingTabs(false);
 
                 await AuthenticationService.UpdateAccountInfo();
 
@@ -335,6 +335,7 @@ namespace ValviRa
             MessagingService.Current.Unsubscribe<LoginResult>("loggedin");
             MessagingService.Current.Unsubscribe("CreatingWedding");
             MessagingService.Current.Unsubscribe("LoggingInExistingWedding");
+            MessagingService.Current.Unsubscribe<Uri>("deferred_deep_link");
 
             // Data and logs are pushed only when a wedding is on the device; otherwise the session
             // is closed without a sync.
