@@ -8,8 +8,8 @@ namespace ValviRa.DataStore.Azure
     public class SyncHandler : MobileServiceSyncHandler
     {
         /// <summary>
-        /// Any failure while sending a single operation is swallowed and gives a null result, so
-        /// the push carries on.
+        /// Any failure while sending a single operation is passed on, so the push records it and
+        /// hands it to OnPushCompleteAsync.
         /// </summary>
         public override async Task<JObject> ExecuteTableOperationAsync(IMobileServiceTableOperation operation)
         {
@@ -19,7 +19,7 @@ namespace ValviRa.DataStore.Azure
             }
             catch (Exception)
             {
-                return null;
+                throw;
             }
         }
 
