@@ -166,7 +166,7 @@ namespace ValviRa.Model.Extensions
                         var vtn = await vendor.GetVendorTypeNameAsync();
                         vendorTypeName = vtn;
                         if (vtn != null)
-                            VendorTypeNamesByVendorId.Add(task.VendorId, vtn);
+                            VendorTypeNamesByVendorId[task.VendorId] = vtn;
                     }
                 }
             }
