@@ -64,7 +64,8 @@ namespace ValviRa.Pages.GuestList
             {
                 IsGroupingEnabled = true,
                 GroupDisplayBinding = new Binding("Key"),
-                Header = CreateHeader()
+                Header = CreateHeader(),
+                ItemTemplate = new DataTemplate(typeof(GuestPartyCell))
             };
             rsvpList.SetBinding(ListView.ItemsSourceProperty, nameof(GuestPartyListViewModel.GuestPartyPersonsByRsvpStatusAndParty));
             rsvpList.SetBinding(ListView.IsPullToRefreshEnabledProperty, nameof(GuestPartyListViewModel.IsNotBusy));
