@@ -59,17 +59,17 @@ namespace ValviRa.Pages.GuestList
             };
             PartySizeOptions.SetBinding(VisualElement.IsVisibleProperty, "ShowPartySizeOptions");
 
-            var singleButton = new Button { Text = "Single" };
+            var singleButton = new Button { Text = "Single", CommandParameter = "Single" };
             singleButton.SetBinding(Button.CommandProperty, "SelectPartyTypeCommand");
             singleButton.SetBinding(Button.StyleProperty, "SingleButtonStyle");
             PartySizeOptions.Children.Add(singleButton, 0, 0);
 
-            var coupleButton = new Button { Text = "Couple" };
+            var coupleButton = new Button { Text = "Couple", CommandParameter = "Couple" };
             coupleButton.SetBinding(Button.CommandProperty, "SelectPartyTypeCommand");
             coupleButton.SetBinding(Button.StyleProperty, "CoupleButtonStyle");
             PartySizeOptions.Children.Add(coupleButton, 1, 0);
 
-            var familyButton = new Button { Text = "Family" };
+            var familyButton = new Button { Text = "Family", CommandParameter = "Family" };
             familyButton.SetBinding(Button.CommandProperty, "SelectPartyTypeCommand");
             familyButton.SetBinding(Button.StyleProperty, "FamilyButtonStyle");
             PartySizeOptions.Children.Add(familyButton, 2, 0);
