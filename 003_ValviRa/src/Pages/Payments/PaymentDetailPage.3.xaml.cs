@@ -68,7 +68,7 @@ namespace ValviRa.Pages.Payments
             completedLabel.GestureRecognizers.Add(completedLabelTap);
 
             var partialPaymentButton = new Button();
-            partialPaymentButton.SetBinding(VisualElement.IsVisibleProperty, "Payment.Completed");
+            partialPaymentButton.SetBinding(VisualElement.IsVisibleProperty, new Binding("Payment.Completed", converter: (IValueConverter)FindStaticResource("NegatingBooleanConverter")));
             partialPaymentButton.SetBinding(Button.CommandProperty, "MakePartialPaymentCommand");
             // The button is enabled only while IsNotBusy is true, which blocks repeated taps while
             // an earlier partial payment is still running.
@@ -88,7 +88,6 @@ namespace ValviRa.Pages.Payments
             PaidDatePickerPopup.SetBinding(DatePicker.DateProperty, "PaidDate");
 
             var dueDateSection = new StackLayout();
-            dueDateSection.SetBinding(VisualElement.IsVisibleProperty, "Payment.Completed");
 
             DatePickerPopup.SetBinding(DatePicker.DateProperty, "DueDate");
 
