@@ -42,7 +42,7 @@ namespace ValviRa.Services
             PushTokenRegistrationRequest pushForm = new PushTokenRegistrationRequest
             {
                 deviceToken = token,
-                platform = "android"
+                platform = Device.RuntimePlatform == Device.iOS ? "ios" : "android"
             };
             if (!string.IsNullOrEmpty(Settings.UserId) && !string.IsNullOrEmpty(token))
             {
