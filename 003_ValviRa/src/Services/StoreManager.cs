@@ -259,6 +259,7 @@ namespace ValviRa.Services
             await GuestGroupStore.DropTableAsync();
             await GuestPartyStore.DropTableAsync();
             await GuestPersonStore.DropTableAsync();
+            await RoleStore.DropTableAsync();
 
             // Resetting the flag makes the next call to InitializeAsync define the tables again.
             MobileService.InitUser();
@@ -269,51 +270,72 @@ namespace ValviRa.Services
 
         static readonly object locker = new object();
 
+        Task initTask;
+
         /// <summary>
         /// The flag is set inside the lock, so only one caller defines the tables. A concurrent
-        /// caller can return before the sync context below has finished initializing.
+        /// caller waits for the same sync context initialization to finish.
         /// </summary>
         public async Task InitializeAsync()
         {
             MobileServiceSQLiteStore store;
+            Task pending;
             lock (locker)
             {
                 if (IsInitialized)
                 {
-                    return;
+                    pending = initTask;
                 }
-
-                // Set before the tables are defined, so a repeat call in this process never builds
-                // a second store.
-                IsInitialized = true;
-                store = new MobileServiceSQLiteStore(path);
-                store.DefineTable<Wedding>();
-                store.DefineTable<WeddingPerson>();
-                store.DefineTable<ModelTask>();
-                store.DefineTable<Vendor>();
-                store.DefineTable<VendorType>();
-                store.DefineTable<Category>();
-                store.DefineTable<Invitation>();
-                store.DefineTable<Note>();
-                store.DefineTable<Payment>();
-                store.DefineTable<Conversation>();
-                store.DefineTable<ChatItem>();
-                store.DefineTable<AccountConversation>();
-                store.DefineTable<Role>();
-                store.DefineTable<Activity>();
-                store.DefineTable<GuestEvent>();
-                store.DefineTable<GuestPartyPerson>();
-                store.DefineTable<GuestFoodOption>();
-                store.DefineTable<GuestGroup>();
-                store.DefineTable<GuestParty>();
-                store.DefineTable<GuestPerson>();
-                // Every model that a store syncs or drops needs a table defined here before the
-                // sync context is initialized.
-                store.DefineTable<BusinessLookupEventLog>();
+                else
+                {
+                    // Set before the tables are defined, so a repeat call in this process never builds
+                    // a second store unless the earlier initialization failed.
+                    IsInitialized = true;
+                    store = new MobileServiceSQLiteStore(path);
+                    store.DefineTable<Wedding>();
+                    store.DefineTable<WeddingPerson>();
+                    store.DefineTable<ModelTask>();
+                    store.DefineTable<Vendor>();
+                    store.DefineTable<VendorType>();
+                    store.DefineTable<Category>();
+                    store.DefineTable<Invitation>();
+                    store.DefineTable<Note>();
+                    store.DefineTable<Payment>();
+                    store.DefineTable<Conversation>();
+                    store.DefineTable<ChatItem>();
+                    store.DefineTable<AccountConversation>();
+                    store.DefineTable<Role>();
+                    store.DefineTable<Activity>();
+                    store.DefineTable<GuestEvent>();
+                    store.DefineTable<GuestPartyPerson>();
+                    store.DefineTable<GuestFoodOption>();
+                    store.DefineTable<GuestGroup>();
+                    store.DefineTable<GuestParty>();
+                    store.DefineTable<GuestPerson>();
+                    // Every model that a store syncs or drops needs a table defined here before the
+                    // sync context is initialized.
+                    store.DefineTable<BusinessLookupEventLog>();
+                    pending = initTask = MobileService.MobileServiceClient.SyncContext.InitializeAsync(store, new SyncHandler());
+                }
             }
 
-            // Kept outside the lock because a lock body cannot contain an await.
-            await MobileService.MobileServiceClient.SyncContext.InitializeAsync(store, new SyncHandler()).ConfigureAwait(false);
+            // Awaited outside the lock because a lock body cannot contain an await.
+            try
+            {
+                await pending.ConfigureAwait(false);
+            }
+            catch
+            {
+                lock (locker)
+                {
+                    if (initTask == pending)
+                    {
+                        IsInitialized = false;
+                        initTask = null;
+                    }
+                }
+                throw;
+            }
         }
 
         /// <summary>
