@@ -469,6 +469,10 @@ namespace ValviRa.Tests
             ann.WaitFor("[Leave this Wedding]");
             ann.Tap("Leave this Wedding");
             Assert.Contains("action sheet: Are you sure you want to leave this wedding project?", ann.Screen);
+            // Dismissed without a choice, the question can be asked again.
+            ann.Back();
+            ann.Tap("Leave this Wedding");
+            Assert.Contains("action sheet: Are you sure you want to leave this wedding project?", ann.Screen);
             ann.Answer("Leave Wedding Project");
             ann.WaitFor("Join a Wedding");
 

@@ -388,7 +388,10 @@ namespace ValviRa.ViewModel
                 OnCompleted = async (result) =>
                 {
                     if (result == null)
+                    {
+                        IsBusy = false;
                         return;
+                    }
 
                     // This compares against the Destruction label, so the two strings must match
                     // exactly.
@@ -498,7 +501,10 @@ namespace ValviRa.ViewModel
                 OnCompleted = async (result) =>
                 {
                     if (result == null)
+                    {
+                        IsBusy = false;
                         return;
+                    }
 
                     if (result.Equals(proceedTitle))
                     {
