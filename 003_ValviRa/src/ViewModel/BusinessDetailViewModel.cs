@@ -63,10 +63,12 @@ namespace ValviRa.ViewModel
                 {
                     if (Business != null)
                     {
-                        // The Uri constructor needs an absolute address. A value without a scheme,
-                        // such as "example.com", throws here.
-                        Uri uriResult = new Uri(Business.Website);
-                        WebsiteText = uriResult.Host;
+                        // Only an absolute address gives a host. A value without a scheme,
+                        // such as "example.com", is shown as stored.
+                        if (Uri.TryCreate(Business.Website, UriKind.Absolute, out Uri uriResult) && !string.IsNullOrEmpty(uriResult.Host))
+                            WebsiteText = uriResult.Host;
+                        else
+                            WebsiteText = Business.Website;
                     }
                     if (WebsiteText.StartsWith("www.", StringComparison.Ordinal))
                     {
