@@ -99,10 +99,14 @@ namespace ValviRa.ViewModel
 		async Task ExportWeddingProjectAsync()
 		{
 			IsBusy = true;
-
-			await DependencyService.Get<IWeddingService>().ExportAsync();
-
-			IsBusy = false;
+			try
+			{
+				await DependencyService.Get<IWeddingService>().ExportAsync();
+			}
+			finally
+			{
+				IsBusy = false;
+			}
 		}
 
 		ICommand exportCSVCommand;
@@ -136,7 +140,20 @@ namespace ValviRa.ViewModel
 			}
 
 			// The success toast and the page pop happen only after ExportAsync completes.
-			await ExportWeddingProjectAsync();
+			try
+			{
+				await ExportWeddingProjectAsync();
+			}
+			catch (Exception)
+			{
+				MessagingService.Current.SendMessage("message", new MessagingServiceAlert()
+				{
+					Title = "",
+					Message = "Unable to export your wedding project. Please try again.",
+					Cancel = "OK"
+				});
+				return;
+			}
 			await ShowToastMessage("We have sent your files. Please check your email.");
 			await NavigationService.TryPopAsync(Navigation, true);
 		}
