@@ -123,6 +123,8 @@ namespace ValviRa.ViewModel.GuestList
 
             IsBusy = true;
 
+            try
+            {
             var guestService = DependencyService.Get<IGuestService>();
             var guestPartyService = DependencyService.Get<IGuestPartyService>();
 
@@ -179,7 +181,11 @@ namespace ValviRa.ViewModel.GuestList
                 MessagingCenter.Send(plb, "GuestDeleted", GuestEvent.GuestList[GuestEvent.GuestList.Count - 1].GetGuestFullName());
             }
 
-            IsBusy = false;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         /// <summary>
