@@ -204,7 +204,7 @@ namespace ValviRa.ViewModel.GuestList
 				return;
 			this.IsBusy = true;
 
-			if (IsNewGuestEvent && this.GuestGroups.Any() == false)
+			if (IsNewGuestEvent)
 			{
 				await this.StoreManager.GuestFoodOptionStore.DeleteItemsForGuestEventAsync(this.guestEvent);
 				await this.StoreManager.GuestGroupStore.DeleteItemsForGuestEventAsync(this.guestEvent);
