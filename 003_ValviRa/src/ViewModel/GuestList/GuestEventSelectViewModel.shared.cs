@@ -149,19 +149,28 @@ namespace ValviRa.ViewModel.GuestList
             {
                 IsBusy = true;
 
-                foreach (var e in selectedGuestEvents)
+                try
                 {
-                    await e.AddGuestPartyAsync(GuestParty);
+                    foreach (var e in selectedGuestEvents)
+                    {
+                        await e.AddGuestPartyAsync(GuestParty);
+                    }
+
+                    MessagingService.Current.SendMessage("GuestParty_list_changed");
+
+                    await NavigationService.TryPopAsync(Navigation);
+
+                    // Sync with Azure
+                    await StoreManager.PushAsync();
                 }
-
-                MessagingService.Current.SendMessage("GuestParty_list_changed");
-
-                await NavigationService.TryPopAsync(Navigation);
-
-                // Sync with Azure
-                await StoreManager.PushAsync();
-
-                IsBusy = false;
+                catch (Exception ex)
+                {
+                    MessagingService.Current.SendMessage("error", ex);
+                }
+                finally
+                {
+                    IsBusy = false;
+                }
             }
             else if(IsNewGuestParty && GuestParty != null)
             {
