@@ -260,8 +260,8 @@ namespace ValviRa.ViewModel.GuestList
             SelectedGuestParty = guestParty;
             if (guestParty is not null)
             {
-                // Assigns this page's event, which is null in the all-events view.
-                guestParty.GuestEvent = GuestEvent;
+                // Assigns this page's event; in the all-events view, where it is null, the party keeps its own.
+                guestParty.GuestEvent = GuestEvent ?? guestParty.GuestEvent;
 
                 var guestPartyEditPage = new GuestPartyEditPage { GuestParty = guestParty };
                 await NavigationService.PushAsync(Navigation, guestPartyEditPage, true);
