@@ -162,6 +162,7 @@ namespace ValviRa.ViewModel.GuestList
                 // AdditionalPersons instead of clearing them.
                 this.IsFamily = true;
                 this.IsSingle = false;
+                this.IncludePlusOne = this.GuestParty.PlusOnePerson != null;
 
                 if (this.GuestParty.AdditionalGuestPersons != null)
                 {
@@ -254,6 +255,11 @@ namespace ValviRa.ViewModel.GuestList
                 {
                     if (!this.IsNewGuestParty)
                     {
+                        if (person.CurrentGuestPartyPerson != null)
+                        {
+                            await this.StoreManager.GuestPartyPersonStore.RemoveAsync(person.CurrentGuestPartyPerson);
+                        }
+
                         await this.StoreManager.GuestPersonStore.RemoveAsync(person);
                     }
 
