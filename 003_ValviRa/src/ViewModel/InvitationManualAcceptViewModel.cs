@@ -39,6 +39,8 @@ namespace ValviRa.ViewModel
             if (!IsNetworkConnected("Please connect to the Internet to continue.", "Network Required")) return;
 
             IsBusy = true;
+            try
+            {
             //Get the Invitation Info by the provided invitation code
             InvitationInfo invitationInfo = await weddingService.GetInvitationInfoAsync(WeddingCode);
 
@@ -67,8 +69,11 @@ namespace ValviRa.ViewModel
                 InvitationAcceptPage InvitationPage = new InvitationAcceptPage(invitationInfo);
                 await PushAsync(Navigation, InvitationPage, true);
             }
-
-            IsBusy = false;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         #region CancelButtonCommand
