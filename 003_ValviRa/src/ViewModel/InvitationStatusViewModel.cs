@@ -94,7 +94,16 @@ namespace ValviRa.ViewModel
                         // IsBusy covers only the send call. The toast appears after the busy state
                         // is cleared.
                         IsBusy = true;
-                        await weddingService.SendTeamInviteAsync(request);
+                        try
+                        {
+                            await weddingService.SendTeamInviteAsync(request);
+                        }
+                        catch (Exception)
+                        {
+                            IsBusy = false;
+                            await ShowToastMessage("Invitation could not be sent");
+                            return;
+                        }
                         IsBusy = false;
                         await ShowToastMessage("Invitation Sent");
                     }
