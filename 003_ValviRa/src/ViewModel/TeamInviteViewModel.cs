@@ -199,8 +199,11 @@ namespace ValviRa.ViewModel
                 var currentPerson = await StoreManager.WeddingPersonStore.GetItemAsync(Settings.WeddingPersonId, false);
                 // The payments toggle is hidden when the current person is missing or lacks
                 // owner/payments rights. CanAccessPayments is sent either way, so a hidden toggle
-                // keeps its default of true.
+                // is set to false.
                 IsCanAccessPaymentsVisible = currentPerson != null ? currentPerson.IsWeddingOwnerOrCanAccessPayments() : false;                
+
+                if (!IsCanAccessPaymentsVisible)
+                    CanAccessPayments = false;
 
                 // With no pending invites both flags are false and PendingInvite is null. Exactly
                 // one invite shows it directly; two or more show only the count.
