@@ -106,13 +106,14 @@ namespace ValviRa.ViewModel.Vendor
         {
             IEnumerable<Grouping<string, Model.Vendor>> vendorsSorted = null;
             // The segment index must be read against the layout that matches IsSearchVisible. A
-            // value matching no case leaves vendorsSorted null for ReplaceRange.
+            // value matching no case falls back to grouping by type.
             if (this.IsSearchVisible)
             {
                 // we can search by type 
                 switch (SelectedSegment)
                 {
                     case ByType:
+                    default:
                         vendorsSorted = Vendors.FilterAndGroupByType();
                         break;
                     case ByName:
@@ -125,6 +126,7 @@ namespace ValviRa.ViewModel.Vendor
                 switch (SelectedSegment)
                 {
                     case ByType_NoSearch:
+                    default:
                         vendorsSorted = Vendors.FilterAndGroupByType();
                         break;
                     case ByName_NoSearch:
