@@ -335,6 +335,10 @@ namespace ValviRa.ViewModel.Vendor
                         }
                     }
                 }
+                catch (Exception)
+                {
+                    // ignored
+                }
                 finally
                 {
                     IsBusy = false;
