@@ -354,7 +354,8 @@ namespace Xamarin.Forms.Platform.Android
 
         /// <summary>
         /// Answers the newest open alert or action sheet with the button of that text (case aside); a null button
-        /// is the back key, which cancels it. False when nothing is open or it has no such button.
+        /// is the back key, which cancels it: an alert answers false, an action sheet null. False when nothing is
+        /// open or it has no such button.
         /// </summary>
         public static bool Answer(string button)
         {
@@ -366,7 +367,7 @@ namespace Xamarin.Forms.Platform.Android
                     alert.SetResult(button != null && Is(alert.Accept));
                     return true;
                 case ActionSheetArguments sheet:
-                    var chosen = button == null ? sheet.Cancel : new[] { sheet.Cancel, sheet.Destruction }.Concat(sheet.Buttons).FirstOrDefault(Is);
+                    var chosen = button == null ? null : new[] { sheet.Cancel, sheet.Destruction }.Concat(sheet.Buttons).FirstOrDefault(Is);
                     if (button != null && chosen == null)
                         return false;
                     Close(sheet);
