@@ -296,7 +296,7 @@ namespace ValviRa.Pages.GuestList
             };
             foodOptionsRepeater.SetBinding(RepeaterView.ItemsSourceProperty, "GuestFoodOptions");
             var foodOptionTemplate = new DataTemplate();
-            ((IDataTemplate)foodOptionTemplate).LoadTemplate = new abc
+            ((IDataTemplate)foodOptionTemplate).LoadTemplate = new FoodOptionItemTemplate
             {
                 parentValues = new object[] { foodOptionTemplate, foodOptionsRepeater, foodOptionsSection, content, scrollView, rootLayout, this },
                 root = this
@@ -365,7 +365,7 @@ namespace ValviRa.Pages.GuestList
             };
             groupsRepeater.SetBinding(RepeaterView.ItemsSourceProperty, "GuestGroups");
             var groupTemplate = new DataTemplate();
-            ((IDataTemplate)groupTemplate).LoadTemplate = new abd
+            ((IDataTemplate)groupTemplate).LoadTemplate = new GuestGroupItemTemplate
             {
                 parentValues = new object[] { groupTemplate, groupsRepeater, groupsSection, content, scrollView, rootLayout, this },
                 root = this

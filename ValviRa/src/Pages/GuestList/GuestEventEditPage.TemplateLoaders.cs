@@ -18,7 +18,7 @@ namespace ValviRa.Pages.GuestList
 		/// Builds one meal-choice row for the list's data template. parentValues must be set before
 		/// LoadDataTemplate runs, because its length sizes both provider arrays.
 		/// </summary>
-		sealed class abc
+		sealed class FoodOptionItemTemplate
 		{
 			internal object[] parentValues;
 			internal GuestEventEditPage root;
@@ -92,7 +92,7 @@ namespace ValviRa.Pages.GuestList
 				xmlNamespaceResolver.Add("controls", "clr-namespace:ValviRa.Controls;assembly=WH-Shared");
 				xmlNamespaceResolver.Add("guestList1", "clr-namespace:ValviRa.ViewModel.GuestList;assembly=WH-Shared");
 				xmlNamespaceResolver.Add("model", "clr-namespace:ValviRa.Model;assembly=WH-Shared");
-				xamlServiceProvider.Add(type1, new XamlTypeResolver((IXmlNamespaceResolver)xmlNamespaceResolver, typeof(GuestEventEditPage.abc).GetTypeInfo().Assembly));
+				xamlServiceProvider.Add(type1, new XamlTypeResolver((IXmlNamespaceResolver)xmlNamespaceResolver, typeof(GuestEventEditPage.FoodOptionItemTemplate).GetTypeInfo().Assembly));
 				serviceProvider.Add(typeof(IXmlLineInfoProvider), new XmlLineInfoProvider(new XmlLineInfo(121, 62)));
 				object obj = ((IMarkupExtension)referenceExtension1).ProvideValue(serviceProvider);
 				bindingExtension1.Source = obj;
@@ -157,7 +157,7 @@ namespace ValviRa.Pages.GuestList
 				xmlNamespaceResolver2.Add("controls", "clr-namespace:ValviRa.Controls;assembly=WH-Shared");
 				xmlNamespaceResolver2.Add("guestList1", "clr-namespace:ValviRa.ViewModel.GuestList;assembly=WH-Shared");
 				xmlNamespaceResolver2.Add("model", "clr-namespace:ValviRa.Model;assembly=WH-Shared");
-				xamlServiceProvider2.Add(type3, new XamlTypeResolver((IXmlNamespaceResolver)xmlNamespaceResolver2, typeof(GuestEventEditPage.abc).GetTypeInfo().Assembly));
+				xamlServiceProvider2.Add(type3, new XamlTypeResolver((IXmlNamespaceResolver)xmlNamespaceResolver2, typeof(GuestEventEditPage.FoodOptionItemTemplate).GetTypeInfo().Assembly));
 				serviceProvider4.Add(typeof(IXmlLineInfoProvider), new XmlLineInfoProvider(new XmlLineInfo(129, 44)));
 				// The key must be found in resources visible from this label. An unknown key makes
 				// ProvideValue throw rather than leave the style unset.
@@ -173,7 +173,7 @@ namespace ValviRa.Pages.GuestList
 				return item;
 			}
 		}
-		sealed partial class abd
+		sealed partial class GuestGroupItemTemplate
 		{
 			internal object[] parentValues;
 			internal GuestEventEditPage root;
