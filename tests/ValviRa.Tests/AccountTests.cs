@@ -10,7 +10,7 @@ using Xunit;
 
 namespace ValviRa.Tests
 {
-    /// <summary>Account and session jobs (A1–A13) and the welcome and rating popups (B3, B4), from the app's start.</summary>
+    /// <summary>Account and session jobs and the welcome and rating popups, from the app's start.</summary>
     public class AccountTests
     {
         /// <summary>An 8x6 PNG, left half red, right half blue: the picture in the device's gallery.</summary>
@@ -691,7 +691,7 @@ namespace ValviRa.Tests
 
         /// <summary>
         /// From the logged-out page, starts a wedding of Cat and Dan and logs in as ann@example.org from the account
-        /// page (A2); answers the screen with the welcome popup.
+        /// page; answers the screen with the welcome popup.
         /// </summary>
         static string StartWeddingWithExistingAccount(Phone phone)
         {

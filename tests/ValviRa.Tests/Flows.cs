@@ -3,7 +3,7 @@ namespace ValviRa.Tests
     /// <summary>The paths most tests start with, taken as a user takes them.</summary>
     public static class Flows
     {
-        /// <summary>Signs up from the logged-out page (A1): a wedding of Ann (dress) and Bob (suit), own role "I'm Ann",
+        /// <summary>Signs up from the logged-out page: a wedding of Ann (dress) and Bob (suit), own role "I'm Ann",
         /// then closes the welcome popup; ends on the Home tab. Typed without pauses: each command waits for the screen
         /// the one before it leads to.</summary>
         public static string SignUp(this Phone phone, string email = "ann@example.org", string password = "secret1", string first = "Ann", string last = "Lee")
@@ -25,7 +25,7 @@ namespace ValviRa.Tests
             return phone.WaitFor("*Home*");
         }
 
-        /// <summary>Logs in from the logged-out page (A3).</summary>
+        /// <summary>Logs in from the logged-out page.</summary>
         public static string LogIn(this Phone phone, string email, string password)
         {
             phone.WaitFor("Have an account? Log in");

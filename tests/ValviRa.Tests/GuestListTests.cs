@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ValviRa.Tests
 {
-    /// <summary>The guest list (JOBS.md F1–F9), driven from the Guest List tab after signing up.</summary>
+    /// <summary>The guest list, driven from the Guest List tab after signing up.</summary>
     public class GuestListTests
     {
         const string Plus = "green_plus_button_toolbar.png";
@@ -18,7 +18,7 @@ namespace ValviRa.Tests
             return phone.WaitFor("[Add an Event]");
         }
 
-        /// <summary>Adds an event from the events overview (F2); a date sets its start and end day.</summary>
+        /// <summary>Adds an event from the events overview; a date sets its start and end day.</summary>
         static string AddEvent(Phone phone, string name, DateTime? date = null)
         {
             phone.Tap("Add an Event");
@@ -54,7 +54,7 @@ namespace ValviRa.Tests
             return phone.WaitFor("segments:");
         }
 
-        /// <summary>Opens a party from a guest list (F6).</summary>
+        /// <summary>Opens a party from a guest list.</summary>
         static string OpenParty(Phone phone, string party)
         {
             phone.Tap(party);

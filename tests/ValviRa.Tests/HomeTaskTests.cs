@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ValviRa.Tests
 {
-    /// <summary>Home, quick add, tasks, calendar, ideas and advice, and notes (JOBS.md B1, B2, C1–C6, G1) from the app's start.</summary>
+    /// <summary>Home, quick add, tasks, calendar, ideas and advice, and notes from the app's start.</summary>
     public class HomeTaskTests
     {
         static string Long(DateTime date) => date.ToString("D", Phone.Region);

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace ValviRa.Tests
 {
-    /// <summary>Payments (JOBS.md E1–E6) as the wedding's owner takes them, from the app's start.</summary>
+    /// <summary>Payments as the wedding's owner takes them, from the app's start.</summary>
     public class PaymentTests
     {
         static string Long(DateTime date) => date.ToString("D", Phone.Region);

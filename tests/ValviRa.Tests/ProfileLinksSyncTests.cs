@@ -12,8 +12,8 @@ using Xunit.Sdk;
 namespace ValviRa.Tests
 {
     /// <summary>
-    /// The wedding profile and its location search (J1, J2), the More screens (K1-K4), links from outside and inside
-    /// the app (L1, L2) and the background sync (M).
+    /// The wedding profile and its location search, the More screens, links from outside and inside
+    /// the app and the background sync.
     /// </summary>
     public class ProfileLinksSyncTests
     {
@@ -524,7 +524,7 @@ namespace ValviRa.Tests
         }
 
         /// <summary>
-        /// The owner, with a verified email, invites someone from More (I2), flipping the given switches; answers the
+        /// The owner, with a verified email, invites someone from More, flipping the given switches; answers the
         /// link of the invitation mail.
         /// </summary>
         static string Invite(Phone owner, string first, string email, params string[] toggles)
@@ -547,7 +547,7 @@ namespace ValviRa.Tests
             return Regex.Match(mail.Body, @"https://\S+code=\S+").Value;
         }
 
-        /// <summary>A signed-out phone follows the invitation link and joins with a new password (I7); ends on Home.</summary>
+        /// <summary>A signed-out phone follows the invitation link and joins with a new password; ends on Home.</summary>
         static void Join(Phone phone, string link, string password)
         {
             phone.WaitFor("Start a Wedding");

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ValviRa.Tests
 {
-    /// <summary>Chat (H1-H4), the planning team and invitations (I1-I7).</summary>
+    /// <summary>Chat, the planning team and invitations.</summary>
     public class TeamChatTests
     {
         /// <summary>Ann signs up on the first phone and opens the verification link of her mail; she then logs in on

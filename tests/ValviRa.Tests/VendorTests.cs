@@ -5,7 +5,7 @@ using Xunit;
 namespace ValviRa.Tests
 {
     /// <summary>
-    /// Vendors, the business directory and business pages (D1–D9), driven from the start as a user does.
+    /// Vendors, the business directory and business pages, driven from the start as a user does.
     /// </summary>
     public class VendorTests
     {
@@ -542,7 +542,7 @@ namespace ValviRa.Tests
             return phone.WaitFor("Florist");
         }
 
-        /// <summary>From the Vendors tab: "+", the type, the details, Done, and the standard-tasks choice (D2).</summary>
+        /// <summary>From the Vendors tab: "+", the type, the details, Done, and the standard-tasks choice.</summary>
         static string AddVendor(Phone phone, string type, string company, string phoneNumber = null, string website = null,
             string first = null, string last = null, bool withTasks = false)
         {
@@ -565,7 +565,7 @@ namespace ValviRa.Tests
             return phone.WaitFor("# ValviRa > Vendors");
         }
 
-        /// <summary>More → Wedding Profile → "Where is the wedding?" → the place (J2) → Done; back on the page it started from.</summary>
+        /// <summary>More → Wedding Profile → "Where is the wedding?" → the place → Done; back on the page it started from.</summary>
         static void SetWeddingLocation(Phone phone, string text, string row)
         {
             phone.Tap("hamburger_icon.png");
