@@ -18,7 +18,7 @@ namespace ValviRa.Tests
             "iVBORw0KGgoAAAANSUhEUgAAAAgAAAAGCAIAAABxZ0isAAAAFElEQVR42mM4YWQER0jMEwwDKQEAfEY4QffFvDMAAAAASUVORK5CYII=");
 
         [Fact]
-        public async Task A1_SignUp_CreatesAccountAndWeddingThenWelcomes()
+        public async Task SignUp_CreatesAccountAndWeddingThenWelcomes()
         {
             await using var phone = await Phone.StartAsync();
             var screen = phone.Tap("Start a Wedding");
@@ -49,7 +49,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A1_SignUpChecks_NetworkMissingFieldsRoleCancelAndTakenEmail()
+        public async Task SignUpChecks_NetworkMissingFieldsRoleCancelAndTakenEmail()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -106,7 +106,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A2_NewWeddingWithExistingAccount_LogInFromSignUpCreatesIt()
+        public async Task NewWeddingWithExistingAccount_LogInFromSignUpCreatesIt()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -121,7 +121,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A3_LogIn_OneWeddingOpensIt()
+        public async Task LogIn_OneWeddingOpensIt()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -135,7 +135,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A3_LogInChecks_MissingFieldsNetworkWrongPasswordAndExpiredAccount()
+        public async Task LogInChecks_MissingFieldsNetworkWrongPasswordAndExpiredAccount()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -167,7 +167,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A4_ChooseWedding_PickerAfterLogInThenSwitchWedding()
+        public async Task ChooseWedding_PickerAfterLogInThenSwitchWedding()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -202,7 +202,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A4_WeddingPicker_DoneWithoutChoiceStaysAndSameWeddingJustCloses()
+        public async Task WeddingPicker_DoneWithoutChoiceStaysAndSameWeddingJustCloses()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -231,7 +231,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A5_ResetPassword_ToastAndMail()
+        public async Task ResetPassword_ToastAndMail()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -249,7 +249,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A6_LogOut_FromMoreEndsTheSession()
+        public async Task LogOut_FromMoreEndsTheSession()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -267,7 +267,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A7_StaySignedIn_RestartKeepsTheSessionAndRefreshesTheAccount()
+        public async Task StaySignedIn_RestartKeepsTheSessionAndRefreshesTheAccount()
         {
             await using var phone = await Phone.StartAsync();
             var screen = phone.SignUp();
@@ -282,7 +282,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A7_RefreshRefused_ExpiredAccountOrEndedSessionLogsOut()
+        public async Task RefreshRefused_ExpiredAccountOrEndedSessionLogsOut()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -304,7 +304,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A8_VerifyEmailReminder_OnHomeAndMoreOpensAccountEdit()
+        public async Task VerifyEmailReminder_OnHomeAndMoreOpensAccountEdit()
         {
             await using var phone = await Phone.StartAsync();
             var screen = phone.SignUp();
@@ -323,7 +323,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A9_ChangeAccountInfo_SavesNamesAndPhone()
+        public async Task ChangeAccountInfo_SavesNamesAndPhone()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -347,7 +347,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A9_ChangeAccountInfoChecks_MissingNameTakenEmailAndRefusedSession()
+        public async Task ChangeAccountInfoChecks_MissingNameTakenEmailAndRefusedSession()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -377,7 +377,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A10_ChangePassword_NewPasswordLogsIn()
+        public async Task ChangePassword_NewPasswordLogsIn()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -398,7 +398,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A10_ChangePasswordChecks_MissingFieldMismatchAndWrongCurrentPassword()
+        public async Task ChangePasswordChecks_MissingFieldMismatchAndWrongCurrentPassword()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -424,7 +424,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A11_DeleteAccount_PopupThenLoggedOutWithAlert()
+        public async Task DeleteAccount_PopupThenLoggedOutWithAlert()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -442,7 +442,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A11_DeleteAccountRefused_ShowsError()
+        public async Task DeleteAccountRefused_ShowsError()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -466,7 +466,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A12_ChangeAvatar_GalleryPictureCroppedAndUploaded()
+        public async Task ChangeAvatar_GalleryPictureCroppedAndUploaded()
         {
             var picture = Path.Combine(Directory.CreateTempSubdirectory("valvira-picture-").FullName, "picture.png");
             File.WriteAllBytes(picture, Picture);
@@ -489,7 +489,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A12_ChangeAvatarChecks_NetworkRefusedUploadAndCancelledPick()
+        public async Task ChangeAvatarChecks_NetworkRefusedUploadAndCancelledPick()
         {
             var picture = Path.Combine(Directory.CreateTempSubdirectory("valvira-picture-").FullName, "picture.png");
             File.WriteAllBytes(picture, Picture);
@@ -522,7 +522,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A13_NotificationPreferences_SavedAndDueRemindersSetOnStop()
+        public async Task NotificationPreferences_SavedAndDueRemindersSetOnStop()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -574,7 +574,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task A13_DueRemindersOff_NoAlarmsOnStop()
+        public async Task DueRemindersOff_NoAlarmsOnStop()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -591,7 +591,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task B3_WelcomePopup_AfterTheWeddingLoadsOnlyOnce()
+        public async Task WelcomePopup_AfterTheWeddingLoadsOnlyOnce()
         {
             await using var phone = await Phone.StartAsync();
             var screen = phone.SignUp();
@@ -608,7 +608,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task B4_RatingPrompt_RateNowOpensTheStorePage()
+        public async Task RatingPrompt_RateNowOpensTheStorePage()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -633,7 +633,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task B4_RatingPromptRules_LaterWaitsThreeDaysNeverStops()
+        public async Task RatingPromptRules_LaterWaitsThreeDaysNeverStops()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();

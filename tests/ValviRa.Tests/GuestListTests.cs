@@ -65,7 +65,7 @@ namespace ValviRa.Tests
         static string StartOf(DateTime date) => date.Date.AddHours(17).ToString("f", Phone.Region);
 
         [Fact]
-        public async Task F1_EventsOverview_GroupedByDateWithRsvpSummaries()
+        public async Task EventsOverview_GroupedByDateWithRsvpSummaries()
         {
             await using var phone = await Phone.StartAsync();
             var screen = OpenGuestList(phone);
@@ -96,7 +96,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task F2_AddEditDeleteEvent_NewEventGetsDefaultGroups()
+        public async Task AddEditDeleteEvent_NewEventGetsDefaultGroups()
         {
             await using var phone = await Phone.StartAsync();
             OpenGuestList(phone);
@@ -143,7 +143,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task F3_EventDetail_CountsOpenFilteredLists()
+        public async Task EventDetail_CountsOpenFilteredLists()
         {
             await using var phone = await Phone.StartAsync();
             OpenGuestList(phone);
@@ -221,7 +221,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task F4_GuestListViews_ByNameGroupRsvp_Remembered()
+        public async Task GuestListViews_ByNameGroupRsvp_Remembered()
         {
             await using var phone = await Phone.StartAsync();
             OpenGuestList(phone);
@@ -282,7 +282,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task F5_AddGuestsManually_FamilyWithPlusOneChildAndAddress()
+        public async Task AddGuestsManually_FamilyWithPlusOneChildAndAddress()
         {
             await using var phone = await Phone.StartAsync();
             OpenGuestList(phone);
@@ -331,7 +331,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task F5_Checks_PrimaryNameAndAnEventAreRequired()
+        public async Task Checks_PrimaryNameAndAnEventAreRequired()
         {
             await using var phone = await Phone.StartAsync();
             OpenGuestList(phone);
@@ -363,7 +363,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task F5b_ImportGuestFromContacts_PrefillsNames()
+        public async Task ImportGuestFromContacts_PrefillsNames()
         {
             var contacts = Path.GetTempFileName();
             File.WriteAllText(contacts, @"[
@@ -402,7 +402,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task F6_EditGuestParty_SavesEveryDetail()
+        public async Task EditGuestParty_SavesEveryDetail()
         {
             await using var phone = await Phone.StartAsync();
             OpenGuestList(phone);
@@ -458,7 +458,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task F6_Remove_DeletesTheEventsPartyOrDetachesTheOnlyOne()
+        public async Task Remove_DeletesTheEventsPartyOrDetachesTheOnlyOne()
         {
             await using var phone = await Phone.StartAsync();
             OpenGuestList(phone);
@@ -563,7 +563,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task F7_FoodOptions_AddRenameDelete()
+        public async Task FoodOptions_AddRenameDelete()
         {
             await using var phone = await Phone.StartAsync();
             OpenGuestList(phone);
@@ -599,7 +599,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task F8_Groups_AddRenameDelete()
+        public async Task Groups_AddRenameDelete()
         {
             await using var phone = await Phone.StartAsync();
             OpenGuestList(phone);
@@ -667,7 +667,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task F9_AddExistingGuests_ToAnotherEvent()
+        public async Task AddExistingGuests_ToAnotherEvent()
         {
             await using var phone = await Phone.StartAsync();
             OpenGuestList(phone);

@@ -76,7 +76,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task B1_Home_CountdownProgressCardsAndTicks()
+        public async Task Home_CountdownProgressCardsAndTicks()
         {
             await using var phone = await Phone.StartAsync();
             var home = phone.SignUp();
@@ -137,7 +137,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task B2_QuickAdd_TaskVendorGuestAndPaymentOnceSetUp()
+        public async Task QuickAdd_TaskVendorGuestAndPaymentOnceSetUp()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -176,7 +176,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task C1_TaskList_ByDateByTypeCompleted_PullSyncs()
+        public async Task TaskList_ByDateByTypeCompleted_PullSyncs()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -215,7 +215,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task C2_AddTask_NameDueDateAndVendor()
+        public async Task AddTask_NameDueDateAndVendor()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -240,7 +240,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task C3_TaskDetail_EditNameVendorDatesAndDelete()
+        public async Task TaskDetail_EditNameVendorDatesAndDelete()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -304,7 +304,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task C4_CompleteTask_BookedVendorAndGuestListPrompts()
+        public async Task CompleteTask_BookedVendorAndGuestListPrompts()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -339,7 +339,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task C5_AddToCalendar_TaskAndPaymentGoToTheCalendar()
+        public async Task AddToCalendar_TaskAndPaymentGoToTheCalendar()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -368,7 +368,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task C6_IdeasAndAdvice_OpensThePageTheConfigLists()
+        public async Task IdeasAndAdvice_OpensThePageTheConfigLists()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -382,7 +382,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task G1_Notes_AddListEditDeleteAndSaveOnSleep()
+        public async Task Notes_AddListEditDeleteAndSaveOnSleep()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();

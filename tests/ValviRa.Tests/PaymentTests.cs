@@ -70,7 +70,7 @@ namespace ValviRa.Tests
         static JObject WaitForBackendPayment(Phone phone, Func<JObject, bool> match) => WaitForBackendRow(phone, "Payment", match);
 
         [Fact]
-        public async Task E1_SetUpPayments_OwnerSetsBudgetGuestsCurrencyAndGetsTheList()
+        public async Task SetUpPayments_OwnerSetsBudgetGuestsCurrencyAndGetsTheList()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -94,7 +94,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task E2_PaymentList_GroupsBySegmentWithTheSpendingSummaryAndTickMarksPaid()
+        public async Task PaymentList_GroupsBySegmentWithTheSpendingSummaryAndTickMarksPaid()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -139,7 +139,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task E3_AddPayment_VendorAmountStatusDatesAndMemo()
+        public async Task AddPayment_VendorAmountStatusDatesAndMemo()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -184,7 +184,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task E4_PaymentDetail_EditsEachFieldMarksPaidAddsToCalendarAndDeletes()
+        public async Task PaymentDetail_EditsEachFieldMarksPaidAddsToCalendarAndDeletes()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -249,7 +249,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task E5_MakeADeposit_AddsThePaymentAndLowersTheOriginal()
+        public async Task MakeADeposit_AddsThePaymentAndLowersTheOriginal()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -279,7 +279,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task E6_VendorPayments_FirstOpensAddPrefilledThenListsUnpaidAndPaid()
+        public async Task VendorPayments_FirstOpensAddPrefilledThenListsUnpaidAndPaid()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();

@@ -21,7 +21,7 @@ namespace ValviRa.Tests
         const string Password = "secret1";
 
         [Fact]
-        public async Task J1_WeddingProfile_OwnerSavesNamesDateGuestsBudgetAndCurrency()
+        public async Task WeddingProfile_OwnerSavesNamesDateGuestsBudgetAndCurrency()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -48,7 +48,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task J1_WeddingProfile_BlankNameIsRefusedWithItsMessage()
+        public async Task WeddingProfile_BlankNameIsRefusedWithItsMessage()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -66,7 +66,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task J2_LocationSearch_ByNameThenByTheDevicesCurrentLocation()
+        public async Task LocationSearch_ByNameThenByTheDevicesCurrentLocation()
         {
             await using var phone = await Phone.StartAsync("--location", "30.2672,-97.7431,78701");
             phone.SignUp();
@@ -93,7 +93,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task J2_LocationSearch_BlankTextFindsNothingOutsideTheUsTheRegionIsItsNameAndOfflineSelectionIsRefused()
+        public async Task LocationSearch_BlankTextFindsNothingOutsideTheUsTheRegionIsItsNameAndOfflineSelectionIsRefused()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -120,7 +120,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task J1_J2_WeddingProfile_IsReadOnlyForATeamMemberWhoIsNotTheOwner()
+        public async Task WeddingProfile_IsReadOnlyForATeamMemberWhoIsNotTheOwner()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -140,7 +140,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task K1_ActivityFeed_ShowsWhatWasDoneAndOpensTheItem()
+        public async Task ActivityFeed_ShowsWhatWasDoneAndOpensTheItem()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -158,7 +158,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task K1_HomeActivityCard_NeedsAVerifiedEmail_AndAnItemThatIsGoneOpensNothing()
+        public async Task HomeActivityCard_NeedsAVerifiedEmail_AndAnItemThatIsGoneOpensNothing()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -184,7 +184,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task K2_Export_APaidWeddingWithAVerifiedEmailGetsItsCsvFilesByMail()
+        public async Task Export_APaidWeddingWithAVerifiedEmailGetsItsCsvFilesByMail()
         {
             await using var first = await Phone.StartAsync();
             first.SignUp();
@@ -205,7 +205,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task K2_Export_UnpaidOffersPremiumWhichTheStoreRefuses_AndAnUnverifiedEmailIsRefused()
+        public async Task Export_UnpaidOffersPremiumWhichTheStoreRefuses_AndAnUnverifiedEmailIsRefused()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -241,7 +241,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task K3_PremiumPage_NeedsTheNetwork_ShowsTheCatalogue_AndAPurchaseLeavesTheWeddingUnpaid()
+        public async Task PremiumPage_NeedsTheNetwork_ShowsTheCatalogue_AndAPurchaseLeavesTheWeddingUnpaid()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -265,7 +265,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task K4_About_Acknowledgements_Help_AndReview()
+        public async Task About_Acknowledgements_Help_AndReview()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -283,7 +283,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task L1_Links_AnInvitationLinkOpensTheAcceptPage_AndABusinessLinkOpensTheBusiness()
+        public async Task Links_AnInvitationLinkOpensTheAcceptPage_AndABusinessLinkOpensTheBusiness()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -306,7 +306,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task L1_Links_AcceptPathSignsOutAnotherUser_UnknownCodesAndOtherLinksDoNothing()
+        public async Task Links_AcceptPathSignsOutAnotherUser_UnknownCodesAndOtherLinksDoNothing()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -329,7 +329,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task L2_ReminderTaps_OpenThePaymentAndTheTaskTheyName()
+        public async Task ReminderTaps_OpenThePaymentAndTheTaskTheyName()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -349,7 +349,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task L2_FeedLinks_APaymentOpensOnlyWithPaymentAccess()
+        public async Task FeedLinks_APaymentOpensOnlyWithPaymentAccess()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -377,7 +377,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task L2_FeedLinks_OpenTheGuestEventAndTheGuestParty_AGroupHasNoPage()
+        public async Task FeedLinks_OpenTheGuestEventAndTheGuestParty_AGroupHasNoPage()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -416,7 +416,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task M_BackgroundSync_SleepPushesWhatWaitedOffline_AndTheOtherDeviceGetsItOnResume()
+        public async Task BackgroundSync_SleepPushesWhatWaitedOffline_AndTheOtherDeviceGetsItOnResume()
         {
             await using var first = await Phone.StartAsync();
             first.SignUp();

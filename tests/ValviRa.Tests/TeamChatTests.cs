@@ -116,7 +116,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task H1_ConversationList_ShowsTheTeamsConversations()
+        public async Task ConversationList_ShowsTheTeamsConversations()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -141,7 +141,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task H2_StartTeamConversation_ReusesTheOneWithTheSameMembers()
+        public async Task StartTeamConversation_ReusesTheOneWithTheSameMembers()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -172,7 +172,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task H3_Chat_TheOtherSidesMessageArrivesLive()
+        public async Task Chat_TheOtherSidesMessageArrivesLive()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -201,7 +201,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task H4_SendUsAMessage_WritesToTheValviRaConversation()
+        public async Task SendUsAMessage_WritesToTheValviRaConversation()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -219,7 +219,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I1_PlanningTeam_ShowsInvitationsTheCoupleAndTheTeam()
+        public async Task PlanningTeam_ShowsInvitationsTheCoupleAndTheTeam()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -248,7 +248,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I2_Invite_MailsTheInvitationWithItsCode()
+        public async Task Invite_MailsTheInvitationWithItsCode()
         {
             await using var first = await Phone.StartAsync();
             await using var phone = await SignUpVerifiedAsync(first);
@@ -269,7 +269,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I2_Invite_ChecksTheConnectionTheVerifiedEmailTheFieldsAndTheServersReply()
+        public async Task Invite_ChecksTheConnectionTheVerifiedEmailTheFieldsAndTheServersReply()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -317,7 +317,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I2_NoInvitationsLeft_OffersAPurchaseThatStaysUnpaid()
+        public async Task NoInvitationsLeft_OffersAPurchaseThatStaysUnpaid()
         {
             await using var first = await Phone.StartAsync();
             await using var phone = await SignUpVerifiedAsync(first);
@@ -338,7 +338,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I3_Roles_ComeFromTheRoleTableWithTheCouplesNames()
+        public async Task Roles_ComeFromTheRoleTableWithTheCouplesNames()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -372,7 +372,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I4_PendingInvitation_ResendThenRevoke()
+        public async Task PendingInvitation_ResendThenRevoke()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -408,7 +408,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I5_ManageMember_ChangeTheRoleThenRemove()
+        public async Task ManageMember_ChangeTheRoleThenRemove()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -442,7 +442,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I5_MakeOwner_ThenTheFormerOwnerLeaves()
+        public async Task MakeOwner_ThenTheFormerOwnerLeaves()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -483,7 +483,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I6_JoinByCode_OpensTheInvitation()
+        public async Task JoinByCode_OpensTheInvitation()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -503,7 +503,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I6_JoinByCode_RefusesUnknownAndAcceptedCodes()
+        public async Task JoinByCode_RefusesUnknownAndAcceptedCodes()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -532,7 +532,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I7_AcceptInvitation_ANewAccountJoinsTheWedding()
+        public async Task AcceptInvitation_ANewAccountJoinsTheWedding()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -550,7 +550,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I7_AcceptInvitation_AnExistingAccountIsAskedItsPasswordAndServerRefusalsShow()
+        public async Task AcceptInvitation_AnExistingAccountIsAskedItsPasswordAndServerRefusalsShow()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);
@@ -582,7 +582,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task I7_AcceptInvitation_TheSignedInInviteeJoinsByTheLinkWithoutAPassword()
+        public async Task AcceptInvitation_TheSignedInInviteeJoinsByTheLinkWithoutAPassword()
         {
             await using var first = await Phone.StartAsync();
             await using var ann = await SignUpVerifiedAsync(first);

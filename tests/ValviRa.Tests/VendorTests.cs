@@ -10,7 +10,7 @@ namespace ValviRa.Tests
     public class VendorTests
     {
         [Fact]
-        public async Task D1_VendorList_StubsByTypeByNameAndTheRememberedSegment()
+        public async Task VendorList_StubsByTypeByNameAndTheRememberedSegment()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -37,7 +37,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D2_AddVendor_SavedWithTheStandardTasks()
+        public async Task AddVendor_SavedWithTheStandardTasks()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -63,7 +63,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D2_AddVendor_WithoutTasks_BlankCompanyStaysAStub()
+        public async Task AddVendor_WithoutTasks_BlankCompanyStaysAStub()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -83,7 +83,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D3_VendorDetail_ContactPhoneWebsiteAndTasks()
+        public async Task VendorDetail_ContactPhoneWebsiteAndTasks()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -176,7 +176,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D4_EditVendor_StubNameBlankedAddressThroughItsPage()
+        public async Task EditVendor_StubNameBlankedAddressThroughItsPage()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -209,7 +209,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D5_DeleteVendor_EachConfirmationTheCodeChooses()
+        public async Task DeleteVendor_EachConfirmationTheCodeChooses()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -281,7 +281,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D6_VendorSearch_PlaceNameCurrentLocationAndTheSavedLocation()
+        public async Task VendorSearch_PlaceNameCurrentLocationAndTheSavedLocation()
         {
             await using var phone = await Phone.StartAsync("--location", "45.5203,-122.6843,97205");
             phone.SignUp();
@@ -326,7 +326,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D6_VendorSearchGate_AndPlaceSearchRules()
+        public async Task VendorSearchGate_AndPlaceSearchRules()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -377,7 +377,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D7_BusinessDetail_LinksAndSaveAsMyType()
+        public async Task BusinessDetail_LinksAndSaveAsMyType()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -432,7 +432,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D8_ContactBusiness_FirstMessageThenTheChat()
+        public async Task ContactBusiness_FirstMessageThenTheChat()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -476,7 +476,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D8_ContactBusiness_OfflineAndFailedSends()
+        public async Task ContactBusiness_OfflineAndFailedSends()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
@@ -503,7 +503,7 @@ namespace ValviRa.Tests
         }
 
         [Fact]
-        public async Task D9_SponsoredSuggestions_NoFillHidesTheCards()
+        public async Task SponsoredSuggestions_NoFillHidesTheCards()
         {
             await using var phone = await Phone.StartAsync();
             phone.SignUp();
