@@ -469,11 +469,11 @@ namespace ValviRa.ViewModel
                     DateTimeOffset end = this.Wedding.WeddingDate.Value;
 
                     // TimeSpan.Days is the whole-day part, truncated toward zero, not rounded.
-                    int totalDaysToWedding = (int)(end - start).Days;
+                    int totalDaysToWedding = (end - start).Days;
                     // DateTime.Today is local midnight, converted to a DateTimeOffset with the
                     // local offset. A wedding 36 hours away counts as 1 day. A wedding that began
                     // up to a day ago still truncates to 0 and shows the wedding-day message.
-                    int daysToWedding = (int)(end - DateTime.Today).Days;
+                    int daysToWedding = (end - DateTime.Today).Days;
 
                     // This covers both +1 and -1, so the singular "day" wording is used before and
                     // after the wedding.

@@ -40,9 +40,9 @@ namespace ValviRa.Pages.GuestList
 				// never collides.
 				NameScope.SetNameScope(item, nameScope2);
 				((INameScope)nameScope2).RegisterName("Item", item);
-				if (((Element)item).StyleId == null)
+				if (item.StyleId == null)
 				{
-					((Element)item).StyleId = "Item";
+					item.StyleId = "Item";
 				}
 				// Zero padding and spacing keep the divider flush under the white row.
 				item.Orientation = StackOrientation.Vertical;
@@ -56,12 +56,12 @@ namespace ValviRa.Pages.GuestList
 				// Path "." passes the whole GuestFoodOption as the command parameter, so the
 				// command receives the tapped choice rather than just its name.
 				bindingExtension.Path = ".";
-				bindingExtension.TypedBinding = (TypedBindingBase)new TypedBinding<GuestFoodOption, GuestFoodOption>((GuestFoodOption e) =>
+				bindingExtension.TypedBinding = new TypedBinding<GuestFoodOption, GuestFoodOption>((GuestFoodOption e) =>
 				{
 					return (e, true);
 				}, null, null);
 				BindingBase guestFoodOption = ((IMarkupExtension<BindingBase>)bindingExtension).ProvideValue(null);
-				((BindableObject)tapGestureRecognizer).SetBinding(TapGestureRecognizer.CommandParameterProperty, guestFoodOption);
+				tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandParameterProperty, guestFoodOption);
 				referenceExtension.Name = "guestEventEditPage";
 				var referenceExtension1 = referenceExtension;
 				var serviceProvider = new XamlServiceProvider();
@@ -78,9 +78,9 @@ namespace ValviRa.Pages.GuestList
 				array[2] = stackLayout;
 				array[3] = item;
 
-				var valueTargetProvider = new SimpleValueTargetProvider(array, typeof(BindingExtension).GetRuntimeProperty("Source"), (INameScope)nameScope2);
+				var valueTargetProvider = new SimpleValueTargetProvider(array, typeof(BindingExtension).GetRuntimeProperty("Source"), nameScope2);
 				object obj1 = valueTargetProvider;
-				valueTargetProvider1.Add(type, (object)valueTargetProvider);
+				valueTargetProvider1.Add(type, valueTargetProvider);
 				serviceProvider.Add(typeof(IReferenceProvider), obj1);
 				var xamlServiceProvider = serviceProvider;
 				Type type1 = typeof(IXamlTypeResolver);
@@ -92,7 +92,7 @@ namespace ValviRa.Pages.GuestList
 				xmlNamespaceResolver.Add("controls", "clr-namespace:ValviRa.Controls;assembly=WH-Shared");
 				xmlNamespaceResolver.Add("guestList1", "clr-namespace:ValviRa.ViewModel.GuestList;assembly=WH-Shared");
 				xmlNamespaceResolver.Add("model", "clr-namespace:ValviRa.Model;assembly=WH-Shared");
-				xamlServiceProvider.Add(type1, new XamlTypeResolver((IXmlNamespaceResolver)xmlNamespaceResolver, typeof(GuestEventEditPage.FoodOptionItemTemplate).GetTypeInfo().Assembly));
+				xamlServiceProvider.Add(type1, new XamlTypeResolver(xmlNamespaceResolver, typeof(GuestEventEditPage.FoodOptionItemTemplate).GetTypeInfo().Assembly));
 				serviceProvider.Add(typeof(IXmlLineInfoProvider), new XmlLineInfoProvider(new XmlLineInfo(121, 62)));
 				object obj = ((IMarkupExtension)referenceExtension1).ProvideValue(serviceProvider);
 				bindingExtension1.Source = obj;
@@ -101,20 +101,20 @@ namespace ValviRa.Pages.GuestList
 				// EditFoodOptionCommand.
 				bindingExtension1.Path = "BindingContext.EditFoodOptionCommand";
 				BindingBase bindingBase = ((IMarkupExtension<BindingBase>)bindingExtension1).ProvideValue(null);
-				((BindableObject)tapGestureRecognizer).SetBinding(TapGestureRecognizer.CommandProperty, bindingBase);
-				((View)stackLayout).GestureRecognizers.Add((IGestureRecognizer)tapGestureRecognizer);
+				tapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, bindingBase);
+				stackLayout.GestureRecognizers.Add(tapGestureRecognizer);
 				bindingExtension2.Path = "Name";
 				// The handler list watches "Name" on the option itself, so the label updates when
 				// the name changes.
-				bindingExtension2.TypedBinding = (TypedBindingBase)new TypedBinding<GuestFoodOption, string>((GuestFoodOption e) =>
+				bindingExtension2.TypedBinding = new TypedBinding<GuestFoodOption, string>((GuestFoodOption e) =>
 				{
-					GuestFoodOption i = (GuestFoodOption)e;
+					GuestFoodOption i = e;
 					// With no option in context, the default pair is returned and Name is never
 					// read.
 					return e != null ? (i.Name, true) : default((string, bool));
 				}, (GuestFoodOption e, string g) =>
 				{
-					GuestFoodOption i = (GuestFoodOption)e;
+					GuestFoodOption i = e;
 					// Writes back to Name only when there is an option to write to.
 					if (e != null)
 					{
@@ -128,8 +128,8 @@ namespace ValviRa.Pages.GuestList
 					}, "Name")
 				});
 				BindingBase bindingBase1 = ((IMarkupExtension<BindingBase>)bindingExtension2).ProvideValue(null);
-				((BindableObject)label).SetBinding(Label.TextProperty, bindingBase1);
-				((BindableObject)label).SetValue(View.HorizontalOptionsProperty, LayoutOptions.StartAndExpand);
+				label.SetBinding(Label.TextProperty, bindingBase1);
+				label.SetValue(View.HorizontalOptionsProperty, LayoutOptions.StartAndExpand);
 				staticResourceExtension.Key = "WHListItemTextStyle";
 				var staticResourceExtension1 = staticResourceExtension;
 				var serviceProvider4 = new XamlServiceProvider();
@@ -143,9 +143,9 @@ namespace ValviRa.Pages.GuestList
 				array4[1] = stackLayout;
 				array4[2] = item;
 
-				var valueTargetProvider3 = new SimpleValueTargetProvider(array4, VisualElement.StyleProperty, (INameScope)nameScope2);
+				var valueTargetProvider3 = new SimpleValueTargetProvider(array4, VisualElement.StyleProperty, nameScope2);
 				object obj4 = valueTargetProvider3;
-				valueTargetProvider4.Add(type2, (object)valueTargetProvider3);
+				valueTargetProvider4.Add(type2, valueTargetProvider3);
 				serviceProvider4.Add(typeof(IReferenceProvider), obj4);
 				var xamlServiceProvider2 = serviceProvider4;
 				Type type3 = typeof(IXamlTypeResolver);
@@ -157,17 +157,17 @@ namespace ValviRa.Pages.GuestList
 				xmlNamespaceResolver2.Add("controls", "clr-namespace:ValviRa.Controls;assembly=WH-Shared");
 				xmlNamespaceResolver2.Add("guestList1", "clr-namespace:ValviRa.ViewModel.GuestList;assembly=WH-Shared");
 				xmlNamespaceResolver2.Add("model", "clr-namespace:ValviRa.Model;assembly=WH-Shared");
-				xamlServiceProvider2.Add(type3, new XamlTypeResolver((IXmlNamespaceResolver)xmlNamespaceResolver2, typeof(GuestEventEditPage.FoodOptionItemTemplate).GetTypeInfo().Assembly));
+				xamlServiceProvider2.Add(type3, new XamlTypeResolver(xmlNamespaceResolver2, typeof(GuestEventEditPage.FoodOptionItemTemplate).GetTypeInfo().Assembly));
 				serviceProvider4.Add(typeof(IXmlLineInfoProvider), new XmlLineInfoProvider(new XmlLineInfo(129, 44)));
 				// The key must be found in resources visible from this label. An unknown key makes
 				// ProvideValue throw rather than leave the style unset.
-				object obj5 = ((IMarkupExtension)staticResourceExtension1).ProvideValue(serviceProvider4);
-				((NavigableElement)label).Style = (Style)obj5;
-				((BindableObject)label).SetValue(Label.VerticalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
-				((BindableObject)label).SetValue(View.MarginProperty, new Thickness(10.0, 5.0));
-				((Layout<View>)stackLayout).Children.Add(label);
-				((Layout<View>)item).Children.Add(stackLayout);
-				((Layout<View>)item).Children.Add(sectionDivider);
+				object obj5 = staticResourceExtension1.ProvideValue(serviceProvider4);
+				label.Style = (Style)obj5;
+				label.SetValue(Label.VerticalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
+				label.SetValue(View.MarginProperty, new Thickness(10.0, 5.0));
+				stackLayout.Children.Add(label);
+				item.Children.Add(stackLayout);
+				item.Children.Add(sectionDivider);
 				// The item holds the tappable row followed by its divider, so each choice shows as
 				// a row and a line.
 				return item;
