@@ -58,7 +58,7 @@ namespace ValviRa.Android.Renderers
 				circle.Dispose();
 
 				// Inner border
-				float thickness = (float)((ProgressRing)((ExtendedProgressRing)Element)).RingThickness;
+				float thickness = (float)((ExtendedProgressRing)Element).RingThickness;
 				// The inner circle sits one ring width further in, plus 0.2 px; ring 5 at density
 				// 3 takes the radius from 34 to 19.2.
 				radius = radius - (thickness * density) + 0.2f;

@@ -69,12 +69,12 @@ namespace ValviRa.Android.Renderers
                       
                         // Wraps the existing formatted text so the typeface span covers the full
                         // label whatever its length.
-                        var t = new SpannableString(((AWidget.TextView)radioButton).TextFormatted);
+                        var t = new SpannableString(radioButton.TextFormatted);
                         t.SetSpan(new TypefaceSpan(Context, "sans-serif", false), 0, t.Length(), SpanTypes.ExclusiveExclusive);
-                        ((AWidget.TextView)radioButton).TextFormatted = t;
+                        radioButton.TextFormatted = t;
 
-                        ((AWidget.TextView)radioButton).SetTextColor(Xamarin.Forms.Color.FromHex("0a0a0a").ToAndroid());
-                        ((AWidget.TextView)radioButton).SetBackgroundResource(Resource.Drawable.custom_selector);
+                        radioButton.SetTextColor(Xamarin.Forms.Color.FromHex("0a0a0a").ToAndroid());
+                        radioButton.SetBackgroundResource(Resource.Drawable.custom_selector);
                     }
                 }
             }
