@@ -264,8 +264,7 @@ namespace ValviRa.Services
 			// The target is Azure Blob Storage, where a PUT upload needs the BlockBlob type
 			// header.
 			httpContent.Headers.Add("x-ms-blob-type", "BlockBlob");
-			var httpResult = await httpClient.PutAsync(new Uri(imageUri), httpContent);
-			return httpResult;
+			return await httpClient.PutAsync(new Uri(imageUri), httpContent);
 		}
 
 		public async Task<bool> ResendEmailVerificationAsync()

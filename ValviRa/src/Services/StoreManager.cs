@@ -567,8 +567,7 @@ namespace ValviRa.Services
         {
             try
             {
-                SanityResult result = await MobileService.MobileServiceClient.InvokeApiAsync<SanityMetrics, SanityResult>("sanitycheck", metrics, CancellationToken.None);
-                return result;
+                return await MobileService.MobileServiceClient.InvokeApiAsync<SanityMetrics, SanityResult>("sanitycheck", metrics, CancellationToken.None);
             }
             catch (Exception e)
             {

@@ -288,8 +288,7 @@ namespace ValviRa.ViewModel
                 if (this.HasLastPayment && this.LastPayment != null && this.LastPayment.Amount.HasValue)
                 {
                     var culture = currencyManager.GetCulture(Settings.CurrencyCode);
-                    decimal value = this.LastPayment.Amount.Value;
-                    paidText = value.ToString("C", culture);
+                    paidText = this.LastPayment.Amount.Value.ToString("C", culture);
                 }
 
                 this.LastPaymentCompletedString = this.HasLastPayment ? paidText + " on " + this.LastPayment.GetDisplayCompletedDate() : "";

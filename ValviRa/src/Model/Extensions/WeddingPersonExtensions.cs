@@ -55,9 +55,7 @@ namespace ValviRa.Model.Extensions
 
       var isCurrentUser = Equals(weddingPerson.Id, Settings.WeddingPersonId);
 
-      var displayRole = role?.GetDisplayRole(isCurrentUser, useProfileName) ?? "Role Not Selected";
-
-      return displayRole;
+      return role?.GetDisplayRole(isCurrentUser, useProfileName) ?? "Role Not Selected";
     }
 
     public static async Task<string> GetPlanningTeamDisplayRoleAsync(this WeddingPerson weddingPerson)

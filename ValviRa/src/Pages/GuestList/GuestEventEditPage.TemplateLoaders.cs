@@ -94,8 +94,7 @@ namespace ValviRa.Pages.GuestList
 				xmlNamespaceResolver.Add("model", "clr-namespace:ValviRa.Model;assembly=WH-Shared");
 				xamlServiceProvider.Add(type1, new XamlTypeResolver(xmlNamespaceResolver, typeof(GuestEventEditPage.FoodOptionItemTemplate).GetTypeInfo().Assembly));
 				serviceProvider.Add(typeof(IXmlLineInfoProvider), new XmlLineInfoProvider(new XmlLineInfo(121, 62)));
-				object obj = ((IMarkupExtension)referenceExtension1).ProvideValue(serviceProvider);
-				bindingExtension1.Source = obj;
+				bindingExtension1.Source = ((IMarkupExtension)referenceExtension1).ProvideValue(serviceProvider);
 				// Source is the page, not the row, so the path goes through the page's
 				// BindingContext. The row's own context is the GuestFoodOption, which has no
 				// EditFoodOptionCommand.
@@ -108,17 +107,15 @@ namespace ValviRa.Pages.GuestList
 				// the name changes.
 				bindingExtension2.TypedBinding = new TypedBinding<GuestFoodOption, string>((GuestFoodOption e) =>
 				{
-					GuestFoodOption i = e;
 					// With no option in context, the default pair is returned and Name is never
 					// read.
-					return e != null ? (i.Name, true) : default((string, bool));
+					return e != null ? (e.Name, true) : default((string, bool));
 				}, (GuestFoodOption e, string g) =>
 				{
-					GuestFoodOption i = e;
 					// Writes back to Name only when there is an option to write to.
 					if (e != null)
 					{
-						i.Name = g;
+						e.Name = g;
 					}
 				}, new Tuple<Func<GuestFoodOption, object>, string>[]
 				{
@@ -161,8 +158,7 @@ namespace ValviRa.Pages.GuestList
 				serviceProvider4.Add(typeof(IXmlLineInfoProvider), new XmlLineInfoProvider(new XmlLineInfo(129, 44)));
 				// The key must be found in resources visible from this label. An unknown key makes
 				// ProvideValue throw rather than leave the style unset.
-				object obj5 = staticResourceExtension1.ProvideValue(serviceProvider4);
-				label.Style = (Style)obj5;
+				label.Style = (Style)staticResourceExtension1.ProvideValue(serviceProvider4);
 				label.SetValue(Label.VerticalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
 				label.SetValue(View.MarginProperty, new Thickness(10.0, 5.0));
 				stackLayout.Children.Add(label);

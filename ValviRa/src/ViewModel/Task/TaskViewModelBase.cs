@@ -215,9 +215,8 @@ namespace ValviRa.ViewModel.Tasks
         protected string IdeasAndAdvicePageName()
         {
             //converts "Bring Doc's to Court" to "bringdocstocourt" 
-            var result = new string(Task.Name.Where(char.IsLetterOrDigit).ToArray());
             // ToLower uses the current culture.
-            return result.ToLower();
+            return new string(Task.Name.Where(char.IsLetterOrDigit).ToArray()).ToLower();
         }
     }
 }
