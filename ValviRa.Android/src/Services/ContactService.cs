@@ -25,8 +25,7 @@ namespace ValviRa.Android.Services
     {
         public IEnumerable<GuestPerson> GetContactList(Func<GuestPerson, bool> filter = null)
         {
-            var result = GetContacts(filter).ToList();
-            return result;
+            return GetContacts(filter).ToList();
         }
 
         public Task<IEnumerable<GuestPerson>> GetContactListAsync(Func<GuestPerson, bool> filter = null)
