@@ -32,7 +32,7 @@ namespace ValviRa.Pages.Vendors
 			{
 				// Index 0 is Search only while IsSearchVisible is true; otherwise the bound
 				// two-option control shows it as By Type.
-				viewModel.SelectedSegment = 0;
+				viewModel.SelectedSegment = VendorListViewModel.Search;
 			}
 		}
 	}

@@ -147,19 +147,19 @@ namespace ValviRa.ViewModel.Payment
 
 			switch (SelectedSegment)
 			{
-				case 0:
+				case Unpaid:
 					groupedPayments = Payments.FilterAndGroupByDate();
 					break;
 
-				case 1:
+				case Paid:
 					groupedPayments = Payments.FilterAndGroupByPaidDate();
 					break;
 
-				case 2:
+				case ByVendor:
 					groupedPayments = Payments.FilterAndGroupByVendor();
 					break;
 
-				case 3:
+				case ByType:
 					groupedPayments = Payments.FilterAndGroupByType();
 					break;
 
