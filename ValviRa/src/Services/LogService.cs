@@ -168,7 +168,7 @@ namespace ValviRa.Services
         public async Task LogSystemEventAsync(string name, string label = null)
         {
             Plugin.GoogleAnalytics.GoogleAnalytics.Current.Tracker.SendEvent("System", name, label);
-            await LogEventAsync(name, "System Event", null, 4);
+            await LogEventAsync(name, "System Event", null, AppConfiguration.WHLogLevelDebug);
         }
 
         public async Task LogSessionStartAsync()
