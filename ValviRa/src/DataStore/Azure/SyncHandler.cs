@@ -8,21 +8,9 @@ namespace ValviRa.DataStore.Azure
     public class SyncHandler : MobileServiceSyncHandler
     {
         /// <summary>
-        /// Any failure while sending a single operation is passed on, so the push records it and
-        /// hands it to OnPushCompleteAsync.
+        /// A failure while sending a single operation is passed on by the base handler, so the push
+        /// records it and hands it here.
         /// </summary>
-        public override async Task<JObject> ExecuteTableOperationAsync(IMobileServiceTableOperation operation)
-        {
-            try
-            {
-                return await base.ExecuteTableOperationAsync(operation);
-            }
-            catch (Exception)
-            {
-                throw;
-            }
-        }
-
         public override async Task OnPushCompleteAsync(MobileServicePushCompletionResult result)
         {
             // Every push error is resolved in turn before the base handler finishes the push.
