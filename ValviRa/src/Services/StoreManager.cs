@@ -261,24 +261,24 @@ namespace ValviRa.Services
             await GuestPersonStore.DropTableAsync();
             await RoleStore.DropTableAsync();
 
-            // Resetting the flag makes the next call to InitializeAsync define the tables again.
+            // Forgetting the initialization makes the next call to InitializeAsync define the tables again.
             MobileService.InitUser();
-            IsInitialized = false;
+            initTask = null;
         }
 
-        public bool IsInitialized { get; private set; }
+        /// <summary>The sync context's initialization, once started; null until then or after it failed.</summary>
+        Task initTask;
+
+        public bool IsInitialized => initTask != null;
 
         static readonly object locker = new object();
 
-        Task initTask;
-
         /// <summary>
-        /// The flag is set inside the lock, so only one caller defines the tables. A concurrent
+        /// The initialization is started inside the lock, so only one caller defines the tables. A concurrent
         /// caller waits for the same sync context initialization to finish.
         /// </summary>
         public async Task InitializeAsync()
         {
-            MobileServiceSQLiteStore store;
             Task pending;
             lock (locker)
             {
@@ -288,10 +288,9 @@ namespace ValviRa.Services
                 }
                 else
                 {
-                    // Set before the tables are defined, so a repeat call in this process never builds
-                    // a second store unless the earlier initialization failed.
-                    IsInitialized = true;
-                    store = new MobileServiceSQLiteStore(path);
+                    // A repeat call in this process never builds a second store unless the earlier
+                    // initialization failed.
+                    var store = new MobileServiceSQLiteStore(path);
                     store.DefineTable<Wedding>();
                     store.DefineTable<WeddingPerson>();
                     store.DefineTable<ModelTask>();
@@ -330,7 +329,6 @@ namespace ValviRa.Services
                 {
                     if (initTask == pending)
                     {
-                        IsInitialized = false;
                         initTask = null;
                     }
                 }
