@@ -16,10 +16,15 @@ namespace ValviRa.Helpers
       if (navigating)
         return;
       navigating = true;
-      // The push methods have no try/finally, so an exception here leaves the flag set and blocks
-      // all later navigation.
-      await navigation.PushAsync(page, animated);
-      navigating = false;
+      // The flag is cleared even when the push throws, so later navigation is not blocked.
+      try
+      {
+        await navigation.PushAsync(page, animated);
+      }
+      finally
+      {
+        navigating = false;
+      }
     }
     public static async Task TryPopAsync(INavigation navigation, bool animated = true)
     {
@@ -43,8 +48,14 @@ namespace ValviRa.Helpers
       if (navigating)
         return;
       navigating = true;
-      await navigation.PushModalAsync(page, animate);
-      navigating = false;
+      try
+      {
+        await navigation.PushModalAsync(page, animate);
+      }
+      finally
+      {
+        navigating = false;
+      }
     }
     public static async Task TryPopModalAsync(INavigation navigation, bool animate = true)
     {
