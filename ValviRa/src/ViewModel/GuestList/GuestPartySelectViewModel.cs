@@ -125,22 +125,33 @@ namespace ValviRa.ViewModel.GuestList
 
             IsBusy = true;
 
-            // Selection lives on each party's IsSelectedInList flag, toggled by SelectGuestParty.
-            // Parties are added one at a time, in sorted order.
-            var selectedGuestParties = this.GuestPartiesSorted.Where(x => x.IsSelectedInList).ToList();
-
-            foreach (var guestParty in selectedGuestParties)
+            try
             {
-                await this.GuestEvent.AddGuestPartyAsync(guestParty);
+                // Selection lives on each party's IsSelectedInList flag, toggled by SelectGuestParty.
+                // Parties are added one at a time, in sorted order.
+                var selectedGuestParties = this.GuestPartiesSorted.Where(x => x.IsSelectedInList).ToList();
+
+                foreach (var guestParty in selectedGuestParties)
+                {
+                    await this.GuestEvent.AddGuestPartyAsync(guestParty);
+                }
+
+                // sending a message to load the list
+                MessagingService.Current.SendMessage("GuestParty_list_changed");
+
+                await NavigationService.TryPopModalAsync(this.Navigation);
+
+                // The store is pushed only after the modal is closed.
+                await StoreManager.PushAsync();
             }
-
-            // sending a message to load the list
-            MessagingService.Current.SendMessage("GuestParty_list_changed");
-
-            await NavigationService.TryPopModalAsync(this.Navigation);
-
-            // The store is pushed only after the modal is closed.
-            await StoreManager.PushAsync();
+            catch (Exception ex)
+            {
+                MessagingService.Current.SendMessage("error", ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         private ICommand selectGuestPartyCommand;
