@@ -151,11 +151,9 @@ namespace ValviRa.ViewModel.Tasks
             
             try 
             {
-                // This runs before isLoading is set, so a call that arrives during the base load
-                // is not turned away.
-                await base.LoadPageAsync(sync);
-                
                 isLoading = true;
+
+                await base.LoadPageAsync(sync);
                 
                 if (!isInitialized)
                 {

@@ -148,11 +148,9 @@ namespace ValviRa.ViewModel.Vendor
 
             try
             {
-                // The base load runs before isLoading is set, so two calls made close together can
-                // both reach it.
-                await base.LoadPageAsync(pullUpdatesFromServer);
-
                 isLoading = true;
+
+                await base.LoadPageAsync(pullUpdatesFromServer);
 
                 if (!isInitialized)
                 {

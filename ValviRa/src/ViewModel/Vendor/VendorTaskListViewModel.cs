@@ -115,9 +115,10 @@ namespace ValviRa.ViewModel.Vendor
 
             try
             {
+                isLoading = true;
+
                 await base.LoadPageAsync(sync);
 
-                isLoading = true;
                 if (!isInitialized)
                 {
                     IsBusy = true;
