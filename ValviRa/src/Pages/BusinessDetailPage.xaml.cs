@@ -79,6 +79,13 @@ namespace ValviRa.Pages
       {
         LoadMap();
       }
+      ((BusinessDetailViewModel)ViewModel).ResumeCarousel();
+    }
+
+    protected override void OnDisappearing()
+    {
+      base.OnDisappearing();
+      ((BusinessDetailViewModel)ViewModel).StopCarousel();
     }
 
   }

@@ -362,15 +362,39 @@ namespace ValviRa.ViewModel
 
         int carouselPageIndex = 0;
 
+        bool isCarouselRotating;
+        bool isCarouselShowing;
+        int carouselStep;
+
         ICommand incrementCarouselPageCommand;
         ICommand IncrementCarouselPageCommand =>
             incrementCarouselPageCommand ?? (incrementCarouselPageCommand = new Command(async () => await IncrementCarouselPage()));
 
+        /// <summary>
+        /// The page calls this as it hides: the images stop turning.
+        /// </summary>
+        public void StopCarousel() => isCarouselShowing = false;
+
+        /// <summary>
+        /// The page calls this as it shows: a rotation that was running starts again.
+        /// </summary>
+        public void ResumeCarousel()
+        {
+            isCarouselShowing = true;
+            if (isCarouselRotating)
+                IncrementCarouselPageCommand.Execute(null);
+        }
+
         async Task IncrementCarouselPage()
         {
             // The image advances every 8 seconds and wraps around. With 3 images the index goes 0,
-            // 1, 2, 0.
+            // 1, 2, 0. It turns only while the page shows; each step takes the next number, and
+            // one that a newer step has passed ends, so one rotation runs.
+            isCarouselRotating = true;
+            var step = ++carouselStep;
             await Task.Delay(8000);
+            if (!isCarouselShowing || step != carouselStep)
+                return;
             int nextPage = CarouselPageIndex + 1;
             if (nextPage >= CarouselImages.Count)
             {
