@@ -71,7 +71,6 @@ namespace ValviRa.Pages.Vendors
 			notesCountLabel.SetBinding(Label.TextProperty, nameof(VendorDetailViewModel.NotesCount));
 			notesCountLabel.SetBinding(IsVisibleProperty, nameof(VendorDetailViewModel.IsNoteCountVisible));
 			var notesLayout = new StackLayout { Children = { notesCountLabel } };
-			notesLayout.SetBinding(IsVisibleProperty, nameof(VendorDetailViewModel.HasTasks));
 			var notesTap = new TapGestureRecognizer();
 			notesTap.SetBinding(TapGestureRecognizer.CommandProperty, nameof(VendorDetailViewModel.ShowNoteEditOrListCommand));
 			notesLayout.GestureRecognizers.Add(notesTap);
@@ -88,7 +87,6 @@ namespace ValviRa.Pages.Vendors
 			var addTaskButton = new Button();
 			addTaskButton.SetBinding(Button.CommandProperty, nameof(VendorDetailViewModel.AddTaskCommand));
 			var addTaskLayout = new StackLayout { Children = { addTaskButton } };
-			addTaskLayout.SetBinding(IsVisibleProperty, nameof(VendorDetailViewModel.IsPaymentsVisible));
 
 			return new StackLayout
 			{
