@@ -362,7 +362,6 @@ namespace ValviRa.ViewModel
 
         int carouselPageIndex = 0;
 
-        bool isCarouselRotating;
         bool isCarouselShowing;
         int carouselStep;
 
@@ -381,7 +380,8 @@ namespace ValviRa.ViewModel
         public void ResumeCarousel()
         {
             isCarouselShowing = true;
-            if (isCarouselRotating)
+            // Steps are numbered from 1, so a number means the load has begun a rotation.
+            if (carouselStep > 0)
                 IncrementCarouselPageCommand.Execute(null);
         }
 
@@ -390,7 +390,6 @@ namespace ValviRa.ViewModel
             // The image advances every 8 seconds and wraps around. With 3 images the index goes 0,
             // 1, 2, 0. It turns only while the page shows; each step takes the next number, and
             // one that a newer step has passed ends, so one rotation runs.
-            isCarouselRotating = true;
             var step = ++carouselStep;
             await Task.Delay(8000);
             if (!isCarouselShowing || step != carouselStep)
